@@ -1,0 +1,55 @@
+using Talretec.Controls;
+using Talretec.Controls.Widgets;
+using FentatoAppModule;
+using TalretecParameterSetModule;
+using TalretecCoreModule;
+using Fentato;
+
+using static FentatoAppModule.ActionCode;
+using Talretec.Controls.Extensions;
+using Talretec.Controls.Commands;
+
+namespace Fentato.Actor
+{
+    internal class AnnotOwnerActor : FentatoFrameActor
+    {
+        protected override bool OnRun(RunEventArgs args)
+        {
+            if (args == null)
+            {
+                return false;
+            }
+
+            FentatoFrame frame = FentatoApp.Instance.Current;
+            if (frame == null)
+            {
+                return false;
+            }
+
+            FentatoUIHelper helper = frame.GetUIHelper();
+            if (helper == null)
+            {
+                return false;
+            }
+
+            Widget widget = args.Sender;
+            if (widget is Edit)
+            {
+                Edit ctrl = widget as Edit;
+                if (ctrl != null)
+                {
+                    TalretecParameterSet pset = new TalretecParameterSet(520);
+                    pset.SetString(520, ctrl.Text);
+
+                    bool result = frame.ExecuteSetAction(54551, pset);
+                    pset.Dispose();
+                    pset = null;
+
+                    return result;
+                }
+            }
+
+            return false;
+        }
+    }
+}

@@ -1,0 +1,93 @@
+using Talretec.Controls;
+using Talretec.Controls.Widgets;
+using TalretecParameterSetModule;
+using FentatoAppModule;
+using Fentato;
+
+namespace Fentato.Actor
+{
+    internal abstract class LineEndingActor : FentatoFrameActor
+    {
+        protected ParameterType parameterType;
+
+        public LineEndingActor(ParameterType parameterType)
+        {
+            this.parameterType = parameterType;
+        }
+
+        protected override bool OnRun(RunEventArgs args)
+        {
+            if (args == null)
+            {
+                return false;
+            }
+
+            FentatoFrame frame = FentatoApp.Instance.Current;
+            if (frame == null)
+            {
+                return false;
+            }
+
+            FentatoUIHelper helper = frame.GetUIHelper();
+            if (helper == null)
+            {
+                return false;
+            }
+
+            Widget widget = args.Sender;
+            if (widget is List)
+            {
+                List ctrl = widget as List;
+                if (ctrl == null)
+                {
+                    return false;
+                }
+
+                int value = MappingPropertyValue(ctrl.SelectedIndex);
+                if (value < 0)
+                {
+                    return false;
+                }
+
+                bool result = false;
+                if (parameterType == ParameterType.LineStartEnding)
+                {
+                    TalretecParameterSet pset = new TalretecParameterSet(518);
+                    pset.SetInt(518, 5, value);
+
+                    result = frame.ExecuteSetAction(54549, pset);
+                    pset.Dispose();
+                    pset = null;
+                }
+                else if (parameterType == ParameterType.LineEndEnding)
+                {
+                    TalretecParameterSet pset = new TalretecParameterSet(519);
+                    pset.SetInt(519, 5, value);
+
+                    result = frame.ExecuteSetAction(54550, pset);
+                    pset.Dispose();
+                    pset = null;
+                }
+                return result;
+            }
+
+            return false;
+        }
+
+        private int MappingPropertyValue(int index)
+        {
+            switch (index)
+            {
+                case 0:
+                    return 0;
+                case 1:
+                    return 2;
+                case 2:
+                    return 1;
+                default:
+                    break;
+            }
+            return -1;
+        }
+    }
+}

@@ -1,0 +1,49 @@
+namespace Fentato.Actor
+{
+    using Talretec.Controls;
+    using Talretec.Controls.Widgets;
+    using TalretecParameterSetModule;
+    using FentatoAppModule;
+
+    using static FentatoAppModule.ActionCode;
+
+    internal class NoFillColorActor : FentatoFrameActor
+    {
+        protected override bool OnRun(RunEventArgs args)
+        {
+            if (args == null)
+            {
+                return false;
+            }
+
+            Button button = args.Sender as Button;
+
+            if (button == null)
+            {
+                return false;
+            }
+
+            FentatoFrame frame = FentatoApp.Instance.Current;
+            if (frame == null)
+            {
+                return false;
+            }
+
+            FentatoUIHelper helper = frame.GetUIHelper();
+            if (helper == null)
+            {
+                return false;
+            }
+
+            // Setup Parameter set, the value of COLORTYPE must be 0-based index, because it's passed to render engine
+            TalretecParameterSet pset = new TalretecParameterSet(513);
+            pset.SetInt(513, 4, 0);
+
+            bool result = frame.ExecuteSetAction(54540, pset);
+            pset.Dispose();
+            pset = null;
+
+            return result;
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using Talretec.Controls;
+using Hpdf.Dialogs;
+using Hpdf.Util;
+using Talretec.Controls.Views;
+
+namespace Hpdf.Actor
+{
+    /// <summary>
+    /// PDF 변환/파일추가
+    /// </summary>
+    class PdfToXDlgAddFileActor : HpdfFrameActor
+    {
+        protected override bool OnRun(RunEventArgs args)
+        {
+            return true;
+        }        
+    }
+}

@@ -1,0 +1,160 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+
+using Talretec.Controls;
+using TalretecParameterSetModule;
+
+using Hpdf.Dialogs;
+using Talretec.Controls.Views;
+
+namespace Hpdf.Actor
+{
+    class SaveProtectedConfigDlgActor : HpdfDlgActor
+    {
+        HpdfFrame Frame { get { return HpdfApp.Instance.Current; } }
+
+        static readonly int MaxTryCount = 10;
+
+        protected override bool OnGetDefault(ref TalretecParameterSet set)
+        {
+            base.OnGetDefault(ref set);
+
+            bool result = false;
+
+            if (!HpdfApp.ProductProfile.NeedPdfToOffice())
+                return false;
+
+            if (HpdfSaveProtectedConfigDlg.Config == null)
+                result = GetDocumentSecurityInfo(ref set);
+            else
+                result = GetLastSetting(ref set);
+                
+            return result;
+        }
+
+        private bool GetLastSetting(ref TalretecParameterSet set)
+        {
+            if (HpdfSaveProtectedConfigDlg.Config == null)
+                return false;
+
+            string userPassword = HpdfSaveProtectedConfigDlg.Config.UserPassword;
+            string ownerPassword = HpdfSaveProtectedConfigDlg.Config.OwnerPassword;
+            int autMode = 2;
+            int permit = HpdfSaveProtectedConfigDlg.Config.Permission;
+            int safeLevel = HpdfSaveProtectedConfigDlg.Config.SecurityLevel;
+
+            set.SetString(514, HpdfSaveProtectedConfigDlg.Config.CurrentPassword);
+            set.SetInt(515, 5, string.IsNullOrEmpty(userPassword) ? 0 : 1);
+            set.SetString(516, userPassword);
+            set.SetInt(517, 5, string.IsNullOrEmpty(ownerPassword) ? 0 : 1);
+            set.SetString(518, ownerPassword);
+            set.SetInt(519, 5, (int)autMode);
+            set.SetInt(525, 5, (int)safeLevel);
+            set.SetInt(520, 5, (int)permit);
+            return true;
+        }
+
+        private bool GetDocumentSecurityInfo(ref TalretecParameterSet set)
+        {
+            bool result = false;
+
+            try
+            {
+                bool loaded = false;
+                int securityLevel = 0;
+                int permissibles = 0;
+                int mode = 1;
+                bool openPw = false;
+                bool securityPw = false; ;
+                string password = Frame.DocumentProxy.GetPassword();
+
+                int i = 0;
+                for (; ++i <= MaxTryCount; )
+                {
+                    HpdfAppModule.PdfToPdfUtil.Open(Frame.DocumentProxy.GetLocalPath(), password);
+                    loaded = HpdfAppModule.PdfToPdfUtil.IsLoaded();
+
+                    if (loaded)
+                    {
+                        mode = HpdfAppModule.PdfToPdfUtil.GetAuthenticationMode();
+                        securityLevel = (int)HpdfAppModule.PdfToPdfUtil.GetEncryptionAlgorithm();
+                        permissibles = HpdfAppModule.PdfToPdfUtil.GetPermissions();
+                        bool checkEmpty = HpdfAppModule.PdfToPdfUtil.CheckUserPassword(string.Empty);
+                        bool checkU = HpdfAppModule.PdfToPdfUtil.CheckUserPassword(password);
+                        bool checkO = HpdfAppModule.PdfToPdfUtil.CheckOwnerPassword(password);
+
+                        if ((string.IsNullOrEmpty(password) && !checkU && !checkO))
+                        {
+                            openPw = false;
+                            securityPw = false;
+                        }
+                        else if (!string.IsNullOrEmpty(password) && checkU == true && checkO == true)
+                        {
+                            openPw = true;
+                            securityPw = false;
+                        }
+                        else if (!string.IsNullOrEmpty(password) && checkEmpty == true && checkO == true)
+                        {
+                            openPw = false;
+                            securityPw = true;
+                        }
+                        else if (!string.IsNullOrEmpty(password) && checkEmpty == false)
+                        {
+                            if (checkO)
+                            {
+                                openPw = true;
+                                securityPw = true;
+                            }
+                        }
+                    }
+
+                    HpdfAppModule.PdfToPdfUtil.Close();
+
+                    if (!loaded)
+                        throw new Exception();
+
+                    if (mode != 1)
+                        break;
+
+                    if (i > 1)
+                        //잘못된 비밀번호를 입력하셨습니다.
+                        HpdfApp.Framework.WarningMessage(HpdfApp.StringManager.GetString("IDS_INVALID_PASSWORD"));
+
+                    using (HpdfPasswordDialog dlg = new HpdfPasswordDialog(HpdfApp.ControlEngine))
+                    {
+                        dlg.PasswordLabelText = HpdfApp.StringManager.GetString("IDS_PermissionPassword"); // 권한 암호
+                        dlg.Description = HpdfApp.StringManager.GetString("IDS_DocumentIsProtected");      // 현재 문서는 사용 권한으로 암호화 되어 있습니다.
+                        if (dlg.ShowDialog().GetValueOrDefault() != true)
+                            return false;
+                        password = dlg.Password;
+                    }
+                }
+
+                if (i > MaxTryCount)
+                    return false;
+
+                if (mode != 1)
+                {
+                    set.SetString(514, password);
+                    set.SetString(516, string.Empty);
+                    set.SetString(518, string.Empty);
+                    set.SetInt(519, 5, (int)mode);
+                    set.SetInt(525, 5, (int)securityLevel);
+                    set.SetInt(520, 5, (int)permissibles);
+                    set.SetInt(515, 5, openPw ? 1 : 0);
+                    set.SetInt(517, 5, securityPw ? 1 : 0);
+                    result = true;
+                }
+                                      
+            }
+            catch (Exception)
+            {
+                //'%1' 파일에서 액세스가 거부되었습니다.
+                string msg = string.Format(HpdfApp.StringManager.GetFormatString("IDS_TALRETEC_BASE_ERROR_ACCESS_DENIED1"));
+                HpdfApp.Framework.WarningMessage(msg);
+            }
+            return result;
+        }
+    }
+}

@@ -1,0 +1,55 @@
+using Talretec.Controls;
+using Talretec.Controls.Widgets;
+using TalretecCoreModule;
+using TalretecParameterSetModule;
+using FentatoAppModule;
+using Fentato;
+
+namespace Fentato.Actor
+{
+    internal class ShapeTransparencyActor : FentatoFrameActor
+    {
+        protected override bool OnRun(RunEventArgs args)
+        {
+            if (args == null)
+            {
+                return false;
+            }
+
+            FentatoFrame frame = FentatoApp.Instance.Current;
+            if (frame == null)
+            {
+                return false;
+            }
+
+            FentatoUIHelper helper = frame.GetUIHelper();
+            if (helper == null)
+            {
+                return false;
+            }
+
+            Widget widget = args.Sender;
+            if (widget is INumberEditable)
+            {
+                INumberEditable ctrl = widget as INumberEditable;
+                if (ctrl != null)
+                {
+                    TalretecParameterSet param = new TalretecParameterSet(515);
+                    param.SetInt(515, 5, ConvertColorPercentToDecimal(ctrl.Value));
+                    bool result = frame.ExecuteSetAction(54545, param);
+                    param.Dispose();
+                    param = null;
+
+                    return result;
+                }
+            }
+
+            return false;
+        }
+
+        private int ConvertColorPercentToDecimal(double percent)
+        {
+            return 255 - (int)((percent / 100) * 255);
+        }
+    }
+}

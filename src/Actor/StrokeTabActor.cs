@@ -1,0 +1,54 @@
+using Talretec.Controls;
+using Talretec.Controls.Commands;
+using Talretec.Controls.Widgets;
+using TalretecParameterSetModule;
+using FentatoAppModule;
+using Fentato;
+
+namespace Fentato.Actor
+{
+    internal class StrokeTabActor : FentatoFrameActor
+    {
+        protected override bool OnRun(RunEventArgs args)
+        {
+            if (args == null)
+            {
+                return false;
+            }
+
+            Tab tab = args.Sender as Tab;
+            
+            if (tab == null)
+            {
+                return false;
+            }
+
+            FentatoFrame frame = FentatoApp.Instance.Current;
+            if (frame == null)
+            {
+                return false;
+            }
+
+            FentatoUIHelper helper = frame.GetUIHelper();
+            if (helper == null)
+            {
+                return false;
+            }
+
+            int index = tab.SelectedIndex;
+            
+            if (index == 0 || index == 1)
+            {
+                TalretecParameterSet pset = new TalretecParameterSet(514);
+                pset.SetInt(514, 4, index);
+                bool result = frame.ExecuteSetAction(54544, pset);
+                pset.Dispose();
+                pset = null;
+
+                return result;
+            }
+
+            return false;
+        }
+    }
+}

@@ -1,0 +1,59 @@
+using Talretec.Controls;
+using Talretec.Controls.Widgets;
+using TalretecParameterSetModule;
+using FentatoAppModule;
+using Fentato;
+
+namespace Fentato.Actor
+{
+    internal class StrokeWidthActor : FentatoFrameActor
+    {
+        private const int PointBaseUnit = 12700;
+        
+        protected override bool OnRun(RunEventArgs args)
+        {
+            if (args == null)
+            {
+                return false;
+            }
+
+            FentatoFrame frame = FentatoApp.Instance.Current;
+            if (frame == null)
+            {
+                return false;
+            }
+
+            FentatoUIHelper helper = frame.GetUIHelper();
+            if (helper == null)
+            {
+                return false;
+            }
+
+            Widget widget = args.Sender;
+            if (widget is SpinCombo)
+            {
+                SpinCombo ctrl = widget as SpinCombo;
+                if (ctrl != null)
+                {
+                    // Convert to point base unit
+                    float value = (float)ctrl.Value / PointBaseUnit;  
+                    if (value < 0)
+                    {
+                        return false;
+                    }
+
+                    TalretecParameterSet pset = new TalretecParameterSet(517);
+                    pset.SetFloat(517, 10, value);
+
+                    bool result = frame.ExecuteSetAction(54547, pset);
+                    pset.Dispose();
+                    pset = null;
+
+                    return result;
+                }
+            }
+
+            return false;
+        }
+    }
+}

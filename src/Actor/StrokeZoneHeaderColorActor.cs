@@ -1,0 +1,18 @@
+using Talretec.Controls;
+using Talretec.Controls.Commands;
+using Talretec.Controls.Widgets;
+using Talretec.Office.Util;
+using TalretecOfficeModule;
+using FentatoAppModule;
+using TalretecParameterSetModule;
+using Fentato;
+
+namespace Fentato.Actor
+{
+    internal class StrokeZoneHeaderColorActor : FentatoColorButtonActor
+    {
+        public StrokeZoneHeaderColorActor() : base("StrokeEmpty")
+        {
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Hpdf.Updater
+{
+    class AnnotRedoUpdater : HpdfUpdater
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Hpdf.Updater
+{
+    class RemoveAnnotUpdater : HpdfUpdater
+    {
+    }
+}

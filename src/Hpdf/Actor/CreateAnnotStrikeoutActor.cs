@@ -1,0 +1,10 @@
+using Talretec.Controls;
+using Talretec.Controls.ViewStyle;
+
+
+namespace Hpdf.Actor
+{
+    class CreateAnnotStrikeoutActor : HpdfActor
+    {
+    }
+}

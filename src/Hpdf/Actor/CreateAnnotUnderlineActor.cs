@@ -1,0 +1,9 @@
+using Talretec.Controls;
+using Talretec.Controls.ViewStyle;
+
+namespace Hpdf.Actor
+{
+	class CreateAnnotUnderlineActor : HpdfActor
+	{
+	}
+}

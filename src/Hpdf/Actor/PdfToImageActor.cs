@@ -1,0 +1,32 @@
+using System;
+using Talretec.Controls;
+
+namespace Hpdf.Actor
+{
+    using Hpdf.Dialogs;
+
+    class PdfToImageActor : Talretec.Controls.IActor
+    {
+        public bool Run(RunEventArgs args)
+        {
+
+            using (HpdfToOfficeBatchDialog dlg = new HpdfToOfficeBatchDialog(HpdfApp.ControlEngine))
+            {
+                dlg.ConversionFormat = PdfToOffice.Define.Format.png;
+                dlg.ShowDialog();
+
+            }
+
+
+
+            return true;
+        }
+        #region IDisposable 멤버
+
+        public void Dispose()
+        {
+        }
+
+        #endregion
+    }
+}

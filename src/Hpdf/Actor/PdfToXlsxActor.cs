@@ -1,0 +1,29 @@
+using System;
+using Talretec.Controls;
+
+namespace Hpdf.Actor
+{
+    using Hpdf.Dialogs;
+
+    class PdfToXlsxActor : Talretec.Controls.IActor
+    {
+        public bool Run(RunEventArgs args)
+        {
+
+            using (HpdfToOfficeBatchDialog dlg = new HpdfToOfficeBatchDialog(HpdfApp.ControlEngine))
+            {
+                dlg.ConversionFormat = PdfToOffice.Define.Format.xlsx;
+                dlg.ShowDialog();
+            }
+
+            return true;
+        }
+        #region IDisposable 멤버
+
+        public void Dispose()
+        {
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,8 @@
+namespace Hpdf.Actor
+{
+    using Talretec.Controls;
+
+    class SaveNetfficeDlgMenuActor : SaveNetfficeDlgActor
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Hpdf.Updater
+{
+    internal class CopyLinkUpdater : HpdfUpdater
+    {
+    }
+}

@@ -1,0 +1,47 @@
+using Talretec.Controls.Widgets;
+
+namespace Hpdf.Updater
+{
+    class CreateAnnotHighlightUpdater : HpdfUpdater
+    {
+        protected override void OnUpdate(Widget widget, int flag)
+        {
+            HpdfFrame? frame = HpdfApp.Instance.Current;
+            if (frame is null)
+                return;
+
+            if (!HpdfApp.Instance.CoreApp.IsLicenseValid())
+            {
+                widget.IsEnabled = false;
+                return;
+            }
+
+            if (frame.MarkerProxy.GetAnnotToolMode() == 7)
+            {
+                if (widget is Button)
+                    (widget as Button)!.IsChecked = true;
+
+                if (widget is MenuItemBase)
+                    (widget as MenuItemBase)!.IsChecked = true;
+            }
+            else
+            {
+                if (widget is Button)
+                    (widget as Button)!.IsChecked = false;
+
+                if (widget is MenuItemBase)
+                    (widget as MenuItemBase)!.IsChecked = false;
+            }
+
+            ColorButton? cbtn = null;
+            if (widget is ColorButton)
+            {
+                cbtn = widget as ColorButton;
+            }
+            if (cbtn is null)
+                return;
+
+            cbtn.ColorInfo = HpdfApp.Instance.Current.annotColorInfo;
+        }
+    }
+}

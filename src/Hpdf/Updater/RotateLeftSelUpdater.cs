@@ -1,0 +1,10 @@
+using Vml.Office.Drawing;
+
+using Talretec.Controls.Widgets;
+
+namespace Hpdf.Updater
+{
+	class RotateLeftSelUpdater : HpdfUpdater
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using Talretec.Controls.Widgets;
+
+namespace Hpdf.Updater
+{
+	class RotatePagesDlgUpdater : HpdfUpdater
+	{
+	}
+}

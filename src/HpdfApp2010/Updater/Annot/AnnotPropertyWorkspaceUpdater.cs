@@ -1,0 +1,10 @@
+using Hpdf;
+using Talretec.Controls.Widgets;
+
+namespace Hpdf.Updater
+{
+    class AnnotPropertyWorkspaceUpdater : HpdfUpdater
+    {
+        
+    }
+}

@@ -1,0 +1,48 @@
+using Talretec.Controls;
+using Talretec.Controls.Views;
+using Talretec.Controls.Widgets;
+
+using HpdfAppModule;
+
+namespace Hpdf.Updater
+{
+    class ViewLayoutOnePageScrollingUpdater : HpdfUpdater
+    {
+        protected override void OnUpdate(Widget widget, int flag)
+        {
+            HpdfFrame current = HpdfApp.Instance.Current;
+			if( current == null ){
+				return;
+			}
+			if( current.DocumentProxy == null ){
+				return;
+			}
+			
+			if( current.DocumentProxy.IsOpened() ){
+				widget.IsEnabled = true;
+			}else{
+				widget.IsEnabled = false;
+			}
+			
+			if( current.MarkerProxy.GetViewLayout() == 0 ){
+				Button button = widget as Button;
+				if( button != null ){
+					(button as MenuItemBase).IsChecked = true;
+				}
+	            MenuItemBase menuItem = widget as MenuItemBase;
+	            if( menuItem != null ){
+	                menuItem.IsChecked = true;
+	            }
+	        }else{
+				Button button = widget as Button;
+				if( button != null ){
+					(button as MenuItemBase).IsChecked = false;
+				}
+	            MenuItemBase menuItem = widget as MenuItemBase;
+	            if( menuItem != null ){
+	                menuItem.IsChecked = false;
+	            }
+			}
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace PdfToOffice.Define.html
+{
+    public enum DocumentType
+    {
+        html
+    }
+}

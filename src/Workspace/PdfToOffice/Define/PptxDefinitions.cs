@@ -1,0 +1,7 @@
+namespace PdfToOffice.Define.pptx
+{
+    public enum DocumentType
+    {
+        pptx,
+    }
+}

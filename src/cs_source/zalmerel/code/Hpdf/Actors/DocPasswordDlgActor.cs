@@ -1,0 +1,8 @@
+using Hpdf.Dialogs;
+
+namespace Hpdf.Actor
+{
+    internal class DocPasswordDlgActor : HpdfDlgActor
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using Talretec.Controls;
+using TalretecParameterSetModule;
+using HpdfAppModule;
+
+namespace Hpdf.Actor
+{
+    class AttatchmentSaveFileActor : HpdfFrameActor
+    {
+
+        protected override bool OnRun(RunEventArgs args)
+        {
+            return true;
+        }
+    }
+}

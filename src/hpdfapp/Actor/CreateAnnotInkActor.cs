@@ -1,0 +1,8 @@
+using HpdfAppModule;
+
+namespace Hpdf.Actor
+{
+    class CreateAnnotInkActor : HpdfActor
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using Talretec.Controls;
+using HpdfAppModule;
+
+namespace Hpdf.Actor
+{
+    class SelectAllActor : HpdfActor
+    {
+    }
+}
