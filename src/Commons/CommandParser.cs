@@ -322,7 +322,7 @@ namespace Talretec.Static
             {
                 foreach (var item in CommandMappings)
                 {
-                    if (param.Contains(item.itemStr))
+                    if (param.Substring(option.Length).StartsWith(item.itemStr, StringComparison.Ordinal))
                     {
                         var data = param.Substring(option.Length + item.itemStr.Length);
 

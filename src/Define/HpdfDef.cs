@@ -1,6 +1,5 @@
 using System;
 using Talretec.Controls;
-using Talretec.Controls.Command;
 using Talretec.Controls.ProgressDlg;
 using Talretec.Controls.Widgets;
 

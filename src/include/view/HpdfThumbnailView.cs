@@ -5,6 +5,7 @@ using Talretec.Controls.Dialogs;
 using Talretec.Controls.Panels;
 using Talretec.Controls.Widgets;
 using Talretec.Controls.Native;
+using Hpdf.Util;
 
 namespace Hpdf.View
 {

@@ -93,7 +93,7 @@ namespace Hpdf
                 bool isNetfficeDueToExpire = false;
                 bool isLicenseValid = HpdfApp.Instance.CoreApp.CheckCertification(ref isNetffice, ref isNetfficeExpired, ref isNetfficeInRenewal, ref isNetfficeDueToExpire);
 
-                productCert = new ProductCertificate(isLicenseValid, isNetffice, isNetfficeExpired, isNetfficeInRenewal, isNetfficeDueToExpire);
+                productCert = new ProductCertificate(isLicenseValid, false, false, isNetffice, isNetfficeExpired);
                 CommandFetcher.GetInstance().NotifyCertiFlag(productCert);
             }
             else
@@ -133,6 +133,7 @@ namespace Hpdf
 		{
             Talretec.Office.Util.TalretecWebBrowserUtil.Shutdown();
             HpdfApp.Instance.SaveAppDataOnBeforeTerminate();
+            ExitAppEngine();
             HpdfApp.Instance.FrameEngine.Exit();
             CommandFetcher.GetInstance().NotifyClosed();
             base.OnExit(e);

@@ -1,10 +1,9 @@
 using Talretec.Controls;
-using Fentato;
 using System;
 
-namespace Fentato.Actor
+namespace Hpdf.Actor
 {
-    internal class FentatoFrameActor : IActor, IDisposable
+    internal class HpdfFrameActor : IActor, IDisposable
     {
         #region Properties
 
@@ -18,7 +17,7 @@ namespace Fentato.Actor
 
         #region Constructors
 
-        public FentatoFrameActor()
+        public HpdfFrameActor()
         {
             IsInit = false;
             ActionId = -1;
@@ -31,13 +30,13 @@ namespace Fentato.Actor
 
         public bool Run(RunEventArgs args)
         {
-            FentatoFrame frame = FentatoApp.Instance.Current;
+            HpdfFrame frame = HpdfApp.Instance.Current;
             if (frame == null)
             {
                 return false;
             }
 
-            FentatoCommand command = args.Command as FentatoCommand;
+            HpdfCommand command = args.Command as HpdfCommand;
             if (command == null)
             {
                 return false;
@@ -58,10 +57,10 @@ namespace Fentato.Actor
                 return false;
             }
             // *.vwto 파일을 실행 할 때에는 다른 파일의 View 에서 작업을 해서 Launcher가 닫히지 않음. 과하지만 Lancher 체크를 Frame 타입 까지 검사해야 함.
-            if (FentatoApp.FrameManager.CurrentFrame.Launcher != null && !OnIsShowLauncher())
+            if (HpdfApp.FrameManager.CurrentFrame.Launcher != null && !OnIsShowLauncher())
             {
                 // 런처창 닫아줌.
-                FentatoApp.FrameManager.CurrentFrame.Launcher.Close();
+                HpdfApp.FrameManager.CurrentFrame.Launcher.Close();
             }
             bool executed = OnRun(args);
             if (executed)
@@ -76,7 +75,7 @@ namespace Fentato.Actor
         {
         }
 
-        private bool Init(FentatoCommand command)
+        private bool Init(HpdfCommand command)
         {
             if (command == null)
             {
@@ -86,7 +85,7 @@ namespace Fentato.Actor
             return OnInit(command);
         }
 
-        protected virtual bool OnInit(FentatoCommand command)
+        protected virtual bool OnInit(HpdfCommand command)
         {
             if (command == null)
             {
@@ -110,7 +109,7 @@ namespace Fentato.Actor
             return false;
         }
 
-        protected virtual bool OnIsEnabled(FentatoCommand command)
+        protected virtual bool OnIsEnabled(HpdfCommand command)
         {
             return command == null || command.IsEnabled;
         }

@@ -1,0 +1,305 @@
+// Stand-in for the Talretec UI framework (Talretec.Controls): the engine that holds the managers,
+// commands, actors, updaters and the frame window. Plain classes; written from the callers in src/.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Threading;
+using Talretec.Controls.Manager;
+using Talretec.Controls.Widgets;
+
+namespace Talretec.Controls
+{
+    public class Engine
+    {
+        public Engine(string productName, string versionName, string appName)
+        {
+            PathManager = new PathManager(productName, versionName, appName);
+            StringManager = new StringManager(PathManager);
+            ImageManager = new ImageManager(this);
+            SkinManager = new SkinManager();
+            RecentManager = new OfficeRecentManager();
+            ActorManager = new ActorManager(this);
+            UpdaterManager = new UpdaterManager(this);
+            LogManager = new LogManager(PathManager);
+            DlgManager = new DlgManager();
+            FrameSite = new FrameSite(this);
+        }
+
+        public Talretec.Controls.Manager.Framework Framework { get; set; }
+        public ContextMenuManager ContextMenuManager { get; set; }
+        public CommandManager CommandManager { get; set; }
+        public FrameManager FrameManager { get; set; }
+        public IAppDRMManager DRMManager { get; set; }
+        public ActorManager ActorManager { get; private set; }
+        public UpdaterManager UpdaterManager { get; private set; }
+        public StringManager StringManager { get; private set; }
+        public PathManager PathManager { get; private set; }
+        public ImageManager ImageManager { get; private set; }
+        public SkinManager SkinManager { get; private set; }
+        public RecentManager RecentManager { get; private set; }
+        public LogManager LogManager { get; private set; }
+        public DlgManager DlgManager { get; private set; }
+        public FrameSite FrameSite { get; private set; }
+    }
+
+    public class Command
+    {
+        public Command(string name)
+        {
+            Name = name;
+            isEnabled = true;
+        }
+
+        public string Name { get; private set; }
+        public int UpdateFlag { get; set; }
+
+        public virtual bool IsEnabled
+        {
+            get { return isEnabled; }
+            set { isEnabled = value; }
+        }
+
+        private bool isEnabled;
+    }
+
+    public class RunEventArgs : EventArgs
+    {
+        public RunEventArgs(Command command, object sender)
+        {
+            Command = command;
+            Sender = sender;
+        }
+
+        public Command Command { get; private set; }
+        public object Sender { get; private set; }
+    }
+
+    public interface IActor : IDisposable
+    {
+        bool Run(RunEventArgs args);
+    }
+
+    public interface IUpdater
+    {
+        void Update(Widget widget, int flag);
+    }
+
+    /// <summary>Finds the updater class named "&lt;name&gt;Updater" in the assembly of the concrete factory.</summary>
+    public class UpdaterFactory
+    {
+        public virtual IUpdater Create(string updaterName)
+        {
+            Type type = TypeFinder.Find(GetType().Assembly, updaterName + "Updater", typeof(IUpdater));
+            return type == null ? null : (IUpdater)Activator.CreateInstance(type, true);
+        }
+    }
+
+    public interface IAppCommandManager
+    {
+        void InitCommands();
+        void InitDelayCommands();
+        Command GetCommand(int actionID);
+    }
+
+    public interface IAppDRMManager
+    {
+        bool CheckExecute(Command command, FrameWindow currentFrame);
+        bool CheckEnable(Command command, int flag, FrameWindow currentFrame);
+        bool CheckInsertEnabled(string filename);
+    }
+
+    public interface IContentControl { }
+
+    public interface IServerAPIData { }
+
+    public interface IPersistData { }
+
+    public enum ContainerType
+    {
+        kMainControl,
+    }
+
+    /// <summary>One top-level window: the widgets built from the UX layout, the launcher and the document space.</summary>
+    public class FrameWindow
+    {
+        public FrameWindow(Engine engine)
+        {
+            Engine = engine;
+            Widgets = engine.FrameManager.UxXmlLoader.Build(engine, "Frame");
+            Launcher = new Launcher(this);
+
+            Window = new Window();
+            Window.Title = engine.PathManager.AppName;
+            Window.Width = 1024;
+            Window.Height = 768;
+            Window.Content = content = new DockPanel();
+            ToolBar bar = new ToolBar();
+            foreach (Widget widget in Widgets)
+                bar.Items.Add(widget.GetNativeImpl());
+            DockPanel.SetDock(bar, Dock.Top);
+            content.Children.Add(bar);
+            Window.Closed += delegate { engine.FrameManager.Remove(this); };
+            Window.Loaded += delegate { engine.FrameManager.OnFrameLoaded(this); };
+        }
+
+        public Engine Engine { get; private set; }
+        public Window Window { get; private set; }
+        public Dispatcher Dispatcher { get { return Window.Dispatcher; } }
+        public Launcher Launcher { get; private set; }
+        public List<Widget> Widgets { get; private set; }
+
+        /// <summary>The element that fills the window below the ribbon: the document view.</summary>
+        public UIElement DocumentSpace
+        {
+            get { return documentSpace; }
+            set
+            {
+                if (documentSpace != null)
+                    content.Children.Remove(documentSpace);
+                documentSpace = value;
+                content.Children.Add(value);
+            }
+        }
+
+        public Size GetDocumentSpaceSize()
+        {
+            return documentSpace == null ? Size.Empty : documentSpace.RenderSize;
+        }
+
+        public void Show()
+        {
+            Window.Show();
+        }
+
+        public void Close()
+        {
+            Window.Close();
+        }
+
+        private DockPanel content;
+        private UIElement documentSpace;
+    }
+
+    /// <summary>The launcher of a frame window: shows a panel of the UX layout over the document space.</summary>
+    public class Launcher
+    {
+        public Launcher(FrameWindow frame)
+        {
+            this.frame = frame;
+        }
+
+        public Widget Panel { get; private set; }
+
+        public void Show(string panelId, bool isShow)
+        {
+            if (!isShow)
+            {
+                Close();
+                return;
+            }
+            List<Widget> panels = frame.Engine.FrameManager.UxXmlLoader.Build(frame.Engine, "Launcher");
+            Panel = panels.Find(p => p.Id == panelId);
+            Update(-1);
+        }
+
+        public void Close()
+        {
+            Panel = null;
+        }
+
+        public void Update(int flag)
+        {
+            if (Panel != null)
+                Panel.Update(flag);
+        }
+
+        private FrameWindow frame;
+    }
+
+    public class FrameSite
+    {
+        public FrameSite(Engine engine)
+        {
+            this.engine = engine;
+        }
+
+        /// <summary>Builds the first widget of a view layout file from the resource folder.</summary>
+        public Widget LoadView(string xmlName, ContainerType type)
+        {
+            List<Widget> widgets = Talretec.Frame.Loader.UxXmlLoader.BuildFile(engine, Path.Combine(engine.PathManager.ResourceDir, xmlName));
+            return widgets.Count > 0 ? widgets[0] : null;
+        }
+
+        private Engine engine;
+    }
+
+    public class ThemeInfo
+    {
+        public string UxXmlName { get; private set; }
+
+        public static ThemeInfo CreateThemeInfo(string appName, string versionName)
+        {
+            return new ThemeInfo();
+        }
+    }
+
+    public static class CoordinateUtil
+    {
+        public static Rect GetWorkingRect(Rect rect)
+        {
+            return rect.IsEmpty || rect.Width == 0 ? SystemParameters.WorkArea : rect;
+        }
+    }
+
+    public class OfficeRecentManager : RecentManager
+    {
+        public bool GetLauncherDontShowAgain(string appName)
+        {
+            return launcherDontShowAgain.Contains(appName);
+        }
+
+        private HashSet<string> launcherDontShowAgain = new HashSet<string>();
+    }
+
+    public class LogManager
+    {
+        public LogManager(PathManager pathManager)
+        {
+            this.pathManager = pathManager;
+        }
+
+        public void SaveExceptionLog(DispatcherUnhandledExceptionEventArgs e)
+        {
+            string path = Path.Combine(Path.GetTempPath(), pathManager.AppName + "_exception.log");
+            File.AppendAllText(path, DateTime.Now + " " + e.Exception + Environment.NewLine);
+        }
+
+        private PathManager pathManager;
+    }
+
+    public class DlgManager
+    {
+        public object RegisterModeless(object dlg)
+        {
+            modeless.Add(dlg);
+            return dlg;
+        }
+
+        private List<object> modeless = new List<object>();
+    }
+
+    internal static class TypeFinder
+    {
+        public static Type Find(System.Reflection.Assembly assembly, string name, Type baseType)
+        {
+            foreach (Type type in assembly.GetTypes())
+            {
+                if (type.Name == name && !type.IsAbstract && baseType.IsAssignableFrom(type))
+                    return type;
+            }
+            return null;
+        }
+    }
+}

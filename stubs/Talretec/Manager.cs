@@ -1,0 +1,356 @@
+// Stand-in for the Talretec UI framework (Talretec.Controls.Manager): the registries and managers
+// that the engine holds. Plain classes; written from the callers in src/.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Windows;
+using System.Xml.Linq;
+using Talretec.Controls.Widgets;
+using Talretec.Frame;
+using Talretec.Frame.Loader;
+
+namespace Talretec.Controls.Manager
+{
+    /// <summary>Creates commands through the registered factory and keeps them by name.</summary>
+    public class CommandManager
+    {
+        public CommandManager(ICommandFactory factory)
+        {
+            Factory = factory;
+            Commands = new Dictionary<string, Command>();
+        }
+
+        public ICommandFactory Factory { get; private set; }
+        public Dictionary<string, Command> Commands { get; private set; }
+        public IAppCommandManager AppCommandManager { get; private set; }
+
+        /// <summary>Gets the command of that name, created through the factory the first time it is named.</summary>
+        public Command GetCommand(string commandName)
+        {
+            Command command;
+            if (!Commands.TryGetValue(commandName, out command))
+            {
+                command = Factory.Create(commandName);
+                Commands.Add(commandName, command);
+            }
+            return command;
+        }
+
+        /// <summary>Installs the application's command manager and lets it annotate the registered commands.</summary>
+        public void Reconfig(IAppCommandManager appCommandManager)
+        {
+            AppCommandManager = appCommandManager;
+            appCommandManager.InitCommands();
+            appCommandManager.InitDelayCommands();
+        }
+    }
+
+    /// <summary>Runs the actor named "&lt;command&gt;Actor" found in the program's assembly; one instance each.</summary>
+    public class ActorManager
+    {
+        public ActorManager(Engine engine)
+        {
+            this.engine = engine;
+        }
+
+        public bool Run(string commandName, object sender)
+        {
+            Command command = engine.CommandManager.GetCommand(commandName);
+            if (command == null)
+                return false;
+
+            FrameWindow frame = engine.FrameManager == null ? null : engine.FrameManager.CurrentFrame;
+            if (engine.DRMManager != null && !engine.DRMManager.CheckExecute(command, frame))
+                return false;
+
+            IActor actor;
+            if (!actors.TryGetValue(commandName, out actor))
+            {
+                Type type = TypeFinder.Find(engine.CommandManager.Factory.GetType().Assembly, commandName + "Actor", typeof(IActor));
+                if (type == null)
+                    return false;
+                actor = (IActor)Activator.CreateInstance(type, true);
+                actors.Add(commandName, actor);
+            }
+            return actor.Run(new RunEventArgs(command, sender));
+        }
+
+        private Engine engine;
+        private Dictionary<string, IActor> actors = new Dictionary<string, IActor>();
+    }
+
+    /// <summary>Runs the updater of every widget that carries a command.</summary>
+    public class UpdaterManager
+    {
+        public UpdaterManager(Engine engine)
+        {
+            this.engine = engine;
+        }
+
+        public UpdaterFactory Factory { get; set; }
+
+        public void Update(int flag)
+        {
+            if (engine.FrameManager == null || engine.FrameManager.CurrentFrame == null)
+                return;
+
+            FrameWindow frame = engine.FrameManager.CurrentFrame;
+            foreach (Widget widget in frame.Widgets)
+                widget.Update(flag);
+            frame.Launcher.Update(flag);
+        }
+
+        public void Update(Widget widget, int flag)
+        {
+            if (string.IsNullOrEmpty(widget.Command) || Factory == null)
+                return;
+
+            IUpdater updater;
+            if (!updaters.TryGetValue(widget.Command, out updater))
+            {
+                updater = Factory.Create(widget.Command);
+                updaters.Add(widget.Command, updater);
+            }
+            if (updater != null)
+                updater.Update(widget, flag);
+
+            IAppDRMManager drm = engine.DRMManager;
+            if (drm != null && !drm.CheckEnable(engine.CommandManager.GetCommand(widget.Command), flag, engine.FrameManager.CurrentFrame))
+                widget.IsEnabled = false;
+        }
+
+        private Engine engine;
+        private Dictionary<string, IUpdater> updaters = new Dictionary<string, IUpdater>();
+    }
+
+    /// <summary>Creates the frame windows and raises the events registered for widgets.</summary>
+    public class FrameManager
+    {
+        public FrameManager(Engine engine, UxXmlLoader uxXmlLoader)
+        {
+            this.engine = engine;
+            UxXmlLoader = uxXmlLoader;
+            engine.FrameManager = this;
+        }
+
+        public event EventHandler FirstFrameLoaded;
+        public event EventHandler AllFrameClosed;
+
+        public UxXmlLoader UxXmlLoader { get; private set; }
+        public FrameWindow CurrentFrame { get; private set; }
+
+        public FrameWindow CreateFrame()
+        {
+            FrameWindow frame = new FrameWindow(engine);
+            frames.Add(frame);
+            CurrentFrame = frame;
+            frame.Show();
+            return frame;
+        }
+
+        public void RegisterEventHandler(string widgetId, string eventName, EventHandler handler)
+        {
+            handlers[widgetId + "." + eventName] = handler;
+        }
+
+        public void RaiseEvent(Widget widget, string eventName)
+        {
+            EventHandler handler;
+            if (handlers.TryGetValue(widget.Id + "." + eventName, out handler))
+                handler(widget, EventArgs.Empty);
+        }
+
+        public void CloseAll()
+        {
+            foreach (FrameWindow frame in frames.ToArray())
+                frame.Close();
+        }
+
+        internal void OnFrameLoaded(FrameWindow frame)
+        {
+            if (firstLoaded)
+                return;
+            firstLoaded = true;
+            if (FirstFrameLoaded != null)
+                FirstFrameLoaded(this, EventArgs.Empty);
+        }
+
+        internal void Remove(FrameWindow frame)
+        {
+            frames.Remove(frame);
+            CurrentFrame = frames.Count > 0 ? frames[frames.Count - 1] : null;
+            if (frames.Count == 0 && AllFrameClosed != null)
+                AllFrameClosed(this, EventArgs.Empty);
+        }
+
+        private Engine engine;
+        private bool firstLoaded;
+        private List<FrameWindow> frames = new List<FrameWindow>();
+        private Dictionary<string, EventHandler> handlers = new Dictionary<string, EventHandler>();
+    }
+
+    /// <summary>Reads the program's string table (Resources/strings.xml).</summary>
+    public class StringManager
+    {
+        public StringManager(PathManager pathManager)
+        {
+            string path = Path.Combine(pathManager.ResourceDir, "strings.xml");
+            if (File.Exists(path))
+            {
+                foreach (XElement item in XDocument.Load(path).Root.Elements("String"))
+                    strings[(string)item.Attribute("id")] = item.Value;
+            }
+        }
+
+        public string GetString(string id)
+        {
+            string text;
+            return strings.TryGetValue(id, out text) ? text : id;
+        }
+
+        /// <summary>Gets a string; with removeMnemonic the access-key marker '&amp;' is taken out.</summary>
+        public string GetString(string id, bool removeMnemonic)
+        {
+            string text = GetString(id);
+            return removeMnemonic ? text.Replace("&", string.Empty) : text;
+        }
+
+        private Dictionary<string, string> strings = new Dictionary<string, string>();
+    }
+
+    public class PathManager
+    {
+        public const string DefaultUxXmlName = "hpdf_ux.xml";
+
+        public PathManager(string productName, string versionName, string appName)
+        {
+            AppName = appName;
+        }
+
+        public static string ExeDir
+        {
+            get { return AppDomain.CurrentDomain.BaseDirectory; }
+        }
+
+        public string AppName { get; private set; }
+
+        public string ResourceDir
+        {
+            get { return Path.Combine(ExeDir, "Resources"); }
+        }
+
+        public static string GetRealCultureName(string cultureName, ThemeInfo themeInfo, string appName, string versionName)
+        {
+            return string.IsNullOrEmpty(cultureName) ? CultureInfo.CurrentUICulture.Name : cultureName;
+        }
+
+        public static bool IsRtlCulture(string cultureName)
+        {
+            return new CultureInfo(cultureName).TextInfo.IsRightToLeft;
+        }
+    }
+
+    public enum ImageCategory
+    {
+        Original,
+    }
+
+    /// <summary>No art is shipped: every image is blank.</summary>
+    public class ImageManager
+    {
+        public ImageManager(Engine engine)
+        {
+            this.engine = engine;
+        }
+
+        public Image GetImage(string name, ImageCategory category)
+        {
+            return Image.CreateNullImage(engine, 16, 16);
+        }
+
+        private Engine engine;
+    }
+
+    public class SkinManager { }
+
+    public class RecentManager
+    {
+        /// <summary>No window position is kept between runs.</summary>
+        public static bool GetFramePositionInfo(string appName, string versionName, ref Point location, ref Size size)
+        {
+            return false;
+        }
+    }
+
+    /// <summary>Maps context-menu indexes to the menus of the UX layout and opens them.</summary>
+    public class ContextMenuManager
+    {
+        public ContextMenuManager(Engine engine)
+        {
+            this.engine = engine;
+            OnInit(menuMap);
+        }
+
+        protected virtual void OnInit(IDictionary<int, string> menuMap)
+        {
+        }
+
+        public void Open(string menuId)
+        {
+            Widget menu = engine.FrameManager.UxXmlLoader.Build(engine, "ContextMenus").Find(m => m.Id == menuId);
+            if (menu == null)
+                return;
+            System.Windows.Controls.ContextMenu native = new System.Windows.Controls.ContextMenu();
+            foreach (Widget item in menu.Children)
+                native.Items.Add(item.GetNativeImpl());
+            native.IsOpen = true;
+        }
+
+        private Engine engine;
+        private Dictionary<int, string> menuMap = new Dictionary<int, string>();
+    }
+
+    /// <summary>The application framework: options and the splash delegates.</summary>
+    public class Framework
+    {
+        public Framework(Engine engine)
+        {
+            Engine = engine;
+        }
+
+        public Engine Engine { get; private set; }
+
+        public bool IsOption(string option)
+        {
+            return options.Contains(option);
+        }
+
+        /// <summary>Shows a warning to the user; answers the button pressed (IDOK = 1).</summary>
+        public int WarningMessage(string message)
+        {
+            if (hideSplash != null)
+                hideSplash();
+            MessageBox.Show(message, Engine.PathManager.AppName, MessageBoxButton.OK, MessageBoxImage.Warning);
+            if (restoreSplash != null)
+                restoreSplash();
+            return 1;
+        }
+
+        public void SettingAppSplashDelegate(Action hideSplash, Action restoreSplash)
+        {
+            this.hideSplash = hideSplash;
+            this.restoreSplash = restoreSplash;
+        }
+
+        public void RemoveAppSplashDelegate()
+        {
+            hideSplash = null;
+            restoreSplash = null;
+        }
+
+        private HashSet<string> options = new HashSet<string>();
+        private Action hideSplash;
+        private Action restoreSplash;
+    }
+}
