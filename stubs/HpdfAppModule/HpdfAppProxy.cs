@@ -63,11 +63,8 @@ namespace HpdfAppModule
     /// <summary>No DRM module is installed: nothing restricts an action beyond the document itself.</summary>
     public class HpdfDrmManagerProxy
     {
-        public bool IsModuleRegistered { get; private set; }
-
         public void RegisterDRMModule()
         {
-            IsModuleRegistered = false;
         }
 
         public void NotifyInitApp()

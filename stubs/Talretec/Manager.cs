@@ -23,8 +23,6 @@ namespace Talretec.Controls.Manager
 
         public ICommandFactory Factory { get; private set; }
         public Dictionary<string, Command> Commands { get; private set; }
-        public IAppCommandManager AppCommandManager { get; private set; }
-
         /// <summary>Gets the command of that name, created through the factory the first time it is named.</summary>
         public Command GetCommand(string commandName)
         {
@@ -40,7 +38,6 @@ namespace Talretec.Controls.Manager
         /// <summary>Installs the application's command manager and lets it annotate the registered commands.</summary>
         public void Reconfig(IAppCommandManager appCommandManager)
         {
-            AppCommandManager = appCommandManager;
             appCommandManager.InitCommands();
             appCommandManager.InitDelayCommands();
         }

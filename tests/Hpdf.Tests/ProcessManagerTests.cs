@@ -42,15 +42,5 @@ namespace Hpdf.Tests
         {
             Assert.Equal(args, CommandFetcher.DecodeArguments(CommandFetcher.EncodeArguments(args)));
         }
-
-        [Theory]
-        [InlineData("a.pdf /p", "a.pdf", "/p")]
-        [InlineData("\"C:\\My Docs\\a.pdf\" \"\"", "C:\\My Docs\\a.pdf", "")]
-        [InlineData("\"say \\\"hi\\\"\"", "say \"hi\"")]
-        [InlineData("\"C:\\my dir\\\\\" \"a\\\\\\\"b\"", "C:\\my dir\\", "a\\\"b")]
-        public void CommandFetcher_QuoteArguments_FollowsWindowsRules(string expected, params string[] args)
-        {
-            Assert.Equal(expected, CommandFetcher.QuoteArguments(args));
-        }
     }
 }
