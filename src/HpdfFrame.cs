@@ -90,7 +90,6 @@ namespace Hpdf
                     OpenDocument(CmdLineHandler.SourcePath);
                     if (DocumentProxy.IsOpened())
                         ExecuteAction((int)HpdfActionID.HPDFAID_FILE_PRINT);
-                    FrameWindow.Close();
                     break;
             }
         }
