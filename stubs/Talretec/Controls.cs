@@ -142,6 +142,7 @@ namespace Talretec.Controls
             content.Children.Add(bar);
             Window.Closed += delegate { engine.FrameManager.Remove(this); };
             Window.Loaded += delegate { engine.FrameManager.OnFrameLoaded(this); };
+            Window.Activated += delegate { engine.FrameManager.Activate(this); };
         }
 
         public Engine Engine { get; private set; }

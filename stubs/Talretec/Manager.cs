@@ -164,8 +164,15 @@ namespace Talretec.Controls.Manager
                 frame.Close();
         }
 
+        internal void Activate(FrameWindow frame)
+        {
+            CurrentFrame = frame;
+        }
+
+        /// <summary>A loaded frame gets its first update; the first one also raises FirstFrameLoaded.</summary>
         internal void OnFrameLoaded(FrameWindow frame)
         {
+            engine.UpdaterManager.Update(-1);
             if (firstLoaded)
                 return;
             firstLoaded = true;

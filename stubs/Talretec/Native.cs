@@ -1,6 +1,7 @@
 // Stand-in for the Talretec UI framework: the native WPF controls (Talretec.Controls.Native).
 using System;
 using System.Runtime.InteropServices;
+using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 
@@ -14,11 +15,22 @@ namespace Talretec.Controls.Native
 
     public class ScrollImpl : ScrollViewer { }
 
+    /// <summary>A list box whose template scrolls its items in a ScrollImpl.</summary>
     public class ListImpl : ListBox
     {
         public bool isAllowSelectionWithRightButton;
 
-        public ScrollImpl ScrollViewer { get; set; }
+        public ListImpl()
+        {
+            FrameworkElementFactory scroll = new FrameworkElementFactory(typeof(ScrollImpl), "PART_ScrollViewer");
+            scroll.AppendChild(new FrameworkElementFactory(typeof(ItemsPresenter)));
+            Template = new ControlTemplate(typeof(ListImpl)) { VisualTree = scroll };
+        }
+
+        public ScrollImpl ScrollViewer
+        {
+            get { return Template.FindName("PART_ScrollViewer", this) as ScrollImpl; }
+        }
     }
 
     public static class NativeMethods

@@ -20,7 +20,17 @@ namespace Talretec.Controls.Widgets
         public string Command { get; private set; }
         public string Caption { get; private set; }
         public List<Widget> Children { get; private set; }
-        public bool IsEnabled { get; set; }
+
+        public bool IsEnabled
+        {
+            get { return isEnabled; }
+            set
+            {
+                isEnabled = value;
+                if (native != null)
+                    native.IsEnabled = value;
+            }
+        }
 
         /// <summary>Creates the widget an element of a layout file names: Button, Edit, List or Panel.</summary>
         internal static Widget Create(Engine engine, XElement element)
@@ -66,8 +76,10 @@ namespace Talretec.Controls.Widgets
         public FrameworkElement GetNativeImpl()
         {
             if (native == null)
+            {
                 native = CreateNativeImpl();
-            native.IsEnabled = IsEnabled;
+                native.IsEnabled = isEnabled;
+            }
             return native;
         }
 
@@ -91,6 +103,7 @@ namespace Talretec.Controls.Widgets
         }
 
         private FrameworkElement native;
+        private bool isEnabled;
     }
 
     /// <summary>A command button: a click runs the actor of its command.</summary>
