@@ -4,7 +4,6 @@ using Hpdf.Define;
 using Hpdf.View;
 using Talretec.Controls;
 using Talretec.Static;
-using TalretecParameterSetModule;
 
 namespace Hpdf
 {
@@ -18,19 +17,9 @@ namespace Hpdf
         public HpdfMainViewLayout MainViewLayout { get; private set; }
         public CommandParser CmdLineHandler { get; set; }
 
-        public HpdfThumbnailView ThumbnailView
-        {
-            get { return MainViewLayout.ThumbnailView; }
-        }
-
         public HpdfDocumentProxy DocumentProxy
         {
             get { return frameProxy.DocumentProxy; }
-        }
-
-        public HpdfViewProxy ViewProxy
-        {
-            get { return MainViewLayout.GetNativeView(); }
         }
 
         public Color ViewBackgroundColor
@@ -117,11 +106,6 @@ namespace Hpdf
         public bool ExecuteAction(int actionId)
         {
             return frameProxy.ExecuteSetAction(actionId, null);
-        }
-
-        public bool ExecuteSetAction(int actionId, TalretecParameterSet set)
-        {
-            return frameProxy.ExecuteSetAction(actionId, set);
         }
 
         public bool IsEnabledAction(int actionId)
