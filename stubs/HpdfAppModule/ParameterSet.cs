@@ -1,7 +1,6 @@
 // Stand-in for the native parameter-set module (TalretecParameterSetModule) and the engine action
 // wrapper (Talretec.Controls.TalretecAction): plain managed objects that keep the values set on them.
 using System;
-using System.Collections.Generic;
 using HpdfAppModule;
 
 namespace TalretecParameterSetModule
@@ -17,10 +16,7 @@ namespace TalretecParameterSetModule
 
         public void Dispose()
         {
-            items.Clear();
         }
-
-        private Dictionary<int, object> items = new Dictionary<int, object>();
     }
 }
 

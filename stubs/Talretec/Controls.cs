@@ -140,6 +140,7 @@ namespace Talretec.Controls
                 bar.Items.Add(widget.GetNativeImpl());
             DockPanel.SetDock(bar, Dock.Top);
             content.Children.Add(bar);
+            content.Children.Add(space);
             Window.Closed += delegate { engine.FrameManager.Remove(this); };
             Window.Loaded += delegate { engine.FrameManager.OnFrameLoaded(this); };
             Window.Activated += delegate { engine.FrameManager.Activate(this); };
@@ -158,10 +159,22 @@ namespace Talretec.Controls
             set
             {
                 if (documentSpace != null)
-                    content.Children.Remove(documentSpace);
+                    space.Children.Remove(documentSpace);
                 documentSpace = value;
-                content.Children.Add(value);
+                space.Children.Insert(0, value);
             }
+        }
+
+        /// <summary>Shows a launcher panel in place of the document space, or the document space again (null).</summary>
+        internal void SetLauncherContent(UIElement element)
+        {
+            if (launcherContent != null)
+                space.Children.Remove(launcherContent);
+            launcherContent = element;
+            if (element != null)
+                space.Children.Add(element);
+            if (documentSpace != null)
+                documentSpace.Visibility = element == null ? Visibility.Visible : Visibility.Collapsed;
         }
 
         public Size GetDocumentSpaceSize()
@@ -180,7 +193,9 @@ namespace Talretec.Controls
         }
 
         private DockPanel content;
+        private Grid space = new Grid();
         private UIElement documentSpace;
+        private UIElement launcherContent;
     }
 
     /// <summary>The launcher of a frame window: shows a panel of the UX layout over the document space.</summary>
@@ -191,8 +206,6 @@ namespace Talretec.Controls
             this.frame = frame;
         }
 
-        public Widget Panel { get; private set; }
-
         public void Show(string panelId, bool isShow)
         {
             if (!isShow)
@@ -201,22 +214,25 @@ namespace Talretec.Controls
                 return;
             }
             List<Widget> panels = frame.Engine.FrameManager.UxXmlLoader.Build(frame.Engine, "Launcher");
-            Panel = panels.Find(p => p.Id == panelId);
+            panel = panels.Find(p => p.Id == panelId);
+            frame.SetLauncherContent(panel == null ? null : panel.GetNativeImpl());
             Update(-1);
         }
 
         public void Close()
         {
-            Panel = null;
+            panel = null;
+            frame.SetLauncherContent(null);
         }
 
         public void Update(int flag)
         {
-            if (Panel != null)
-                Panel.Update(flag);
+            if (panel != null)
+                panel.Update(flag);
         }
 
         private FrameWindow frame;
+        private Widget panel;
     }
 
     public class FrameSite

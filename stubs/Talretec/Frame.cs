@@ -91,10 +91,7 @@ namespace Talretec.Controls.Views
     {
         public WorkspaceItem(Engine engine)
         {
-            Engine = engine;
         }
-
-        public Engine Engine { get; private set; }
     }
 }
 
@@ -157,12 +154,8 @@ namespace Talretec.Office.Dlg
     {
         public ParameterSetDlg(Engine engine, string xmlName)
         {
-            Engine = engine;
-            XmlName = xmlName;
         }
 
-        public Engine Engine { get; private set; }
-        public string XmlName { get; private set; }
         public TalretecParameterSet Set { get; set; }
         public bool IsDisposed { get; private set; }
         public bool IsModeless { get; set; }
