@@ -129,6 +129,7 @@ namespace Talretec.Controls
             Engine = engine;
             Widgets = engine.FrameManager.UxXmlLoader.Build(engine, "Frame");
             Launcher = new Launcher(this);
+            WorkspaceItems = engine.FrameManager.UxXmlLoader.BuildWorkspaces();
 
             Window = new Window();
             Window.Title = engine.PathManager.AppName;
@@ -151,6 +152,7 @@ namespace Talretec.Controls
         public Dispatcher Dispatcher { get { return Window.Dispatcher; } }
         public Launcher Launcher { get; private set; }
         public List<Widget> Widgets { get; private set; }
+        public List<Talretec.Controls.Views.WorkspaceItem> WorkspaceItems { get; private set; }
 
         /// <summary>The element that fills the window below the ribbon: the document view.</summary>
         public UIElement DocumentSpace
@@ -198,7 +200,7 @@ namespace Talretec.Controls
         private UIElement launcherContent;
     }
 
-    /// <summary>The launcher of a frame window: shows a panel of the UX layout over the document space.</summary>
+    /// <summary>The launcher of a frame window: shows a panel of the UX layout in place of the document space.</summary>
     public class Launcher
     {
         public Launcher(FrameWindow frame)
