@@ -1,9 +1,16 @@
+using System.IO;
+using System.Threading;
+using System.Windows;
 using System.Windows.Media;
+using Microsoft.Win32;
 using HpdfAppModule;
 using Hpdf.Define;
+using Hpdf.Dialogs;
 using Hpdf.View;
 using Talretec.Controls;
+using Talretec.Controls.Manager;
 using Talretec.Static;
+using TalretecParameterSetModule;
 
 namespace Hpdf
 {
@@ -20,6 +27,34 @@ namespace Hpdf
         public HpdfDocumentProxy DocumentProxy
         {
             get { return frameProxy.DocumentProxy; }
+        }
+
+        public HpdfMarkerProxy MarkerProxy
+        {
+            get { return frameProxy.MarkerProxy; }
+        }
+
+        public HpdfThumbnailView ThumbnailView
+        {
+            get { return MainViewLayout.ThumbnailView; }
+        }
+
+        /// <summary>The dialog that shows the progress of the engine's current work.</summary>
+        public IHpdfProgressDialog ProgressDialogSite { get; set; }
+
+        /// <summary>Held by the background work on the engine: one at a time.</summary>
+        public AutoResetEvent ProxyLocker { get; private set; } = new AutoResetEvent(true);
+
+        /// <summary>True while background work runs on the engine; when it ends the engine is free again.</summary>
+        public bool IsWorkerRunning
+        {
+            get { return isWorkerRunning; }
+            set
+            {
+                isWorkerRunning = value;
+                if (!value)
+                    ProxyLocker.Set();
+            }
         }
 
         public Color ViewBackgroundColor
@@ -94,8 +129,85 @@ namespace Hpdf
             if (FrameWindow.Launcher != null)
                 FrameWindow.Launcher.Close();
 
+            HpdfApp.RecentManager.AddRecentFileList(new RecentFileData(path, HpdfApp.PathManager.AppName, false));
             frameProxy.GoToWhatNumber(1, (int)PDV_GOTO.kPageNumber);
             Update(-1);
+        }
+
+        /// <summary>
+        /// 파일 열기 대화상자에서 고른 PDF 문서를 연다.
+        /// </summary>
+        public bool ShowOpenFileDialog()
+        {
+            OpenFileDialog dlg = new OpenFileDialog();
+            dlg.Filter = HpdfApp.StringManager.GetString("IDS_PdfFileFilter");
+            if (dlg.ShowDialog(FrameWindow.Window) != true)
+                return false;
+
+            OpenDocument(dlg.FileName);
+            return DocumentProxy.IsOpened();
+        }
+
+        /// <summary>
+        /// 다른 이름으로 저장 대화상자에서 고른 경로에 문서를 저장한다.
+        /// </summary>
+        public bool ShowSaveAsFileDialog(bool checkFileExist)
+        {
+            SaveFileDialog dlg = new SaveFileDialog();
+            dlg.Filter = HpdfApp.StringManager.GetString("IDS_PdfFileFilter");
+            dlg.FileName = Path.GetFileName(DocumentProxy.GetFilePath());
+            dlg.OverwritePrompt = checkFileExist;
+            if (dlg.ShowDialog(FrameWindow.Window) != true)
+                return false;
+
+            return SaveAs(dlg.FileName);
+        }
+
+        public bool Save()
+        {
+            if (!DocumentProxy.Save())
+            {
+                HpdfApp.Framework.WarningMessage(string.Format(HpdfApp.StringManager.GetString("IDS_MSG_FileSaveFail"), DocumentProxy.GetFilePath()));
+                return false;
+            }
+            Update(-1);
+            return true;
+        }
+
+        public bool SaveAs(string path)
+        {
+            if (!DocumentProxy.SaveAs(path))
+            {
+                HpdfApp.Framework.WarningMessage(string.Format(HpdfApp.StringManager.GetString("IDS_MSG_FileSaveFail"), path));
+                return false;
+            }
+            HpdfApp.RecentManager.AddRecentFileList(new RecentFileData(path, HpdfApp.PathManager.AppName, false));
+            Update(-1);
+            return true;
+        }
+
+        /// <summary>
+        /// 문서를 닫는다. 고친 문서는 먼저 저장할지 묻고, 사용자가 취소하면 false.
+        /// </summary>
+        public bool CloseDocument()
+        {
+            if (!DocumentProxy.IsOpened())
+                return false;
+
+            if (DocumentProxy.GetDocStatus() != HPDF_DOC_STATUS.HPDF_STATUS_NORMAL)
+            {
+                MessageBoxResult answer = MessageBox.Show(FrameWindow.Window, string.Format(HpdfApp.StringManager.GetString("IDS_MSG_SaveChanges"), Path.GetFileName(DocumentProxy.GetFilePath())),
+                    HpdfApp.PathManager.AppName, MessageBoxButton.YesNoCancel, MessageBoxImage.Question);
+                if (answer == MessageBoxResult.Cancel)
+                    return false;
+                if (answer == MessageBoxResult.Yes && !(DocumentProxy.GetDocStatus() == HPDF_DOC_STATUS.HPDF_STATUS_NEW ? ShowSaveAsFileDialog(true) : Save()))
+                    return false;
+            }
+
+            ExecuteAction((int)HpdfActionID.HPDFAID_FILE_CLOSE);
+            PdfSecureConfigSet = null;
+            Update(-1);
+            return true;
         }
 
         public TalretecAction CreateAction(int actionId)
@@ -117,6 +229,11 @@ namespace Hpdf
         {
             frameProxy.GoToWhatNumber(number, gotoKind);
             Update(8);
+        }
+
+        public void Update()
+        {
+            Update(-1);
         }
 
         /// <summary>
@@ -146,7 +263,13 @@ namespace Hpdf
         #endregion
 
         #region Fields
+        /// <summary>
+        /// 문서 보안 설정 대화상자가 마지막으로 쓴 설정 (ref 로 넘겨지므로 필드).
+        /// </summary>
+        public TalretecParameterSet PdfSecureConfigSet;
+
         private HpdfFrameProxy frameProxy;
+        private bool isWorkerRunning;
         private int pendingUpdateFlag = 0;
         #endregion
     }

@@ -33,6 +33,11 @@ namespace Hpdf.Actor
             return result;
         }
 
+        protected override void OnUpdateEngineSet(TalretecParameterSet engineSet)
+        {
+            GetLastSetting(ref engineSet);
+        }
+
         private bool GetLastSetting(ref TalretecParameterSet set)
         {
             if (HpdfSaveProtectedConfigDlg.Config == null)
@@ -151,7 +156,7 @@ namespace Hpdf.Actor
             catch (Exception)
             {
                 //'%1' 파일에서 액세스가 거부되었습니다.
-                string msg = string.Format(HpdfApp.StringManager.GetFormatString("IDS_TALRETEC_BASE_ERROR_ACCESS_DENIED1"));
+                string msg = string.Format(HpdfApp.StringManager.GetFormatString("IDS_TALRETEC_BASE_ERROR_ACCESS_DENIED1"), Frame.DocumentProxy.GetFilePath());
                 HpdfApp.Framework.WarningMessage(msg);
             }
             return result;

@@ -29,6 +29,11 @@ namespace HpdfAppModule
             return drmManager;
         }
 
+        public HpdfPrinterManagerProxy GetPrinterManager()
+        {
+            return printerManager;
+        }
+
         /// <summary>Asks the licence server; it is not reachable, so the product is never certified.</summary>
         public bool CheckCertification(ref bool isNetffice, ref bool isNetfficeExpired, ref bool isNetfficeInRenewal, ref bool isNetfficeDueToExpire)
         {
@@ -58,6 +63,67 @@ namespace HpdfAppModule
         private IOfficeFrameworkSiteCli site;
         private bool licenseValid;
         private HpdfDrmManagerProxy drmManager = new HpdfDrmManagerProxy();
+        private HpdfPrinterManagerProxy printerManager = new HpdfPrinterManagerProxy();
+    }
+
+    /// <summary>The printers the engine knows, one proxy each, kept by name.</summary>
+    public class HpdfPrinterManagerProxy
+    {
+        public HpdfPrinterProxy FindPrinter(string name)
+        {
+            if (string.IsNullOrEmpty(name))
+                return null;
+            HpdfPrinterProxy printer;
+            if (!printers.TryGetValue(name, out printer))
+                printers.Add(name, printer = new HpdfPrinterProxy());
+            return printer;
+        }
+
+        private Dictionary<string, HpdfPrinterProxy> printers = new Dictionary<string, HpdfPrinterProxy>();
+    }
+
+    /// <summary>A printer is a device: this stand-in drives none. It keeps the orientation set on it
+    /// and has an A4 sheet (sizes in 0.1 mm).</summary>
+    public class HpdfPrinterProxy
+    {
+        private const int kPaperWidth = 2100, kPaperHeight = 2970;
+
+        public int GetStatus()
+        {
+            return 0;
+        }
+
+        public void SetLandscape(bool isLandscape)
+        {
+            landscape = isLandscape;
+        }
+
+        public bool IsLandscape()
+        {
+            return landscape;
+        }
+
+        public int GetCurPaperWidth()
+        {
+            return landscape ? kPaperHeight : kPaperWidth;
+        }
+
+        public int GetCurPaperHeight()
+        {
+            return landscape ? kPaperWidth : kPaperHeight;
+        }
+
+        public int GetMaxCopies()
+        {
+            return 999;
+        }
+
+        /// <summary>The driver's own settings dialog belongs to the device; there is none to show.</summary>
+        public void DoPrinterPropertyDlg(System.IntPtr hwnd)
+        {
+        }
+
+        private bool landscape;
     }
 
     /// <summary>No DRM module is installed: nothing restricts an action beyond the document itself.</summary>
@@ -82,8 +148,13 @@ namespace HpdfAppModule
         }
     }
 
+    /// <summary>The features of the installed edition: this build is the full edition.</summary>
     public class HpdfProductProfileManagerProxy
     {
+        public bool NeedPdfToOffice()
+        {
+            return true;
+        }
     }
 
     /// <summary>The engine's action registry: which actions take a parameter set, and which one.</summary>
@@ -96,7 +167,7 @@ namespace HpdfAppModule
 
         public bool HasParam(int actionId)
         {
-            return GetSetId(actionId) > 0;
+            return setIds.ContainsKey(actionId);
         }
 
         public int GetSetId(int actionId)
@@ -110,6 +181,8 @@ namespace HpdfAppModule
         private Dictionary<int, int> setIds = new Dictionary<int, int>
         {
             { 53508, 16399 },   // security settings
+            { 53509, 0 },       // document password (document set)
+            { 53510, 0 },       // document information (document set)
             { 53511, 3 },       // print
             { 53763, 5 },       // find
             { 54028, 4 },       // zoom

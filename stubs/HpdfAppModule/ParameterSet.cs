@@ -1,10 +1,12 @@
 // Stand-in for the native parameter-set module (TalretecParameterSetModule) and the engine action
 // wrapper (Talretec.Controls.TalretecAction): plain managed objects that keep the values set on them.
 using System;
+using System.Collections.Generic;
 using HpdfAppModule;
 
 namespace TalretecParameterSetModule
 {
+    /// <summary>A set of items keyed by item id; an item is a value or a nested set.</summary>
     public class TalretecParameterSet : IDisposable
     {
         public TalretecParameterSet(int setId)
@@ -14,9 +16,128 @@ namespace TalretecParameterSetModule
 
         public int SetId { get; private set; }
 
+        public bool ItemExist(int itemId)
+        {
+            return items.ContainsKey(itemId);
+        }
+
+        public void SetInt(int itemId, int type, int value)
+        {
+            items[itemId] = value;
+        }
+
+        public void SetUInt(int itemId, int type, uint value)
+        {
+            items[itemId] = value;
+        }
+
+        public void SetString(int itemId, string value)
+        {
+            items[itemId] = value;
+        }
+
+        public void SetItemSet(int itemId, TalretecParameterSet set)
+        {
+            items[itemId] = set;
+        }
+
+        /// <summary>The item as a number; 0 when it is missing or not a number.</summary>
+        public int GetInt(int itemId)
+        {
+            object value;
+            if (!items.TryGetValue(itemId, out value))
+                return 0;
+            return value is uint ? unchecked((int)(uint)value) : value is int ? (int)value : 0;
+        }
+
+        public uint GetUInt(int itemId)
+        {
+            return unchecked((uint)GetInt(itemId));
+        }
+
+        public string GetString(int itemId)
+        {
+            object value;
+            return items.TryGetValue(itemId, out value) ? value as string : null;
+        }
+
+        public TalretecParameterSet GetItemSet(int itemId)
+        {
+            object value;
+            return items.TryGetValue(itemId, out value) ? value as TalretecParameterSet : null;
+        }
+
+        /// <summary>Copies every item of this set into the target set.</summary>
+        public void Clone(TalretecParameterSet target)
+        {
+            foreach (KeyValuePair<int, object> item in items)
+                target.items[item.Key] = item.Value;
+        }
+
         public void Dispose()
         {
         }
+
+        private Dictionary<int, object> items = new Dictionary<int, object>();
+    }
+
+    public enum ASC_TYPE
+    {
+        INT32 = 5,
+        UINT32 = 6,
+    }
+
+    /// <summary>Item ids of the engine's sets. The PDF security items are those of the security set.</summary>
+    public enum ASCPROPERTY_ID
+    {
+        PDF_INPUT_PASSWORD = 514,
+        PDF_USER_PASSWORD = 516,
+        PDF_OWNER_PASSWORD = 518,
+        PDF_AUTHENTICATION_MODE = 519,
+        PDF_PERMISSIONS = 520,
+        PDF_ENCRYPTION_ALGORITHM = 525,
+
+        PRINTINFO = 0x2000,
+        PRINTERNAME,
+        PRINT_PAGE_RANGE_MODE,
+        PRINT_CUSTOM_RANGE,
+        PRINT_ANNOTATION,
+        PRINT_HIGH_QUALITY,
+        PRINT_FIT_PAPER,
+        PRINT_COPIES,
+        PRINT_FILE,
+        PRINT_COLLATE,
+        PRINT_REVERSE,
+        PRINT_MODE,
+        PRINT_FORM_RANGE_MODE,
+        PrINT_PRERANGE,
+        PAPER_LANDSCAPE_FOR_PRINTPREVIEW,
+        PAPER_WIDTH_FOR_PRINTPREVIEW,
+        PAPER_HEIGHT_FOR_PRINTPREVIEW,
+    }
+
+    /// <summary>Set and item ids of the framework's dialogs.</summary>
+    public enum ASCPropertyDialog
+    {
+        PDF_SECURITY_CONFIGURE_DLG_BASIC_SET = 16399,
+
+        PRINT_DLG_UINT32_RANGE = 0x3000,
+        PRINT_DLG_STRING_RANGE,
+        PRINT_DLG_UINT32_ANNOTATION,
+        PRINT_DLG_UINT32_SMOOTH_PRINT,
+        PRINT_DLG_UINT32_FIT_TO_PAPER,
+        PRINT_DLG_UINT32_COPIES,
+        PRINT_DLG_UINT32_PRINT_TO_FILE,
+        PRINT_DLG_UINT32_COLLATE,
+        PRINT_DLG_UINT32_REVERSE,
+        PRINT_DLG_UINT32_MODE,
+        PRINT_DLG_UINT32_FORM_RANGE_MODE,
+        PrINT_DLG_STRING_FORM_RANGE_PRINT,
+    }
+
+    public enum ASCPropertyPrintPreview
+    {
+        PRINT_PREVIEW_INT32_ROWS = 0x3100,
     }
 }
 
@@ -38,9 +159,10 @@ namespace Talretec.Controls
             return HpdfActionManager.GetInstance().GetSetId(actionId);
         }
 
+        /// <summary>Fills the set with the action's current values.</summary>
         public bool GetDefault(TalretecParameterSet set)
         {
-            return set == null || set.SetId == GetSetId();
+            return frame.GetDefault(actionId, set);
         }
 
         public bool Execute(TalretecParameterSet set)
@@ -66,3 +188,11 @@ namespace Talretec.Frame
     }
 }
 namespace TalretecOfficeModule { internal class Placeholder { } }
+namespace TalretecUIModule { internal class Placeholder { } }
+namespace TalretecBaseModule { internal class Placeholder { } }
+namespace HnframeModule { internal class Placeholder { } }
+namespace HnmsgModule { internal class Placeholder { } }
+namespace HnmarkModule { internal class Placeholder { } }
+namespace Hncnfw { internal class Placeholder { } }
+namespace HncnfwModule { internal class Placeholder { } }
+namespace HncmsgModule { internal class Placeholder { } }

@@ -18,8 +18,8 @@ namespace Talretec.Controls
             PathManager = new PathManager(productName, versionName, appName);
             StringManager = new StringManager(PathManager);
             ImageManager = new ImageManager(this);
-            SkinManager = new SkinManager();
-            RecentManager = new OfficeRecentManager();
+            SkinManager = new SkinManager(this);
+            RecentManager = new OfficeRecentManager(PathManager);
             ActorManager = new ActorManager(this);
             UpdaterManager = new UpdaterManager(this);
             LogManager = new LogManager(PathManager);
@@ -66,14 +66,16 @@ namespace Talretec.Controls
 
     public class RunEventArgs : EventArgs
     {
-        public RunEventArgs(Command command, object sender)
+        public RunEventArgs(Engine engine, Command command, Widget sender)
         {
+            Engine = engine;
             Command = command;
             Sender = sender;
         }
 
+        public Engine Engine { get; private set; }
         public Command Command { get; private set; }
-        public object Sender { get; private set; }
+        public Widget Sender { get; private set; }
     }
 
     public interface IActor : IDisposable
@@ -119,6 +121,8 @@ namespace Talretec.Controls
     public enum ContainerType
     {
         kMainControl,
+        TextBox,
+        Image,
     }
 
     /// <summary>One top-level window: the widgets built from the UX layout, the launcher and the document space.</summary>
@@ -200,48 +204,22 @@ namespace Talretec.Controls
         private UIElement launcherContent;
     }
 
-    /// <summary>The launcher of a frame window: shows a panel of the UX layout in place of the document space.</summary>
-    public class Launcher
-    {
-        public Launcher(FrameWindow frame)
-        {
-            this.frame = frame;
-        }
-
-        public void Show(string panelId, bool isShow)
-        {
-            if (!isShow)
-            {
-                Close();
-                return;
-            }
-            List<Widget> panels = frame.Engine.FrameManager.UxXmlLoader.Build(frame.Engine, "Launcher");
-            panel = panels.Find(p => p.Id == panelId);
-            frame.SetLauncherContent(panel == null ? null : panel.GetNativeImpl());
-            Update(-1);
-        }
-
-        public void Close()
-        {
-            panel = null;
-            frame.SetLauncherContent(null);
-        }
-
-        public void Update(int flag)
-        {
-            if (panel != null)
-                panel.Update(flag);
-        }
-
-        private FrameWindow frame;
-        private Widget panel;
-    }
-
     public class FrameSite
     {
         public FrameSite(Engine engine)
         {
             this.engine = engine;
+        }
+
+        public FrameWindow CurrentFrame
+        {
+            get { return engine.FrameManager == null ? null : engine.FrameManager.CurrentFrame; }
+        }
+
+        /// <summary>The launcher lists the recent files of this program only.</summary>
+        public bool UseOtherAppRecentFileList
+        {
+            get { return false; }
         }
 
         /// <summary>Builds the first widget of a view layout file from the resource folder.</summary>
@@ -270,16 +248,6 @@ namespace Talretec.Controls
         {
             return rect.IsEmpty || rect.Width == 0 ? SystemParameters.WorkArea : rect;
         }
-    }
-
-    public class OfficeRecentManager : RecentManager
-    {
-        public bool GetLauncherDontShowAgain(string appName)
-        {
-            return launcherDontShowAgain.Contains(appName);
-        }
-
-        private HashSet<string> launcherDontShowAgain = new HashSet<string>();
     }
 
     public class LogManager

@@ -143,47 +143,6 @@ namespace Talretec.Office.Util
 
 namespace Talretec.Office.Dlg
 {
-    public interface IParameterSetConverter
-    {
-        TalretecParameterSet ToDlgSet(TalretecParameterSet engineSet);
-        TalretecParameterSet ToEngineSet(TalretecParameterSet dlgSet);
-    }
-
-    /// <summary>A dialog over a parameter set; ShowDialog answers as a user who presses OK.</summary>
-    public class ParameterSetDlg
-    {
-        public ParameterSetDlg(Engine engine, string xmlName)
-        {
-        }
-
-        public TalretecParameterSet Set { get; set; }
-        public bool IsDisposed { get; private set; }
-        public bool IsModeless { get; set; }
-        public bool IsVisible { get; private set; }
-
-        public void Show()
-        {
-            IsVisible = true;
-        }
-
-        public bool? ShowDialog()
-        {
-            IsVisible = true;
-            IsVisible = false;
-            return true;
-        }
-
-        public void Close()
-        {
-            IsVisible = false;
-        }
-
-        public virtual void Dispose()
-        {
-            IsDisposed = true;
-        }
-    }
-
     /// <summary>Creates a dialog by its name: the ParameterSetDlg class of that name taking an Engine.</summary>
     public class DlgFactory
     {
@@ -213,4 +172,33 @@ namespace Talretec.Office.Controls { internal class Placeholder { } }
 namespace Talretec.Controls.Framework { internal class Placeholder { } }
 namespace Talretec.Controls.Server { internal class Placeholder { } }
 namespace Talretec.Controls.Dialogs { internal class Placeholder { } }
-namespace Talretec.Controls.ProgressDlg { internal class Placeholder { } }
+namespace Talretec.Controls.Actions { internal class Placeholder { } }
+namespace Talretec.Controls.Marker { internal class Placeholder { } }
+namespace Talretec.Controls.Messaging.Native { internal class Placeholder { } }
+namespace Talretec.Controls.Runtime { internal class Placeholder { } }
+namespace Talretec.Controls.Utilities { internal class Placeholder { } }
+namespace Talretec.Controls.Presentations.Xaml { internal class Placeholder { } }
+namespace Talretec.Controls.Widgets.PropertyEditor { internal class Placeholder { } }
+namespace Talretec.Controls.Native.PropertyEditor { internal class Placeholder { } }
+namespace Talretec.Foundation.UI { internal class Placeholder { } }
+namespace Talretec.Hnml { internal class Placeholder { } }
+namespace Talretec.Office.IO.Marker { internal class Placeholder { } }
+namespace Talretec.QuickHelp { internal class Placeholder { } }
+namespace Talretec.Frame.Logger { internal class Placeholder { } }
+namespace Talretec.Controls.Manager
+{
+    /// <summary>Tool-tip help: no tips are shown by this stand-in.</summary>
+    public class TipManager { }
+    public class TIPMessage { }
+}
+namespace Talretec.Controls.ProgressDlg
+{
+    /// <summary>Work that the framework's progress dialog runs.</summary>
+    public interface IProgressEngineSite
+    {
+        bool IsSupportCancel();
+        void Cancel();
+        IntPtr Run();
+        void Complete(IntPtr param);
+    }
+}

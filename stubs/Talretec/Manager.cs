@@ -51,7 +51,12 @@ namespace Talretec.Controls.Manager
             this.engine = engine;
         }
 
-        public bool Run(string commandName, object sender)
+        public bool Run(string commandName)
+        {
+            return Run(commandName, null);
+        }
+
+        public bool Run(string commandName, Widget sender)
         {
             Command command = engine.CommandManager.GetCommand(commandName);
             if (command == null)
@@ -70,7 +75,7 @@ namespace Talretec.Controls.Manager
                 actor = (IActor)Activator.CreateInstance(type, true);
                 actors.Add(commandName, actor);
             }
-            return actor.Run(new RunEventArgs(command, sender));
+            return actor.Run(new RunEventArgs(engine, command, sender));
         }
 
         private Engine engine;
@@ -213,6 +218,12 @@ namespace Talretec.Controls.Manager
             return strings.TryGetValue(id, out text) ? text : id;
         }
 
+        /// <summary>Gets a message with numbered arguments %1, %2, … as a .NET format string ({0}, {1}, …).</summary>
+        public string GetFormatString(string id)
+        {
+            return System.Text.RegularExpressions.Regex.Replace(GetString(id), "%([1-9])", match => "{" + (match.Groups[1].Value[0] - '1') + "}");
+        }
+
         /// <summary>Gets a string; with removeMnemonic the access-key marker '&amp;' is taken out.</summary>
         public string GetString(string id, bool removeMnemonic)
         {
@@ -230,6 +241,7 @@ namespace Talretec.Controls.Manager
         public PathManager(string productName, string versionName, string appName)
         {
             AppName = appName;
+            AppDataDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), productName, versionName, appName);
         }
 
         public static string ExeDir
@@ -238,6 +250,15 @@ namespace Talretec.Controls.Manager
         }
 
         public string AppName { get; private set; }
+
+        /// <summary>The program's folder in the user's application data.</summary>
+        public string AppDataDir { get; private set; }
+
+        /// <summary>The folder of the shortcuts to recent files, with a trailing separator.</summary>
+        public string AppDataRecentDir
+        {
+            get { return Path.Combine(AppDataDir, "Recent") + Path.DirectorySeparatorChar; }
+        }
 
         public string ResourceDir
         {
@@ -273,18 +294,28 @@ namespace Talretec.Controls.Manager
             return Image.CreateNullImage(engine, 16, 16);
         }
 
+        public Image GetImage(string name)
+        {
+            return GetImage(name, ImageCategory.Original);
+        }
+
         private Engine engine;
     }
 
-    public class SkinManager { }
-
-    public class RecentManager
+    /// <summary>No skin art is shipped: every image is blank.</summary>
+    public class SkinManager
     {
-        /// <summary>No window position is kept between runs.</summary>
-        public static bool GetFramePositionInfo(string appName, string versionName, ref Point location, ref Size size)
+        public SkinManager(Engine engine)
         {
-            return false;
+            this.engine = engine;
         }
+
+        public Image GetImage(string name)
+        {
+            return engine.ImageManager.GetImage(name);
+        }
+
+        private Engine engine;
     }
 
     /// <summary>Maps context-menu indexes to the menus of the UX layout and opens them.</summary>

@@ -18,8 +18,31 @@ namespace Talretec.Controls.Widgets
         public Engine Engine { get; private set; }
         public string Id { get; private set; }
         public string Command { get; private set; }
-        public string Caption { get; private set; }
         public List<Widget> Children { get; private set; }
+        public Command CommandRef { get { return string.IsNullOrEmpty(Command) ? null : Engine.CommandManager.GetCommand(Command); } }
+
+        /// <summary>The text shown on the widget (a string id of the layout is looked up in the string table).</summary>
+        public string Caption
+        {
+            get { return caption; }
+            set
+            {
+                caption = value;
+                if (native is System.Windows.Controls.ContentControl)
+                    ((System.Windows.Controls.ContentControl)native).Content = value;
+            }
+        }
+
+        public AttrType.Visibility Visibility
+        {
+            get { return visibility; }
+            set
+            {
+                visibility = value;
+                if (native != null)
+                    native.Visibility = value == AttrType.Visibility.Visible ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
+            }
+        }
 
         public bool IsEnabled
         {
@@ -32,18 +55,20 @@ namespace Talretec.Controls.Widgets
             }
         }
 
-        /// <summary>Creates the widget an element of a layout file names: Button, Edit, List or Panel.</summary>
+        /// <summary>Creates the widget an element of a layout file names: a framework widget, or a widget class of the program.</summary>
         internal static Widget Create(Engine engine, XElement element)
         {
             Type type = Type.GetType("Talretec.Controls.Widgets." + element.Name.LocalName)
                 ?? Type.GetType("Talretec.Controls.Panels." + element.Name.LocalName);
+            foreach (System.Reflection.Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+                type = type ?? (assembly.IsDynamic ? null : TypeFinder.Find(assembly, element.Name.LocalName, typeof(Widget)));
             if (type == null)
                 return null;
             Widget widget = (Widget)Activator.CreateInstance(type);
             widget.Engine = engine;
             widget.Id = (string)element.Attribute("id");
             widget.Command = (string)element.Attribute("command");
-            widget.Caption = engine.StringManager.GetString((string)element.Attribute("caption") ?? string.Empty, true);
+            widget.caption = engine.StringManager.GetString((string)element.Attribute("caption") ?? string.Empty, true);
             widget.IsEnabled = true;
             widget.Children = new List<Widget>();
             widget.Load(element);
@@ -58,6 +83,11 @@ namespace Talretec.Controls.Widgets
 
         protected virtual void Load(XElement element)
         {
+        }
+
+        public Widget Find(string id)
+        {
+            return Find(id, true);
         }
 
         public Widget Find(string id, bool recursive)
@@ -79,6 +109,7 @@ namespace Talretec.Controls.Widgets
             {
                 native = CreateNativeImpl();
                 native.IsEnabled = isEnabled;
+                Visibility = visibility;
             }
             return native;
         }
@@ -88,11 +119,16 @@ namespace Talretec.Controls.Widgets
             return new System.Windows.Controls.Label() { Content = Caption };
         }
 
-        public void Update(int flag)
+        public virtual void Update(int flag)
         {
             Engine.UpdaterManager.Update(this, flag);
             foreach (Widget child in Children)
                 child.Update(flag);
+        }
+
+        public void Focus()
+        {
+            GetNativeImpl().Focus();
         }
 
         public void Dispose()
@@ -102,18 +138,249 @@ namespace Talretec.Controls.Widgets
             native = null;
         }
 
+        /// <summary>Raises Commanding: the user acted on the widget.</summary>
+        protected void OnCommanding()
+        {
+            if (Commanding != null)
+                Commanding(this, EventArgs.Empty);
+        }
+
+        public event EventHandler Commanding;
+
         private FrameworkElement native;
         private bool isEnabled;
+        private string caption;
+        private AttrType.Visibility visibility;
     }
 
-    /// <summary>A command button: a click runs the actor of its command.</summary>
+    /// <summary>A command button: a click raises Commanding and runs the actor of its command.</summary>
     public class Button : Widget
+    {
+        public Image Image { get; set; }
+        public string ToolTip { get; set; }
+        public bool BorderVisibility { get; set; }
+        public ContainerType ContainerType { get; set; }
+        public int FontSize { get; set; }
+        public bool IsChecked { get; set; }
+
+        protected override FrameworkElement CreateNativeImpl()
+        {
+            ButtonImpl button = new ButtonImpl() { Content = Caption, ToolTip = ToolTip };
+            button.Click += delegate
+            {
+                OnCommanding();
+                if (!string.IsNullOrEmpty(Command))
+                    Engine.ActorManager.Run(Command, this);
+            };
+            return button;
+        }
+    }
+
+    /// <summary>A button of a dialog's button row (OK, Cancel).</summary>
+    public class DialogButton : Button
+    {
+    }
+
+    public class Label : Widget
+    {
+    }
+
+    public class Separator : Widget
     {
         protected override FrameworkElement CreateNativeImpl()
         {
-            ButtonImpl button = new ButtonImpl() { Content = Caption };
-            button.Click += delegate { Engine.ActorManager.Run(Command, this); };
-            return button;
+            return new System.Windows.Controls.Separator();
+        }
+    }
+
+    /// <summary>A password entry; each change of the text raises Commanding.</summary>
+    public class Password : Widget
+    {
+        public string Text
+        {
+            get { return text; }
+            set
+            {
+                text = value ?? string.Empty;
+                if (box != null && box.Password != text)
+                    box.Password = text;
+            }
+        }
+
+        protected override FrameworkElement CreateNativeImpl()
+        {
+            box = new System.Windows.Controls.PasswordBox() { Password = Text };
+            box.PasswordChanged += delegate
+            {
+                text = box.Password;
+                OnCommanding();
+            };
+            return box;
+        }
+
+        private System.Windows.Controls.PasswordBox box;
+        private string text = string.Empty;
+    }
+
+    public interface ICheckable
+    {
+        bool IsChecked { get; set; }
+        bool IsEnabled { get; set; }
+        event EventHandler Commanding;
+    }
+
+    public interface ISelectEditable
+    {
+        int SelectedIndex { get; set; }
+        DataSource ItemsSource { get; }
+        bool IsEnabled { get; set; }
+        Data GetItemAt(int index);
+    }
+
+    /// <summary>A check box; a click raises Commanding.</summary>
+    public class Check : Widget, ICheckable
+    {
+        public bool IsChecked
+        {
+            get { return isChecked; }
+            set
+            {
+                isChecked = value;
+                if (box != null)
+                    box.IsChecked = value;
+            }
+        }
+
+        protected override FrameworkElement CreateNativeImpl()
+        {
+            box = new System.Windows.Controls.CheckBox() { Content = Caption, IsChecked = isChecked };
+            box.Click += delegate
+            {
+                isChecked = box.IsChecked == true;
+                OnCommanding();
+                if (!string.IsNullOrEmpty(Command))
+                    Engine.ActorManager.Run(Command, this);
+            };
+            return box;
+        }
+
+        private System.Windows.Controls.CheckBox box;
+        private bool isChecked;
+    }
+
+    /// <summary>A drop-down list of the items its layout element holds (Item elements with caption and tag).</summary>
+    public class Combo : Widget, ISelectEditable
+    {
+        public DataSource ItemsSource { get; private set; }
+
+        public int SelectedIndex
+        {
+            get { return selectedIndex; }
+            set
+            {
+                selectedIndex = value;
+                if (box != null)
+                    box.SelectedIndex = value;
+            }
+        }
+
+        public Data GetItemAt(int index)
+        {
+            return ItemsSource.GetAt(index);
+        }
+
+        protected override void Load(XElement element)
+        {
+            ItemsSource = new DataSource();
+            foreach (XElement item in element.Elements("Item"))
+                ItemsSource.Add(new Data() { Caption = Engine.StringManager.GetString((string)item.Attribute("caption") ?? string.Empty), Tag = (string)item.Attribute("tag"), DataSourceIndex = ItemsSource.Count });
+        }
+
+        protected override FrameworkElement CreateNativeImpl()
+        {
+            box = new System.Windows.Controls.ComboBox() { DisplayMemberPath = "Caption", ItemsSource = ItemsSource, SelectedIndex = selectedIndex };
+            box.SelectionChanged += delegate
+            {
+                selectedIndex = box.SelectedIndex;
+                OnCommanding();
+            };
+            return box;
+        }
+
+        private System.Windows.Controls.ComboBox box;
+        private int selectedIndex = -1;
+    }
+
+    public class Progress : Widget
+    {
+        public int Cur
+        {
+            get { return cur; }
+            set
+            {
+                cur = value;
+                if (bar != null)
+                    bar.Value = value;
+            }
+        }
+
+        public int Max
+        {
+            get { return max; }
+            set
+            {
+                max = value;
+                if (bar != null)
+                    bar.Maximum = value;
+            }
+        }
+
+        public bool IsIndeterminate { get; set; }
+
+        protected override FrameworkElement CreateNativeImpl()
+        {
+            bar = new System.Windows.Controls.ProgressBar() { Maximum = max, Value = cur, IsIndeterminate = IsIndeterminate };
+            return bar;
+        }
+
+        private System.Windows.Controls.ProgressBar bar;
+        private int cur;
+        private int max = 100;
+    }
+
+    /// <summary>A read-only rich text box.</summary>
+    public class RichEdit : Widget
+    {
+        public System.Windows.Documents.FlowDocument Document
+        {
+            get { return ((System.Windows.Controls.RichTextBox)GetNativeImpl()).Document; }
+        }
+
+        public double FontSize { get { return box().FontSize; } set { box().FontSize = value; } }
+        public Thickness Margin { get { return box().Margin; } set { box().Margin = value; } }
+        public double MinWidth { get { return box().MinWidth; } set { box().MinWidth = value; } }
+        public double Width { get { return box().Width; } set { box().Width = value; } }
+        public bool IsDocumentEnabled { get { return box().IsDocumentEnabled; } set { box().IsDocumentEnabled = value; } }
+
+        public bool BorderVisibility
+        {
+            get { return box().BorderThickness.Left > 0; }
+            set { box().BorderThickness = new Thickness(value ? 1 : 0); }
+        }
+
+        public void SetContextMenu(System.Windows.Controls.ContextMenu menu)
+        {
+            box().ContextMenu = menu;
+        }
+
+        protected override FrameworkElement CreateNativeImpl()
+        {
+            return new System.Windows.Controls.RichTextBox() { IsReadOnly = true };
+        }
+
+        private System.Windows.Controls.RichTextBox box()
+        {
+            return (System.Windows.Controls.RichTextBox)GetNativeImpl();
         }
     }
 
@@ -135,7 +402,6 @@ namespace Talretec.Controls.Widgets
 
     public class List : Widget
     {
-        public event EventHandler Commanding;
         public event EventHandler ExecuteContextMenu;
 
         public bool IsFixColCount { get; private set; }
@@ -182,7 +448,7 @@ namespace Talretec.Controls.Widgets
                 foreach (object item in list.SelectedItems)
                     SelectedIndexes.Add(list.Items.IndexOf(item));
             };
-            list.MouseDoubleClick += delegate { if (Commanding != null) Commanding(this, EventArgs.Empty); };
+            list.MouseDoubleClick += delegate { OnCommanding(); };
             list.MouseRightButtonUp += delegate { if (ExecuteContextMenu != null) ExecuteContextMenu(this, EventArgs.Empty); };
             return list;
         }
@@ -191,6 +457,24 @@ namespace Talretec.Controls.Widgets
 
 namespace Talretec.Controls.Panels
 {
+    /// <summary>Lays its children out in a row or a column (attribute orientation="horizontal").</summary>
+    public class Linear : Panel
+    {
+        protected override void Load(XElement element)
+        {
+            horizontal = (string)element.Attribute("orientation") == "horizontal";
+        }
+
+        protected override FrameworkElement CreateNativeImpl()
+        {
+            System.Windows.Controls.StackPanel panel = (System.Windows.Controls.StackPanel)base.CreateNativeImpl();
+            panel.Orientation = horizontal ? System.Windows.Controls.Orientation.Horizontal : System.Windows.Controls.Orientation.Vertical;
+            return panel;
+        }
+
+        private bool horizontal;
+    }
+
     public class Panel : Widget
     {
         public Widget GetAt(int index)
@@ -221,6 +505,21 @@ namespace Talretec.Controls
         public ImageSource Source { get; private set; }
         public DispatcherOperation DispatcherOperation { get; set; }
         public bool IsValid { get; set; }
+        public int RefCount { get; set; }
+        public object Tag { get; set; }
+
+        /// <summary>An image of a GDI bitmap; the bitmap handle is released.</summary>
+        public static Image CreateFromHBitmap(Engine engine, IntPtr hBitmap)
+        {
+            try
+            {
+                return new Image(engine, System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions()));
+            }
+            finally
+            {
+                NativeMethods.DeleteObject(hBitmap);
+            }
+        }
 
         /// <summary>A transparent image of the given size.</summary>
         public static Image CreateNullImage(Engine engine, int width, int height)
@@ -235,8 +534,13 @@ namespace Talretec.Controls
             image.DispatcherOperation = null;
         }
 
+        /// <summary>Releases one holder's reference; the image is freed when no holder is left.</summary>
         public void Dispose()
         {
+            if (RefCount > 0)
+                RefCount--;
+            if (RefCount > 0)
+                return;
             Source = null;
             IsValid = false;
         }
@@ -245,6 +549,18 @@ namespace Talretec.Controls
     public class Data
     {
         public Image Image { get; set; }
+        public string Caption { get; set; }
+        public object Tag { get; set; }
+        public int DataSourceIndex { get; set; }
+    }
+
+    public static class AttrType
+    {
+        public enum Visibility
+        {
+            Visible,
+            Hidden,
+        }
     }
 
     public class DataSource : List<Data>

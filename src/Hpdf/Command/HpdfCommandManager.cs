@@ -31,7 +31,7 @@ namespace Hpdf.Actor
             Set("CloseDocument", 53512);
             Set("Exit", 53513);
             Set("DocPasswordDlg", 53509, 0, "HpdfDocPasswordDlg");
-            Set("PdfSecurityConfigDlg", 53508, 16399, "PdfSecurityConfigDlg");
+            Set("SaveProtectedConfigDlg", 53508, 16399, "HpdfSaveProtectedConfigDlg");
             Set("PrintSelectedDlg", 53511, 3, "PrintDlg_Hpdf");
 
             // View

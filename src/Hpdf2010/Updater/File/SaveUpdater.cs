@@ -15,17 +15,17 @@ namespace Hpdf.Updater
                 return;
             }
 
-            DocStatus pdfDocStatus = frame.DocumentProxy.GetDocStatus();
+            DocStatus pdfDocStatus = (DocStatus)frame.DocumentProxy.GetDocStatus();
             if (frame.DocumentProxy.IsOpened())
             {
                 if (pdfDocStatus == DocStatus.MODIFIED || pdfDocStatus == DocStatus.NEW)
-                    ((View)widget).IsEnabled = true;
+                    widget.IsEnabled = true;
                 else
-                    ((View)widget).IsEnabled = false;
+                    widget.IsEnabled = false;
             }
             else
             {
-                ((View)widget).IsEnabled = false;
+                widget.IsEnabled = false;
             }
         }
     }

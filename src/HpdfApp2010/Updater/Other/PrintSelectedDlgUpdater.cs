@@ -16,9 +16,9 @@ namespace Hpdf.Updater
             }
 
             if (frame.DocumentProxy.IsOpened() && frame.DocumentProxy.GetUserAccessPermission(0) == true)
-                ((View)widget).IsEnabled = true;
+                widget.IsEnabled = true;
             else
-                ((View)widget).IsEnabled = false;
+                widget.IsEnabled = false;
         }
     }
 }

@@ -53,7 +53,7 @@ namespace Hpdf.Actor
             {
                 int encAlgorithm = 0;
                 int permissions = 0;
-                int encMode = (int)AuthenticationMode.AMODE_OPEN;
+                int encMode = (int)AuthenticationModeType.TALRETEC_PDFSDK_AMT_USER;
 
                 string password = Frame.DocumentProxy.GetPassword();
 
@@ -70,7 +70,7 @@ namespace Hpdf.Actor
 
                     HpdfAppModule.PdfToPdfUtil.Close();
 
-                    if(encMode != (int)AuthenticationMode.AMODE_OPEN)
+                    if(encMode != (int)AuthenticationModeType.TALRETEC_PDFSDK_AMT_USER)
                     {
                         break;
                     }
@@ -100,7 +100,7 @@ namespace Hpdf.Actor
                     return false;
                 }
 
-                if(encMode != (int)AuthenticationMode.AMODE_OPEN)
+                if(encMode != (int)AuthenticationModeType.TALRETEC_PDFSDK_AMT_USER)
                 {
                     set.SetString((int)ASCPROPERTY_ID.PDF_INPUT_PASSWORD, password);
                     set.SetString((int)ASCPROPERTY_ID.PDF_OWNER_PASSWORD, string.Empty);

@@ -1,0 +1,378 @@
+// Stand-in for the Talretec UI framework: dialogs (Talretec.Controls.Views.Dialog,
+// Talretec.Office.Dlg). A dialog of the program shows the widgets of its layout file in a WPF
+// window; the framework's own dialogs are plain: they hold what the code sets, raise the events
+// it subscribes to, and ShowDialog answers as a user who presses OK.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Windows;
+using Talretec.Controls.Native;
+using Talretec.Controls.Widgets;
+using TalretecParameterSetModule;
+
+namespace Talretec.Controls.Views
+{
+    /// <summary>A dialog built from a layout file of the resource folder; IDC_Ok and IDC_Cancel close it.</summary>
+    public class Dialog : IDisposable
+    {
+        public Dialog(Engine engine, string xmlName)
+        {
+            Engine = engine;
+            widgets = Talretec.Frame.Loader.UxXmlLoader.BuildFile(engine, Path.Combine(engine.PathManager.ResourceDir, xmlName));
+            foreach (string id in new[] { "IDC_Ok", "IDC_Cancel" })
+            {
+                DialogButton button = Find(id) as DialogButton;
+                if (button != null)
+                    button.Commanding += id == "IDC_Ok" ? new EventHandler(delegate { OnOK(); }) : delegate { OnCancel(); };
+            }
+        }
+
+        public Engine Engine { get; private set; }
+        public string Caption { get; set; }
+        public CancelEventHandler Closing { get; set; }
+        public bool IsCacheable { get { return false; } }
+        public bool IsDisposed { get; private set; }
+        public bool IsModeless { get; set; }
+        public bool IsShow { get { return impl != null && impl.Window.IsVisible; } }
+
+        public Widget Find(string id)
+        {
+            return Find(id, true);
+        }
+
+        public Widget Find(string id, bool recursive)
+        {
+            foreach (Widget widget in widgets)
+            {
+                Widget found = widget.Id == id ? widget : recursive ? widget.Find(id, true) : null;
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        protected virtual void OnInitDialog() { }
+        protected virtual void OnLoaded() { }
+        protected virtual void OnClosed() { }
+
+        public virtual void Update(int flag) { }
+
+        protected virtual void OnOK()
+        {
+            result = true;
+            Close();
+        }
+
+        protected virtual void OnCancel()
+        {
+            result = false;
+            Close();
+        }
+
+        public virtual bool? ShowDialog()
+        {
+            result = false;
+            GetImpl().Window.ShowDialog();
+            return result;
+        }
+
+        public void Show()
+        {
+            GetImpl().Window.Show();
+        }
+
+        public void Hide()
+        {
+            if (impl != null)
+                impl.Window.Hide();
+        }
+
+        public void Focus()
+        {
+            if (impl != null)
+                impl.Window.Activate();
+        }
+
+        public void Close()
+        {
+            if (impl != null)
+                impl.Window.Close();
+        }
+
+        public virtual void Dispose()
+        {
+            Dispose(true);
+        }
+
+        protected virtual void Dispose(bool disposing)
+        {
+            foreach (Widget widget in widgets)
+                widget.Dispose();
+            IsDisposed = true;
+        }
+
+        /// <summary>The dialog's window, made when the dialog is shown: the widgets, initialised and updated.</summary>
+        private DialogImpl GetImpl()
+        {
+            if (impl != null)
+                return impl;
+
+            System.Windows.Controls.StackPanel content = new System.Windows.Controls.StackPanel() { Margin = new Thickness(12) };
+            foreach (Widget widget in widgets)
+                content.Children.Add(widget.GetNativeImpl());
+            OnInitDialog();
+            Update(-1);
+
+            impl = new DialogImpl(Caption, content);
+            impl.Window.Loaded += delegate { OnLoaded(); };
+            impl.Window.Closing += delegate (object sender, CancelEventArgs e) { if (Closing != null) Closing(sender, e); };
+            impl.Window.Closed += delegate
+            {
+                impl = null;
+                OnClosed();
+            };
+            return impl;
+        }
+
+        private List<Widget> widgets;
+        private DialogImpl impl;
+        private bool result;
+    }
+}
+
+namespace Talretec.Controls.Native
+{
+    /// <summary>The WPF window of a dialog.</summary>
+    public class DialogImpl
+    {
+        public DialogImpl(string caption, UIElement content)
+        {
+            Window = new Window() { Title = caption, Content = content, SizeToContent = SizeToContent.WidthAndHeight, ResizeMode = ResizeMode.NoResize };
+        }
+
+        public Window Window { get; private set; }
+    }
+}
+
+namespace Talretec.Office.Dlg
+{
+    using Talretec.Controls;
+    using Talretec.Controls.Views;
+
+    public interface IParameterSetConverter
+    {
+        TalretecParameterSet ToDlgSet(TalretecParameterSet engineSet);
+        TalretecParameterSet ToEngineSet(TalretecParameterSet dlgSet);
+    }
+
+    /// <summary>A dialog over a parameter set.</summary>
+    public class ParameterSetDlg : Dialog
+    {
+        public ParameterSetDlg(Engine engine, string xmlName)
+            : base(engine, xmlName)
+        {
+        }
+
+        public TalretecParameterSet Set { get; set; }
+    }
+
+    /// <summary>Maps items of a dialog set to items of an engine set (type 1: string, others: number).</summary>
+    public class ParameterSetConverter : IParameterSetConverter
+    {
+        /// <summary>Both: copied each way. toEngineSetOnly: the engine set alone holds the item, so it is
+        /// shown in the dialog and not written back.</summary>
+        public enum ConvertDir
+        {
+            Both,
+            toEngineSetOnly,
+        }
+
+        public ParameterSetConverter(int dlgSetId, int engineSetId)
+        {
+            this.dlgSetId = dlgSetId;
+            this.engineSetId = engineSetId;
+        }
+
+        public void Add(int dlgItem, int dlgType, int engineItem, int engineType, bool isOptional, ConvertDir dir)
+        {
+            maps.Add(new Map() { DlgItem = dlgItem, EngineItem = engineItem, Type = engineType, Dir = dir });
+        }
+
+        public TalretecParameterSet ToDlgSet(TalretecParameterSet engineSet)
+        {
+            TalretecParameterSet dlgSet = new TalretecParameterSet(dlgSetId);
+            foreach (Map map in maps)
+                Copy(engineSet, map.EngineItem, dlgSet, map.DlgItem, map.Type);
+            return dlgSet;
+        }
+
+        public TalretecParameterSet ToEngineSet(TalretecParameterSet dlgSet)
+        {
+            TalretecParameterSet engineSet = new TalretecParameterSet(engineSetId);
+            foreach (Map map in maps)
+            {
+                if (map.Dir == ConvertDir.Both)
+                    Copy(dlgSet, map.DlgItem, engineSet, map.EngineItem, map.Type);
+            }
+            return engineSet;
+        }
+
+        private static void Copy(TalretecParameterSet from, int fromItem, TalretecParameterSet to, int toItem, int type)
+        {
+            if (!from.ItemExist(fromItem))
+                return;
+            if (type == 1)
+                to.SetString(toItem, from.GetString(fromItem));
+            else
+                to.SetInt(toItem, type, from.GetInt(fromItem));
+        }
+
+        private class Map
+        {
+            public int DlgItem;
+            public int EngineItem;
+            public int Type;
+            public ConvertDir Dir;
+        }
+
+        private int dlgSetId;
+        private int engineSetId;
+        private List<Map> maps = new List<Map>();
+    }
+
+    /// <summary>The framework's document-information dialog: plain, it holds the set it is shown with.</summary>
+    public class DocInfoDlg_Hpdf : ParameterSetDlg
+    {
+        public DocInfoDlg_Hpdf(Engine engine)
+            : base(engine, "DocInfoDlg_Hpdf.xml")
+        {
+        }
+
+        public override bool? ShowDialog()
+        {
+            return true;
+        }
+    }
+
+    public enum PrinterStatusFlag
+    {
+        Ready = 0,
+    }
+
+    public enum PageRangeMode
+    {
+        PRM_All = 0,
+        PRM_CurrentPage = 1,
+        PRM_BasedOnNone = 2,
+    }
+
+    /// <summary>The framework's print dialog: plain. ShowDialog asks the program, through the dialog's
+    /// events, for what the dialog shows (printer state, pages, paper, preview), checks the page range
+    /// it holds, and answers as a user who presses OK when the range is valid.</summary>
+    public class PrintDlg_Hpdf : ParameterSetDlg
+    {
+        public enum PaperLandscapeType
+        {
+            portrait = 0,
+            landscape = 1,
+        }
+
+        public class ExecuteSettingEventArgs : RoutedEventArgs
+        {
+            public IntPtr dlgHwnd;
+        }
+
+        public class CheckPrintRangeEventArgs : RoutedEventArgs
+        {
+            public string Range;
+            public int TotalPageCount;
+            public bool Result;
+        }
+
+        public class GetMaxCopiesEventArgs : RoutedEventArgs
+        {
+            public int maxCopies;
+        }
+
+        public class PrinterInfo
+        {
+            public string Name;
+            public PrinterStatusFlag Status;
+        }
+
+        public class PageRanges
+        {
+            public int RealTotalPageCount;
+
+            /// <summary>The page (1-based) shown at a preview position: every page is in the preview.</summary>
+            public int GetRealPage(int index)
+            {
+                return Math.Max(1, Math.Min(index + 1, RealTotalPageCount));
+            }
+        }
+
+        public class PrintPreviewInfo
+        {
+            public PaperLandscapeType paperLandscape;
+            public int pageWidth;
+            public int pageHeight;
+            public int currentVisiblePageIndex;
+            public int currentPageIndex;
+            public int totalPageCount;
+            public int controlWidth = 200;
+            public int controlHeight = 280;
+            public bool fitPaper = true;
+            public bool annotation = true;
+            public PageRanges pageRanges = new PageRanges();
+            public Talretec.Controls.Image PreviewImage;
+        }
+
+        public PrintDlg_Hpdf(Engine engine)
+            : base(engine, "PrintDlg_Hpdf.xml")
+        {
+            SelectedPrinter = new PrinterInfo() { Name = new System.Drawing.Printing.PrinterSettings().PrinterName };
+            PreviewInfo = new PrintPreviewInfo();
+        }
+
+        public event EventHandler<ExecuteSettingEventArgs> ExecuteSetting;
+        public event RoutedEventHandler ExecutePrinterList;
+        public event RoutedEventHandler GetPageSizeNLandscape;
+        public event RoutedEventHandler GetCurrentVisiblePageIndex;
+        public event RoutedEventHandler GetTotalPage;
+        public event RoutedEventHandler GetPreviewImage;
+        public event RoutedEventHandler SetPaperLandscape;
+        public event EventHandler<CheckPrintRangeEventArgs> CheckPrintRange;
+        public event RoutedEventHandler GetDefaultDirection;
+        public event EventHandler<GetMaxCopiesEventArgs> GetMaxCopies;
+
+        public PrinterInfo SelectedPrinter { get; private set; }
+        public PrintPreviewInfo PreviewInfo { get; private set; }
+
+        public override bool? ShowDialog()
+        {
+            RoutedEventArgs args = new RoutedEventArgs();
+            Raise(ExecutePrinterList, args);
+            Raise(GetTotalPage, args);
+            Raise(GetCurrentVisiblePageIndex, args);
+            Raise(GetDefaultDirection, args);
+            Raise(GetPageSizeNLandscape, args);
+            Raise(GetPreviewImage, args);
+            if (GetMaxCopies != null)
+                GetMaxCopies(this, new GetMaxCopiesEventArgs());
+
+            string range = Set == null ? null : Set.GetString((int)ASCPropertyDialog.PRINT_DLG_STRING_RANGE);
+            if (string.IsNullOrEmpty(range) || CheckPrintRange == null)
+                return true;
+            CheckPrintRangeEventArgs check = new CheckPrintRangeEventArgs() { Range = range, TotalPageCount = PreviewInfo.totalPageCount };
+            CheckPrintRange(this, check);
+            return check.Result;
+        }
+
+        private void Raise(RoutedEventHandler handler, RoutedEventArgs args)
+        {
+            if (handler != null)
+                handler(this, args);
+        }
+    }
+}
