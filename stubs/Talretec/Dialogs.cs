@@ -29,12 +29,22 @@ namespace Talretec.Controls.Views
         }
 
         public Engine Engine { get; private set; }
-        public string Caption { get; set; }
+        public string Caption
+        {
+            get { return caption; }
+            set
+            {
+                caption = value;
+                if (impl != null)
+                    impl.Window.Title = value;
+            }
+        }
+
         public CancelEventHandler Closing { get; set; }
         public bool IsCacheable { get { return false; } }
         public bool IsDisposed { get; private set; }
         public bool IsModeless { get; set; }
-        public bool IsShow { get { return impl != null && impl.Window.IsVisible; } }
+
 
         public Widget Find(string id)
         {
@@ -88,12 +98,6 @@ namespace Talretec.Controls.Views
                 impl.Window.Hide();
         }
 
-        public void Focus()
-        {
-            if (impl != null)
-                impl.Window.Activate();
-        }
-
         public void Close()
         {
             if (impl != null)
@@ -136,6 +140,7 @@ namespace Talretec.Controls.Views
         }
 
         private List<Widget> widgets;
+        private string caption;
         private DialogImpl impl;
         private bool result;
     }
@@ -263,7 +268,6 @@ namespace Talretec.Office.Dlg
     public enum PageRangeMode
     {
         PRM_All = 0,
-        PRM_CurrentPage = 1,
         PRM_BasedOnNone = 2,
     }
 

@@ -51,11 +51,6 @@ namespace Talretec.Controls.Manager
             this.engine = engine;
         }
 
-        public bool Run(string commandName)
-        {
-            return Run(commandName, null);
-        }
-
         public bool Run(string commandName, Widget sender)
         {
             Command command = engine.CommandManager.GetCommand(commandName);

@@ -134,10 +134,7 @@ namespace Talretec.Office.Dlg
         public CommonNetfficePanel(Engine engine, NetfficeType type)
             : base(engine, "hpdf_lc_netffice_panel.xml")
         {
-            Type = type;
         }
-
-        public NetfficeType Type { get; private set; }
     }
 
     /// <summary>The launcher's cloud-drive panel for opening or saving a file.</summary>

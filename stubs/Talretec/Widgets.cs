@@ -85,11 +85,6 @@ namespace Talretec.Controls.Widgets
         {
         }
 
-        public Widget Find(string id)
-        {
-            return Find(id, true);
-        }
-
         public Widget Find(string id, bool recursive)
         {
             foreach (Widget child in Children)
@@ -528,9 +523,11 @@ namespace Talretec.Controls
             return new Image(engine, blank);
         }
 
+        /// <summary>Ends the image's pending load, if any.</summary>
         public static void ResetDispatcherOperation(Image image)
         {
-            image.DispatcherOperation.Abort();
+            if (image.DispatcherOperation != null)
+                image.DispatcherOperation.Abort();
             image.DispatcherOperation = null;
         }
 

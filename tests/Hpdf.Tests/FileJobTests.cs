@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using Hpdf.Actor;
+using Hpdf.Dialogs;
 using Talretec.Controls;
 using Talretec.Controls.Manager;
 using Talretec.Office.Dlg;
@@ -117,6 +118,40 @@ namespace Hpdf.Tests
             Assert.Equal("2-3", back.GetString((int)ASCPROPERTY_ID.PRINT_CUSTOM_RANGE));
             Assert.Equal(3u, back.GetUInt((int)ASCPROPERTY_ID.PRINT_COPIES));
             Assert.Equal(1u, back.GetUInt((int)ASCPROPERTY_ID.PRINT_COLLATE));
+        }
+        #endregion
+
+        #region Security settings
+        private class SecurityConfig : SaveProtectedConfigDlgActor
+        {
+            public void DialogClosedWithOk(TalretecParameterSet engineSet)
+            {
+                OnUpdateEngineSet(engineSet);
+            }
+        }
+
+        [Theory]
+        [InlineData("open", "", 1, 0)]
+        [InlineData("", "owner", 0, 1)]
+        public void SecurityConfigDlg_HandsTheDialogsChoiceToTheSecurityAction(string userPassword, string ownerPassword, int userEnabled, int ownerEnabled)
+        {
+            HpdfSaveProtectedConfigDlg.Config = new HpdfSaveProtectedConfigDlg.ConfigProperties()
+            {
+                CurrentPassword = "now",
+                UserPassword = userPassword,
+                OwnerPassword = ownerPassword,
+                Permission = 0x804 | 0x10,
+                SecurityLevel = 4,
+            };
+            TalretecParameterSet engineSet = new TalretecParameterSet(16399);
+
+            new SecurityConfig().DialogClosedWithOk(engineSet);
+
+            Assert.Equal("now", engineSet.GetString(514));
+            Assert.Equal(new[] { userEnabled, ownerEnabled }, new[] { engineSet.GetInt(515), engineSet.GetInt(517) });
+            Assert.Equal(new[] { userPassword, ownerPassword }, new[] { engineSet.GetString(516), engineSet.GetString(518) });
+            Assert.Equal(0x814, engineSet.GetInt(520));
+            Assert.Equal(4, engineSet.GetInt(525));
         }
         #endregion
 
