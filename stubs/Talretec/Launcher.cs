@@ -161,13 +161,7 @@ namespace Talretec.Controls.Panels
 
         public Widget Find(string id, bool recursive)
         {
-            foreach (Widget widget in widgets)
-            {
-                Widget found = widget.Id == id ? widget : recursive ? widget.Find(id, true) : null;
-                if (found != null)
-                    return found;
-            }
-            return null;
+            return Widget.Find(widgets, id, recursive);
         }
 
         protected virtual void OninitPanel() { }

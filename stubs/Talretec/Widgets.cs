@@ -87,11 +87,17 @@ namespace Talretec.Controls.Widgets
 
         public Widget Find(string id, bool recursive)
         {
-            foreach (Widget child in Children)
+            return Find(Children, id, recursive);
+        }
+
+        /// <summary>The widget of that id among the widgets (and, recursive, their children).</summary>
+        internal static Widget Find(List<Widget> widgets, string id, bool recursive)
+        {
+            foreach (Widget widget in widgets)
             {
-                if (child.Id == id)
-                    return child;
-                Widget found = recursive ? child.Find(id, true) : null;
+                if (widget.Id == id)
+                    return widget;
+                Widget found = recursive ? widget.Find(id, true) : null;
                 if (found != null)
                     return found;
             }
