@@ -34,9 +34,19 @@ namespace Hpdf
             get { return frameProxy.MarkerProxy; }
         }
 
+        public HpdfViewProxy ViewProxy
+        {
+            get { return MainViewLayout.GetNativeView(); }
+        }
+
         public HpdfThumbnailView ThumbnailView
         {
             get { return MainViewLayout.ThumbnailView; }
+        }
+
+        public Talretec.Controls.Widgets.List ThumbnailListCtrl
+        {
+            get { return ThumbnailView.ThumbnailList; }
         }
 
         /// <summary>The dialog that shows the progress of the engine's current work.</summary>
@@ -76,6 +86,7 @@ namespace Hpdf
 
             MainViewLayout = new HpdfMainViewLayout(this);
             MainViewLayout.DocumentViewLayout.InitializeViewHost();
+            frameProxy.AttachView(MainViewLayout.GetNativeView());
             FrameWindow.DocumentSpace = MainViewLayout;
         }
 
@@ -220,9 +231,34 @@ namespace Hpdf
             return frameProxy.ExecuteSetAction(actionId, null);
         }
 
+        public bool ExecuteSetAction(int actionId, TalretecParameterSet set)
+        {
+            return frameProxy.ExecuteSetAction(actionId, set);
+        }
+
         public bool IsEnabledAction(int actionId)
         {
             return frameProxy.IsEnabledAction(actionId);
+        }
+
+        public HpdfUIHelper GetUIHelper()
+        {
+            return frameProxy.GetUIHelper();
+        }
+
+        public System.IntPtr GetOwnerDrawItem(int actionId, int groupIndex, int itemIndex, int width, int height)
+        {
+            return frameProxy.GetOwnerDrawItem(actionId, groupIndex, itemIndex, width, height);
+        }
+
+        public string GetOwnerDrawItemCaption(int actionId, int groupIndex, int itemIndex)
+        {
+            return frameProxy.GetOwnerDrawItemCaption(actionId, groupIndex, itemIndex);
+        }
+
+        public bool IsResetOwnerDraw(int actionId, int groupIndex, int itemIndex, int width, int height)
+        {
+            return frameProxy.IsResetOwnerDraw(actionId, groupIndex, itemIndex, width, height);
         }
 
         public void GoToWhatNumber(int target, int number, int gotoKind, bool isSelect)
@@ -242,6 +278,11 @@ namespace Hpdf
         public void Update(int flag)
         {
             HpdfApp.UpdaterManager.Update(flag);
+            MainViewLayout.UpdateLeftView(flag);
+        }
+
+        public void UpdateLeftView(int flag)
+        {
             MainViewLayout.UpdateLeftView(flag);
         }
 

@@ -3,7 +3,7 @@ using System.IO;
 using System.Windows;
 using System.Windows.Controls;
 using System.Reflection;
-using HpdfApp;
+using static Hpdf.HpdfApp;
 
 namespace Hpdf
 {

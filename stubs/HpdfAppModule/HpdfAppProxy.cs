@@ -155,6 +155,11 @@ namespace HpdfAppModule
         {
             return true;
         }
+
+        public bool NeedViewLayoutTool()
+        {
+            return true;
+        }
     }
 
     /// <summary>The engine's action registry: which actions take a parameter set, and which one.</summary>
@@ -168,6 +173,16 @@ namespace HpdfAppModule
         public bool HasParam(int actionId)
         {
             return setIds.ContainsKey(actionId);
+        }
+
+        /// <summary>The frame of this process (one process runs one window).</summary>
+        public HpdfFrameProxy Frame { get; internal set; }
+
+        /// <summary>The state of an action for its widgets: it can run (enabled), and so it is on (checked).</summary>
+        public void UpdateAction(int actionId, ref bool isCheck, ref bool isEnable)
+        {
+            isEnable = Frame != null && Frame.IsEnabledAction(actionId);
+            isCheck = isEnable;
         }
 
         public int GetSetId(int actionId)
@@ -186,6 +201,7 @@ namespace HpdfAppModule
             { 53511, 3 },       // print
             { 53763, 5 },       // find
             { 54028, 4 },       // zoom
+            { 54042, 11 },      // view layout
             { 54273, 7 },       // about
             { 54555, 13 },      // translate copy
             { 55816, 14 },      // edit annotation text

@@ -100,11 +100,32 @@ namespace HpdfAppModule
         /// <summary>The page is wider than high (false when there is no such page).</summary>
         public bool IsPageLandscape(int pageIndex)
         {
+            double width, height;
+            return GetPageSize(pageIndex, out width, out height) && width > height;
+        }
+
+        /// <summary>The size of the page as shown, in points (its own rotation applied); false when there is no such page.</summary>
+        public bool GetPageSize(int pageIndex, out double width, out double height)
+        {
+            width = height = 0;
             if (document == null || pageIndex < 0 || pageIndex >= document.PageCount)
                 return false;
             PdfPage page = document.Pages[pageIndex];
-            bool wide = page.MediaBox.Width > page.MediaBox.Height;
-            return page.Rotate % 180 == 0 ? wide : !wide;
+            bool turned = page.Rotate % 180 != 0;
+            width = turned ? page.MediaBox.Height : page.MediaBox.Width;
+            height = turned ? page.MediaBox.Width : page.MediaBox.Height;
+            return true;
+        }
+
+        /// <summary>Turns the page clockwise by the degrees (a multiple of 90); the document is then modified.</summary>
+        public bool RotatePage(int pageIndex, int degrees)
+        {
+            if (document == null || document.IsReadOnly || pageIndex < 0 || pageIndex >= document.PageCount)
+                return false;
+            PdfPage page = document.Pages[pageIndex];
+            page.Rotate = (page.Rotate + degrees) % 360;
+            status = HPDF_DOC_STATUS.HPDF_STATUS_MODIFIED;
+            return true;
         }
 
         /// <summary>The password the document was opened with ("" when none).</summary>
@@ -284,7 +305,7 @@ namespace HpdfAppModule
             {
                 int algorithm = set.GetInt(525);
                 encryption = algorithm == 6 ? 5 : algorithm >= 2 && algorithm <= 5 ? algorithm : 4;
-                permissions = set.GetUInt(520);
+                permissions = unchecked((uint)set.GetUInt(520));
             }
             userPassword = user;
             ownerPassword = owner;

@@ -31,6 +31,11 @@ namespace TalretecParameterSetModule
             items[itemId] = value;
         }
 
+        public void SetUInt(int itemId, int type, int value)
+        {
+            items[itemId] = unchecked((uint)value);
+        }
+
         public void SetString(int itemId, string value)
         {
             items[itemId] = value;
@@ -50,9 +55,9 @@ namespace TalretecParameterSetModule
             return value is uint ? unchecked((int)(uint)value) : value is int ? (int)value : 0;
         }
 
-        public uint GetUInt(int itemId)
+        public int GetUInt(int itemId)
         {
-            return unchecked((uint)GetInt(itemId));
+            return GetInt(itemId);
         }
 
         public string GetString(int itemId)
@@ -190,6 +195,8 @@ namespace Talretec.Frame
 namespace TalretecOfficeModule { internal class Placeholder { } }
 namespace TalretecUIModule { internal class Placeholder { } }
 namespace TalretecBaseModule { internal class Placeholder { } }
+namespace TalretecModule { internal class Placeholder { } }
+namespace PdfToX { internal class Placeholder { } }
 namespace HnframeModule { internal class Placeholder { } }
 namespace HnmsgModule { internal class Placeholder { } }
 namespace HnmarkModule { internal class Placeholder { } }

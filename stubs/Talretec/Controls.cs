@@ -29,7 +29,7 @@ namespace Talretec.Controls
 
         public Talretec.Controls.Manager.Framework Framework { get; set; }
         public ContextMenuManager ContextMenuManager { get; set; }
-        public CommandManager CommandManager { get; set; }
+        public Talretec.Controls.Manager.CommandManager CommandManager { get; set; }
         public FrameManager FrameManager { get; set; }
         public IAppDRMManager DRMManager { get; set; }
         public ActorManager ActorManager { get; private set; }
@@ -123,6 +123,7 @@ namespace Talretec.Controls
         kMainControl,
         TextBox,
         Image,
+        RIBBONTOOL,
     }
 
     /// <summary>One top-level window: the widgets built from the UX layout, the launcher and the document space.</summary>
@@ -145,7 +146,23 @@ namespace Talretec.Controls
                 bar.Items.Add(widget.GetNativeImpl());
             DockPanel.SetDock(bar, Dock.Top);
             content.Children.Add(bar);
+            List<Widget> statusWidgets = engine.FrameManager.UxXmlLoader.Build(engine, "StatusBar");
+            System.Windows.Controls.Primitives.StatusBar statusBar = new System.Windows.Controls.Primitives.StatusBar();
+            foreach (Widget widget in statusWidgets)
+                statusBar.Items.Add(widget.GetNativeImpl());
+            DockPanel.SetDock(statusBar, Dock.Bottom);
+            content.Children.Add(statusBar);
+            Widgets.AddRange(statusWidgets);
             content.Children.Add(space);
+
+            // A key of the layout's accelerators runs its command, unless a control took the key.
+            Dictionary<System.Windows.Input.Key, string> accelerators = engine.FrameManager.UxXmlLoader.GetAccelerators();
+            Window.KeyDown += delegate (object sender, System.Windows.Input.KeyEventArgs e)
+            {
+                string command;
+                if (!e.Handled && accelerators.TryGetValue(e.Key, out command))
+                    e.Handled = engine.ActorManager.Run(command, null);
+            };
             Window.Closed += delegate { engine.FrameManager.Remove(this); };
             Window.Loaded += delegate { engine.FrameManager.OnFrameLoaded(this); };
             Window.Activated += delegate { engine.FrameManager.Activate(this); };

@@ -373,4 +373,39 @@ namespace Talretec.Office.Dlg
                 handler(this, args);
         }
     }
+
+    /// <summary>The framework's zoom dialog: plain. It shows the zoom it holds; for a fit kind it asks its
+    /// site for the scale that fits; ShowDialog answers as a user who presses OK.</summary>
+    public class ZoomDlg_Hpdf : ParameterSetDlg
+    {
+        public const int PARAM_DLG_ZOOM_KIND = 1;
+        public const int PARAM_DLG_ZOOM_VALUE = 2;
+
+        /// <summary>The kind the dialog shows; a custom scale has none (-1).</summary>
+        public enum ZoomType
+        {
+            ZT_FIT_WIDTH = 0,
+            ZT_FIT_HEIGHT = 1,
+        }
+
+        public interface IZoomDlgSite
+        {
+            int ComputeZoomFit(int zoomType);
+        }
+
+        public ZoomDlg_Hpdf(Engine engine)
+            : base(engine, "ZoomDlg_Hpdf.xml")
+        {
+        }
+
+        public IZoomDlgSite DlgSite { get; set; }
+
+        public override bool? ShowDialog()
+        {
+            int kind = Set.GetInt(PARAM_DLG_ZOOM_KIND);
+            if (DlgSite != null && (kind == (int)ZoomType.ZT_FIT_WIDTH || kind == (int)ZoomType.ZT_FIT_HEIGHT))
+                Set.SetInt(PARAM_DLG_ZOOM_VALUE, 5, DlgSite.ComputeZoomFit(kind));
+            return true;
+        }
+    }
 }

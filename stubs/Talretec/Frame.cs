@@ -46,6 +46,19 @@ namespace Talretec.Frame.Loader
             return Build(engine, document.Root.Element(section));
         }
 
+        /// <summary>The keys of the layout's Accelerators section and the commands they run.</summary>
+        public Dictionary<System.Windows.Input.Key, string> GetAccelerators()
+        {
+            Dictionary<System.Windows.Input.Key, string> accelerators = new Dictionary<System.Windows.Input.Key, string>();
+            XElement section = document.Root.Element("Accelerators");
+            if (section != null)
+            {
+                foreach (XElement element in section.Elements("Accelerator"))
+                    accelerators[(System.Windows.Input.Key)Enum.Parse(typeof(System.Windows.Input.Key), (string)element.Attribute("key"))] = (string)element.Attribute("command");
+            }
+            return accelerators;
+        }
+
         public List<WorkspaceItem> BuildWorkspaces()
         {
             List<WorkspaceItem> items = new List<WorkspaceItem>();
@@ -185,6 +198,18 @@ namespace Talretec.Hnml { internal class Placeholder { } }
 namespace Talretec.Office.IO.Marker { internal class Placeholder { } }
 namespace Talretec.QuickHelp { internal class Placeholder { } }
 namespace Talretec.Frame.Logger { internal class Placeholder { } }
+namespace Talretec.Controls.Setting { internal class Placeholder { } }
+namespace Talretec.Controls.ViewStyle { internal class Placeholder { } }
+namespace Talretec.Controls.LogCollector { internal class Placeholder { } }
+namespace Talretec.Controls.Core { internal class Placeholder { } }
+namespace Talretec.Controls.Commands { internal class Placeholder { } }
+namespace Talretec.Controls.CommandManager { internal class Placeholder { } }
+namespace Talretec.Controls.CppWrapper { internal class Placeholder { } }
+namespace Talretec.Controls.TaskPane { internal class Placeholder { } }
+namespace Talretec.Controls.Actors { internal class Placeholder { } }
+namespace Talretec.Foundation.Interface { internal class Placeholder { } }
+namespace Talretec.Drawing { internal class Placeholder { } }
+namespace Vml.Office.Drawing { internal class Placeholder { } }
 namespace Talretec.Controls.Manager
 {
     /// <summary>Tool-tip help: no tips are shown by this stand-in.</summary>

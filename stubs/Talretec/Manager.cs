@@ -274,6 +274,8 @@ namespace Talretec.Controls.Manager
     public enum ImageCategory
     {
         Original,
+        DEFAULT,
+        kNormal,
     }
 
     /// <summary>No art is shipped: every image is blank.</summary>
@@ -292,6 +294,21 @@ namespace Talretec.Controls.Manager
         public Image GetImage(string name)
         {
             return GetImage(name, ImageCategory.Original);
+        }
+
+        /// <summary>Registers a drawn item. An item is drawn again through its image's RequestSource, so
+        /// the stand-in needs no record of it.</summary>
+        public void AddOwnerDraw(int actionId, int groupIndex, int itemIndex, Data data)
+        {
+        }
+
+        /// <summary>Gives the item a fresh placeholder of the size, for its owner to draw again when it is shown.</summary>
+        public void ResetOwnerDraw(int actionId, int groupIndex, int itemIndex, Data data, OwnerDrawingInfo info, int width, int height, RoutedEventHandler requestSource)
+        {
+            info.Data = data;
+            data.Image = Image.CreateNullImage(engine, width, height);
+            data.Image.Tag = info;
+            data.Image.RequestSource += requestSource;
         }
 
         private Engine engine;
@@ -354,6 +371,11 @@ namespace Talretec.Controls.Manager
         public bool IsOption(string option)
         {
             return options.Contains(option);
+        }
+
+        public void InfoMessage(string message)
+        {
+            MessageBox.Show(message, Engine.PathManager.AppName, MessageBoxButton.OK, MessageBoxImage.Information);
         }
 
         /// <summary>Shows a warning to the user; answers the button pressed (IDOK = 1).</summary>

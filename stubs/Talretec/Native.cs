@@ -11,7 +11,21 @@ namespace Talretec.Controls.Native
 
     public class DocumentTabButtonImpl : Button { }
 
-    public class ButtonImpl : Button { }
+    /// <summary>A button that shows its image in place of its caption once it has one.</summary>
+    public class ButtonImpl : Button
+    {
+        public Talretec.Controls.Image Image
+        {
+            get { return image; }
+            set
+            {
+                image = value;
+                Content = new System.Windows.Controls.Image() { Source = value.Source, Width = value.Width, Height = value.Height };
+            }
+        }
+
+        private Talretec.Controls.Image image;
+    }
 
     public class ScrollImpl : ScrollViewer { }
 

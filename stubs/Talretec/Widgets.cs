@@ -154,19 +154,34 @@ namespace Talretec.Controls.Widgets
         private AttrType.Visibility visibility;
     }
 
-    /// <summary>A command button: a click raises Commanding and runs the actor of its command.</summary>
-    public class Button : Widget
+    /// <summary>An item of a menu or a bar that can be checked.</summary>
+    public class MenuItemBase : Talretec.Controls.Views.View
     {
-        public Image Image { get; set; }
+        public bool IsChecked { get; set; }
+    }
+
+    /// <summary>A command button: a click raises Commanding and runs the actor of its command.</summary>
+    public class Button : MenuItemBase
+    {
+        public Image Image
+        {
+            get { return image; }
+            set
+            {
+                image = value;
+                if (button != null)
+                    button.Image = value;
+            }
+        }
+
         public string ToolTip { get; set; }
         public bool BorderVisibility { get; set; }
         public ContainerType ContainerType { get; set; }
         public int FontSize { get; set; }
-        public bool IsChecked { get; set; }
 
         protected override FrameworkElement CreateNativeImpl()
         {
-            ButtonImpl button = new ButtonImpl() { Content = Caption, ToolTip = ToolTip };
+            button = new ButtonImpl() { Content = Caption, ToolTip = ToolTip };
             button.Click += delegate
             {
                 OnCommanding();
@@ -175,6 +190,9 @@ namespace Talretec.Controls.Widgets
             };
             return button;
         }
+
+        private ButtonImpl button;
+        private Image image;
     }
 
     /// <summary>A button of a dialog's button row (OK, Cancel).</summary>
@@ -387,20 +405,135 @@ namespace Talretec.Controls.Widgets
 
     public class Edit : Widget
     {
-        public string Text { get; set; }
+        public event System.Windows.Controls.TextChangedEventHandler TextChanged;
+
+        public string Text
+        {
+            get { return text; }
+            set
+            {
+                text = value;
+                if (box != null && box.Text != value)
+                    box.Text = value;
+            }
+        }
+
+        public void SelectAll()
+        {
+            if (box != null)
+                box.SelectAll();
+        }
 
         protected override FrameworkElement CreateNativeImpl()
         {
-            System.Windows.Controls.TextBox box = new System.Windows.Controls.TextBox() { Text = Text };
-            box.TextChanged += delegate
+            box = new System.Windows.Controls.TextBox() { Text = Text, MinWidth = 32 };
+            box.KeyDown += delegate (object sender, System.Windows.Input.KeyEventArgs e)
             {
-                Text = box.Text;
+                if (e.Key == System.Windows.Input.Key.Enter && !string.IsNullOrEmpty(Command))
+                    e.Handled = Engine.ActorManager.Run(Command, this);
+            };
+            box.TextChanged += delegate (object sender, System.Windows.Controls.TextChangedEventArgs e)
+            {
+                text = box.Text;
+                if (TextChanged != null)
+                    TextChanged(this, e);
                 Engine.FrameManager.RaiseEvent(this, "TextChanged");
             };
             return box;
         }
+
+        private System.Windows.Controls.TextBox box;
+        private string text;
     }
 
+    /// <summary>A group of options (Item elements of its layout element); choosing one raises Commanding.</summary>
+    public class Radio : Widget
+    {
+        public int SelectedIndex
+        {
+            get { return selectedIndex; }
+            set
+            {
+                selectedIndex = value;
+                if (panel != null)
+                {
+                    for (int i = 0; i < panel.Children.Count; i++)
+                        ((System.Windows.Controls.RadioButton)panel.Children[i]).IsChecked = i == value;
+                }
+            }
+        }
+
+        protected override void Load(XElement element)
+        {
+            foreach (XElement item in element.Elements("Item"))
+                items.Add(Engine.StringManager.GetString((string)item.Attribute("caption") ?? string.Empty));
+        }
+
+        protected override FrameworkElement CreateNativeImpl()
+        {
+            panel = new System.Windows.Controls.StackPanel();
+            for (int i = 0; i < items.Count; i++)
+            {
+                int index = i;
+                System.Windows.Controls.RadioButton option = new System.Windows.Controls.RadioButton() { Content = items[i], IsChecked = i == selectedIndex };
+                option.Checked += delegate
+                {
+                    selectedIndex = index;
+                    OnCommanding();
+                };
+                panel.Children.Add(option);
+            }
+            return panel;
+        }
+
+        private System.Windows.Controls.StackPanel panel;
+        private List<string> items = new List<string>();
+        private int selectedIndex = -1;
+    }
+
+    /// <summary>A slider; moving it raises Commanding.</summary>
+    public class Slider : Widget
+    {
+        public double Cur
+        {
+            get { return cur; }
+            set
+            {
+                cur = value;
+                if (slider != null)
+                    slider.Value = value;
+            }
+        }
+
+        protected override void Load(XElement element)
+        {
+            min = (double?)element.Attribute("min") ?? 0;
+            max = (double?)element.Attribute("max") ?? 100;
+        }
+
+        protected override FrameworkElement CreateNativeImpl()
+        {
+            slider = new System.Windows.Controls.Slider() { Minimum = min, Maximum = max, Value = cur, Width = 120 };
+            slider.ValueChanged += delegate
+            {
+                if (cur == slider.Value)
+                    return;
+                cur = slider.Value;
+                OnCommanding();
+                if (!string.IsNullOrEmpty(Command))
+                    Engine.ActorManager.Run(Command, this);
+            };
+            return slider;
+        }
+
+        private System.Windows.Controls.Slider slider;
+        private double cur;
+        private double min;
+        private double max;
+    }
+
+    /// <summary>A list of data items, each shown as its image and caption; an image is asked for
+    /// (RequestSource) when its item is shown. A click raises Commanding.</summary>
     public class List : Widget
     {
         public event EventHandler ExecuteContextMenu;
@@ -418,6 +551,14 @@ namespace Talretec.Controls.Widgets
         public int SelectedIndex
         {
             get { return SelectedIndexes.Count > 0 ? SelectedIndexes[0] : -1; }
+            set
+            {
+                SelectedIndexes.Clear();
+                if (value >= 0)
+                    SelectedIndexes.Add(value);
+                if (list != null)
+                    list.SelectedIndex = value;
+            }
         }
 
         public double ActualWidth
@@ -433,6 +574,17 @@ namespace Talretec.Controls.Widgets
             SelectedIndexes = new List<int>();
         }
 
+        public void AddItem(Data data)
+        {
+            data.DataSourceIndex = ItemsSource.Count;
+            ItemsSource.Add(data);
+        }
+
+        public Data GetItemAt(int index)
+        {
+            return ItemsSource.GetAt(index);
+        }
+
         public void RemoveAll()
         {
             ItemsSource.Clear();
@@ -441,18 +593,56 @@ namespace Talretec.Controls.Widgets
 
         protected override FrameworkElement CreateNativeImpl()
         {
-            ListImpl list = new ListImpl();
-            list.ItemsSource = ItemsSource;
+            FrameworkElementFactory image = new FrameworkElementFactory(typeof(System.Windows.Controls.Image));
+            image.SetBinding(System.Windows.Controls.Image.SourceProperty, new System.Windows.Data.Binding("Image.Source"));
+            image.AddHandler(FrameworkElement.LoadedEvent, new RoutedEventHandler(delegate (object sender, RoutedEventArgs e)
+            {
+                Data data = ((FrameworkElement)sender).DataContext as Data;
+                if (data != null && data.Image != null)
+                    data.Image.OnRequestSource(e);
+            }));
+            FrameworkElementFactory caption = new FrameworkElementFactory(typeof(System.Windows.Controls.TextBlock));
+            caption.SetBinding(System.Windows.Controls.TextBlock.TextProperty, new System.Windows.Data.Binding("Caption"));
+            caption.SetValue(FrameworkElement.HorizontalAlignmentProperty, HorizontalAlignment.Center);
+            FrameworkElementFactory item = new FrameworkElementFactory(typeof(System.Windows.Controls.StackPanel));
+            item.AppendChild(image);
+            item.AppendChild(caption);
+
+            list = new ListImpl() { ItemsSource = ItemsSource, SelectionMode = System.Windows.Controls.SelectionMode.Extended };
+            list.ItemTemplate = new DataTemplate() { VisualTree = item };
             list.SelectionChanged += delegate
             {
                 SelectedIndexes.Clear();
-                foreach (object item in list.SelectedItems)
-                    SelectedIndexes.Add(list.Items.IndexOf(item));
+                foreach (object selected in list.SelectedItems)
+                    SelectedIndexes.Add(list.Items.IndexOf(selected));
             };
-            list.MouseDoubleClick += delegate { OnCommanding(); };
+            list.MouseLeftButtonUp += delegate { OnCommanding(); };
             list.MouseRightButtonUp += delegate { if (ExecuteContextMenu != null) ExecuteContextMenu(this, EventArgs.Empty); };
             return list;
         }
+
+        private ListImpl list;
+    }
+
+    /// <summary>The framework's hand-over of an owner-drawn item to the code that draws it.</summary>
+    public class OwnerDrawingInfo
+    {
+        public OwnerDrawingInfo(int groupIndex, Data data)
+        {
+            GroupIndex = groupIndex;
+            Data = data;
+        }
+
+        public int GroupIndex { get; private set; }
+        public Data Data { get; set; }
+    }
+}
+
+namespace Talretec.Controls.Views
+{
+    /// <summary>A widget that is shown (a control, as opposed to a layout panel).</summary>
+    public class View : Talretec.Controls.Widgets.Widget
+    {
     }
 }
 
@@ -503,7 +693,12 @@ namespace Talretec.Controls
             IsValid = true;
         }
 
-        public ImageSource Source { get; private set; }
+        /// <summary>Raised when the image is shown, for its owner to draw it.</summary>
+        public event RoutedEventHandler RequestSource;
+
+        public BitmapSource Source { get; private set; }
+        public double Width { get { return Source == null ? 0 : Source.Width; } }
+        public double Height { get { return Source == null ? 0 : Source.Height; } }
         public DispatcherOperation DispatcherOperation { get; set; }
         public bool IsValid { get; set; }
         public int RefCount { get; set; }
@@ -522,11 +717,17 @@ namespace Talretec.Controls
             }
         }
 
-        /// <summary>A transparent image of the given size.</summary>
+        /// <summary>A transparent placeholder of the given size, not yet valid: its owner is still to draw it.</summary>
         public static Image CreateNullImage(Engine engine, int width, int height)
         {
             BitmapSource blank = BitmapSource.Create(width, height, 96, 96, PixelFormats.Bgra32, null, new byte[width * height * 4], width * 4);
-            return new Image(engine, blank);
+            return new Image(engine, blank) { IsValid = false };
+        }
+
+        internal void OnRequestSource(RoutedEventArgs e)
+        {
+            if (RequestSource != null)
+                RequestSource(this, e);
         }
 
         /// <summary>Ends the image's pending load, if any.</summary>
@@ -549,12 +750,45 @@ namespace Talretec.Controls
         }
     }
 
-    public class Data
+    /// <summary>An item of a list or combo: an image, a caption and a tag; image and caption changes are shown.</summary>
+    public class Data : System.ComponentModel.INotifyPropertyChanged
     {
-        public Image Image { get; set; }
-        public string Caption { get; set; }
+        public Data()
+        {
+        }
+
+        public Data(string caption, Image image, object tag)
+        {
+            this.caption = caption;
+            this.image = image;
+            Tag = tag;
+        }
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        public Image Image
+        {
+            get { return image; }
+            set { image = value; OnPropertyChanged("Image"); }
+        }
+
+        public string Caption
+        {
+            get { return caption; }
+            set { caption = value; OnPropertyChanged("Caption"); }
+        }
+
         public object Tag { get; set; }
         public int DataSourceIndex { get; set; }
+
+        private void OnPropertyChanged(string name)
+        {
+            if (PropertyChanged != null)
+                PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(name));
+        }
+
+        private Image image;
+        private string caption;
     }
 
     public static class AttrType
@@ -563,10 +797,12 @@ namespace Talretec.Controls
         {
             Visible,
             Hidden,
+            AUTO = Visible,
+            HIDDEN = Hidden,
         }
     }
 
-    public class DataSource : List<Data>
+    public class DataSource : System.Collections.ObjectModel.ObservableCollection<Data>
     {
         public Data GetAt(int index)
         {

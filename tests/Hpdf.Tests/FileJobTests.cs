@@ -108,16 +108,16 @@ namespace Hpdf.Tests
             IParameterSetConverter converter = new Print().Converter();
 
             TalretecParameterSet dlgSet = converter.ToDlgSet(engineSet);
-            Assert.Equal(2u, dlgSet.GetUInt((int)ASCPropertyDialog.PRINT_DLG_UINT32_RANGE));
+            Assert.Equal(2, dlgSet.GetUInt((int)ASCPropertyDialog.PRINT_DLG_UINT32_RANGE));
             Assert.Equal("2-3", dlgSet.GetString((int)ASCPropertyDialog.PRINT_DLG_STRING_RANGE));
-            Assert.Equal(3u, dlgSet.GetUInt((int)ASCPropertyDialog.PRINT_DLG_UINT32_COPIES));
+            Assert.Equal(3, dlgSet.GetUInt((int)ASCPropertyDialog.PRINT_DLG_UINT32_COPIES));
             Assert.False(dlgSet.ItemExist((int)ASCPropertyDialog.PRINT_DLG_UINT32_COLLATE));
 
             dlgSet.SetUInt((int)ASCPropertyDialog.PRINT_DLG_UINT32_COLLATE, (int)ASC_TYPE.UINT32, 1);
             TalretecParameterSet back = converter.ToEngineSet(dlgSet).GetItemSet((int)ASCPROPERTY_ID.PRINTINFO);
             Assert.Equal("2-3", back.GetString((int)ASCPROPERTY_ID.PRINT_CUSTOM_RANGE));
-            Assert.Equal(3u, back.GetUInt((int)ASCPROPERTY_ID.PRINT_COPIES));
-            Assert.Equal(1u, back.GetUInt((int)ASCPROPERTY_ID.PRINT_COLLATE));
+            Assert.Equal(3, back.GetUInt((int)ASCPROPERTY_ID.PRINT_COPIES));
+            Assert.Equal(1, back.GetUInt((int)ASCPROPERTY_ID.PRINT_COLLATE));
         }
         #endregion
 

@@ -3,7 +3,6 @@ using Talretec.Controls;
 using Hpdf.Define;
 using Talretec.Controls.Setting;
 using Hpdf.Util;
-using Hpdf.Layout;
 using Hpdf.Dialogs;
 using Talretec.Controls.LogCollector;
 using Talretec.Controls.Widgets;

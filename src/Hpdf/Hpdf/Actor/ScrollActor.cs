@@ -43,4 +43,8 @@ namespace Hpdf.Actor
 	class GotoPrevPageActor : HpdfActor
 	{
 	}
+
+	class CurrentPageEditActor : HpdfActor
+	{
+	}
 }

@@ -108,4 +108,12 @@ namespace Hpdf.Actor
 	class ZoomWidthActor : HpdfActor
 	{
 	}
+
+	class StatusBarZoomSliderActor : HpdfActor
+	{
+	}
+
+	class StatusBarZoomDlgActor : HpdfActor
+	{
+	}
 }

@@ -5,10 +5,10 @@ namespace Hpdf
 	sealed partial class HpdfApp
 	{
         #region Constants
-        public const int PSID_RENDER_OPTION = 6;
-        public const int PARAM_RENDER_METHOD = 1;
-        public const int PARAM_DOCUMENT_ZOOM_KIND = 1;
-        public const int PARAM_DOCUMENT_ZOOM_VALUE = 2;
+        public const int PSID_RENDER_OPTION = (int)HpdfSetId.HPDFSETID.HPDFSETID_VIEW_LAYOUT;
+        public const int PARAM_RENDER_METHOD = (int)HpdfSetId.HPDFSETID_VIEW_LAYOUT.HPDFITID_VIEW_LAYOUT_STATE;
+        public const int PARAM_DOCUMENT_ZOOM_KIND = (int)HpdfSetId.HPDFSETID_VIEW_ZOOM.HPDFITID_VIEW_ZOOM_TYPE;
+        public const int PARAM_DOCUMENT_ZOOM_VALUE = (int)HpdfSetId.HPDFSETID_VIEW_ZOOM.HPDFITID_VIEW_ZOOM_SIZE;
 
         public static class HpdfActionId
         {
