@@ -1,0 +1,39 @@
+using System;
+using System.Reflection;
+using Hpdf.Actor;
+using Talretec.Office.Dlg;
+using TalretecParameterSetModule;
+using Xunit;
+
+namespace Hpdf.Tests
+{
+    public class ViewJobTests
+    {
+        private static IParameterSetConverter ZoomConverter()
+        {
+            Type converter = typeof(ZoomDlgActor).GetNestedType("ZoomDlgParameterSetConverter", BindingFlags.NonPublic);
+            return (IParameterSetConverter)Activator.CreateInstance(converter, 0, 4);
+        }
+
+        [Theory]
+        [InlineData(1, (int)ZoomDlg_Hpdf.ZoomType.ZT_FIT_WIDTH)]     // DocumentZoomType.DZT_ZOOM_FITWIDTH
+        [InlineData(2, (int)ZoomDlg_Hpdf.ZoomType.ZT_FIT_HEIGHT)]    // DZT_ZOOM_FITPAGE
+        [InlineData(0, -1)]                                          // DZT_ZOOM_SCALE: no fit kind
+        public void ZoomDlg_ConvertsZoomKindAndScaleBothWays(int zoomType, int dialogKind)
+        {
+            TalretecParameterSet engineSet = new TalretecParameterSet(4);
+            engineSet.SetUInt(HpdfApp.PARAM_DOCUMENT_ZOOM_KIND, 4, zoomType);
+            engineSet.SetInt(HpdfApp.PARAM_DOCUMENT_ZOOM_VALUE, 5, 125);
+            IParameterSetConverter converter = ZoomConverter();
+
+            TalretecParameterSet dlgSet = converter.ToDlgSet(engineSet);
+            Assert.Equal(dialogKind, dlgSet.GetUInt(ZoomDlg_Hpdf.PARAM_DLG_ZOOM_KIND));
+            Assert.Equal(125, dlgSet.GetInt(ZoomDlg_Hpdf.PARAM_DLG_ZOOM_VALUE));
+
+            dlgSet.SetInt(ZoomDlg_Hpdf.PARAM_DLG_ZOOM_VALUE, 5, 80);
+            TalretecParameterSet back = converter.ToEngineSet(dlgSet);
+            Assert.Equal(zoomType, back.GetUInt(HpdfApp.PARAM_DOCUMENT_ZOOM_KIND));
+            Assert.Equal(80, back.GetInt(HpdfApp.PARAM_DOCUMENT_ZOOM_VALUE));
+        }
+    }
+}
