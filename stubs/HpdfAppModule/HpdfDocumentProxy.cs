@@ -87,6 +87,12 @@ namespace HpdfAppModule
             return document != null;
         }
 
+        /// <summary>The open document, for the engine's other parts.</summary>
+        internal PdfDocument Document
+        {
+            get { return document; }
+        }
+
         public string GetFilePath()
         {
             return filePath;
