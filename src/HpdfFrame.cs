@@ -24,6 +24,15 @@ namespace Hpdf
         public HpdfMainViewLayout MainViewLayout { get; private set; }
         public CommandParser CmdLineHandler { get; set; }
 
+        /// <summary>The window that owns the frame's file dialogs.</summary>
+        public Window NativeWindow
+        {
+            get { return FrameWindow.Window; }
+        }
+
+        /// <summary>The folder the last save dialog of the frame chose.</summary>
+        public string OpenSaveDirectory { get; set; }
+
         public HpdfDocumentProxy DocumentProxy
         {
             get { return frameProxy.DocumentProxy; }

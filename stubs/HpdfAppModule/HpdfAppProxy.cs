@@ -34,6 +34,11 @@ namespace HpdfAppModule
             return printerManager;
         }
 
+        public HpdfDictionaryServiceManagerProxy GetDictionaryServiceManager()
+        {
+            return dictionaryServiceManager;
+        }
+
         /// <summary>Asks the licence server; it is not reachable, so the product is never certified.</summary>
         public bool CheckCertification(ref bool isNetffice, ref bool isNetfficeExpired, ref bool isNetfficeInRenewal, ref bool isNetfficeDueToExpire)
         {
@@ -64,6 +69,18 @@ namespace HpdfAppModule
         private bool licenseValid;
         private HpdfDrmManagerProxy drmManager = new HpdfDrmManagerProxy();
         private HpdfPrinterManagerProxy printerManager = new HpdfPrinterManagerProxy();
+        private HpdfDictionaryServiceManagerProxy dictionaryServiceManager = new HpdfDictionaryServiceManagerProxy();
+    }
+
+    /// <summary>The dictionary service's settings: whether selecting text looks it up (off until switched on).</summary>
+    public class HpdfDictionaryServiceManagerProxy
+    {
+        public bool GetSmartDictionarySearchesForSelectText()
+        {
+            return smartDictionarySearchesForSelectText;
+        }
+
+        private bool smartDictionarySearchesForSelectText;
     }
 
     /// <summary>The printers the engine knows, one proxy each, kept by name.</summary>
@@ -157,6 +174,11 @@ namespace HpdfAppModule
         }
 
         public bool NeedViewLayoutTool()
+        {
+            return true;
+        }
+
+        public bool NeedDictionary()
         {
             return true;
         }

@@ -103,6 +103,15 @@ namespace HpdfAppModule
             return document == null ? 0 : document.PageCount;
         }
 
+        /// <summary>What the user may do with the document (view 1, edit 2, print 4, extract 8): no DRM module is
+        /// installed, so it is what the document's own permissions allow.</summary>
+        public uint GetDrmAuthority()
+        {
+            if (document == null)
+                return 0;
+            return 1u | (HasOwnerPermission() ? 2u : 0) | (GetUserAccessPermission(0) ? 4u : 0) | (GetUserAccessPermission(2) ? 8u : 0);
+        }
+
         /// <summary>The page is wider than high (false when there is no such page).</summary>
         public bool IsPageLandscape(int pageIndex)
         {

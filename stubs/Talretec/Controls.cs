@@ -153,6 +153,7 @@ namespace Talretec.Controls
             DockPanel.SetDock(statusBar, Dock.Bottom);
             content.Children.Add(statusBar);
             Widgets.AddRange(statusWidgets);
+            content.Children.Add(CreateWorkspacePane());
             content.Children.Add(space);
 
             // A key of the layout's accelerators runs its command, unless a control took the key.
@@ -198,6 +199,35 @@ namespace Talretec.Controls
                 space.Children.Add(element);
             if (documentSpace != null)
                 documentSpace.Visibility = element == null ? Visibility.Visible : Visibility.Collapsed;
+        }
+
+        /// <summary>The workspaces at the right: a button each opens its workspace (and closes the open one), or closes it again.</summary>
+        private UIElement CreateWorkspacePane()
+        {
+            DockPanel pane = new DockPanel();
+            DockPanel.SetDock(pane, Dock.Right);
+            StackPanel buttons = new StackPanel();
+            DockPanel.SetDock(buttons, Dock.Right);
+            pane.Children.Add(buttons);
+            ContentControl shown = new ContentControl();
+            pane.Children.Add(shown);
+            foreach (Talretec.Controls.Views.WorkspaceItem item in WorkspaceItems)
+            {
+                Talretec.Controls.Views.WorkspaceItem workspace = item;
+                System.Windows.Controls.Primitives.ToggleButton button = new System.Windows.Controls.Primitives.ToggleButton() { Content = workspace.Caption };
+                button.Click += delegate
+                {
+                    foreach (Talretec.Controls.Views.WorkspaceItem other in WorkspaceItems)
+                        other.Hide();
+                    foreach (System.Windows.Controls.Primitives.ToggleButton other in buttons.Children)
+                        other.IsChecked = other == button && button.IsChecked == true;
+                    bool isShown = button.IsChecked == true && workspace.Show();
+                    button.IsChecked = isShown;
+                    shown.Content = isShown ? workspace.GetNativeImpl() : null;
+                };
+                buttons.Children.Add(button);
+            }
+            return pane;
         }
 
         public Size GetDocumentSpaceSize()
@@ -283,15 +313,23 @@ namespace Talretec.Controls
         private PathManager pathManager;
     }
 
+    /// <summary>Keeps the modeless dialogs, one of each kind.</summary>
     public class DlgManager
     {
-        public object RegisterModeless(object dlg)
+        public Talretec.Office.Dlg.ParameterSetDlg RegisterModeless(Talretec.Office.Dlg.ParameterSetDlg dlg)
         {
-            modeless.Add(dlg);
+            if (dlg != null)
+                modeless.Add(dlg);
             return dlg;
         }
 
-        private List<object> modeless = new List<object>();
+        /// <summary>The modeless dialog of that kind (its class name), or null.</summary>
+        public Talretec.Controls.Views.Dialog GetModeless(string dlgName)
+        {
+            return modeless.Find(dlg => dlg.GetType().Name == dlgName);
+        }
+
+        private List<Talretec.Office.Dlg.ParameterSetDlg> modeless = new List<Talretec.Office.Dlg.ParameterSetDlg>();
     }
 
     internal static class TypeFinder

@@ -20,11 +20,18 @@ namespace Talretec.Controls.Views
         {
             Engine = engine;
             widgets = Talretec.Frame.Loader.UxXmlLoader.BuildFile(engine, Path.Combine(engine.PathManager.ResourceDir, xmlName));
+            okOrCancel = delegate (object sender, EventArgs e)
+            {
+                if (((Widget)sender).Id == "IDC_Ok")
+                    OnOK();
+                else
+                    OnCancel();
+            };
             foreach (string id in new[] { "IDC_Ok", "IDC_Cancel" })
             {
                 DialogButton button = Find(id) as DialogButton;
                 if (button != null)
-                    button.Commanding += id == "IDC_Ok" ? new EventHandler(delegate { OnOK(); }) : delegate { OnCancel(); };
+                    button.Commanding += okOrCancel;
             }
         }
 
@@ -98,6 +105,17 @@ namespace Talretec.Controls.Views
                 impl.Window.Close();
         }
 
+        /// <summary>Forgets the OK and Cancel buttons: they no longer close the dialog.</summary>
+        public void ClearDialogButton()
+        {
+            foreach (string id in new[] { "IDC_Ok", "IDC_Cancel" })
+            {
+                DialogButton button = Find(id) as DialogButton;
+                if (button != null)
+                    button.Commanding -= okOrCancel;
+            }
+        }
+
         public virtual void Dispose()
         {
             Dispose(true);
@@ -134,6 +152,7 @@ namespace Talretec.Controls.Views
         }
 
         private List<Widget> widgets;
+        private EventHandler okOrCancel;
         private string caption;
         private DialogImpl impl;
         private bool result;
@@ -407,5 +426,33 @@ namespace Talretec.Office.Dlg
                 Set.SetInt(PARAM_DLG_ZOOM_VALUE, 5, DlgSite.ComputeZoomFit(kind));
             return true;
         }
+    }
+
+    /// <summary>The framework's find dialog (modeless), built from its layout: the text to find, match case,
+    /// search up; its Find button raises ExecuteFind, and the text joins the recent find strings.</summary>
+    public class FindDlg_Hpdf : ParameterSetDlg
+    {
+        public FindDlg_Hpdf(Engine engine)
+            : base(engine, "FindDlg_Hpdf.xml")
+        {
+            findString = Find("IDC_FindString") as Edit;
+            matchCase = Find("IDC_MatchCase") as Check;
+            findDirectionUp = Find("IDC_FindDirectionUp") as Check;
+            Button findNext = Find("IDC_FindNext") as Button;
+            findNext.Commanding += delegate
+            {
+                if (string.IsNullOrEmpty(findString.Text))
+                    return;
+                engine.RecentManager.AddFindString(engine.PathManager.AppName, findString.Text);
+                if (ExecuteFind != null)
+                    ExecuteFind(this, new RoutedEventArgs());
+            };
+        }
+
+        public event RoutedEventHandler ExecuteFind;
+
+        public Edit findString;
+        public Check matchCase;
+        public Check findDirectionUp;
     }
 }

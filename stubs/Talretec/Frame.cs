@@ -68,8 +68,10 @@ namespace Talretec.Frame.Loader
             foreach (XElement element in section.Elements("Workspace"))
             {
                 WorkspaceItem item = workspaceItemFactory.Create((string)element.Attribute("id"));
-                if (item != null)
-                    items.Add(item);
+                if (item == null)
+                    continue;
+                item.Load(element);
+                items.Add(item);
             }
             return items;
         }
@@ -100,11 +102,93 @@ namespace Talretec.Frame.Loader
 
 namespace Talretec.Controls.Views
 {
+    /// <summary>A workspace of the frame window (a side pane): the widgets of its Workspace element of the UX
+    /// layout. It is visible while the user has it open.</summary>
     public class WorkspaceItem
     {
         public WorkspaceItem(Engine engine)
         {
+            Engine = engine;
+            Visibility = AttrType.Visibility.Hidden;
         }
+
+        public event EventHandler Initialized;
+
+        public Engine Engine { get; private set; }
+        public string Caption { get; private set; }
+        public AttrType.Visibility Visibility { get; private set; }
+
+        public Widget Find(string id, bool recursive)
+        {
+            return Widget.Find(widgets, id, recursive);
+        }
+
+        public virtual void Update(int flag)
+        {
+            foreach (Widget widget in widgets)
+                widget.Update(flag);
+        }
+
+        /// <summary>Asked before the workspace is shown; false keeps it closed.</summary>
+        public virtual bool OnBeforeShowVisibilityStatus()
+        {
+            return true;
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+        }
+
+        protected virtual void Dispose(bool disposing)
+        {
+            foreach (Widget widget in widgets)
+                widget.Dispose();
+        }
+
+        /// <summary>Builds the widgets of the workspace's layout element, then raises Initialized.</summary>
+        internal void Load(XElement element)
+        {
+            Caption = Engine.StringManager.GetString((string)element.Attribute("caption") ?? string.Empty, true);
+            foreach (XElement child in element.Elements())
+            {
+                Widget widget = Widget.Create(Engine, child);
+                if (widget != null)
+                    widgets.Add(widget);
+            }
+            if (Initialized != null)
+                Initialized(this, EventArgs.Empty);
+        }
+
+        /// <summary>Shows the workspace when it agrees; it is then updated.</summary>
+        internal bool Show()
+        {
+            if (!OnBeforeShowVisibilityStatus())
+                return false;
+            Visibility = AttrType.Visibility.Visible;
+            Update(-1);
+            return true;
+        }
+
+        internal void Hide()
+        {
+            Visibility = AttrType.Visibility.Hidden;
+        }
+
+        internal FrameworkElement GetNativeImpl()
+        {
+            if (native == null)
+            {
+                System.Windows.Controls.StackPanel panel = new System.Windows.Controls.StackPanel() { Width = 240 };
+                foreach (Widget widget in widgets)
+                    panel.Children.Add(widget.GetNativeImpl());
+                native = panel;
+            }
+            return native;
+        }
+
+        private List<Widget> widgets = new List<Widget>();
+        private FrameworkElement native;
     }
 }
 
@@ -199,6 +283,7 @@ namespace Talretec.Office.IO.Marker { internal class Placeholder { } }
 namespace Talretec.QuickHelp { internal class Placeholder { } }
 namespace Talretec.Frame.Logger { internal class Placeholder { } }
 namespace Talretec.Controls.Setting { internal class Placeholder { } }
+namespace Talretec.Controls.Event { internal class Placeholder { } }
 namespace Talretec.Controls.ViewStyle { internal class Placeholder { } }
 namespace Talretec.Controls.LogCollector { internal class Placeholder { } }
 namespace Talretec.Controls.Core { internal class Placeholder { } }

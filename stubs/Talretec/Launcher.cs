@@ -287,8 +287,8 @@ namespace Talretec.Controls.Manager
         private bool isFixed;
     }
 
-    /// <summary>The recent-file list of every program, newest first, and the launcher's "don't show
-    /// again" choice, kept in RecentFiles.xml in the user's application data.</summary>
+    /// <summary>The recent-file list of every program, newest first, the launcher's "don't show again"
+    /// choice and the recent find strings, kept in RecentFiles.xml in the user's application data.</summary>
     public class RecentManager
     {
         public RecentManager(PathManager pathManager)
@@ -301,6 +301,8 @@ namespace Talretec.Controls.Manager
                 files.Add(new RecentFileData((string)item.Attribute("path"), (string)item.Attribute("app"), (bool)item.Attribute("fixed")));
             foreach (XElement item in root.Elements("LauncherDontShowAgain"))
                 launcherDontShowAgain.Add((string)item.Attribute("app"));
+            foreach (XElement item in root.Elements("FindString"))
+                findStrings.Add(new KeyValuePair<string, string>((string)item.Attribute("app"), (string)item.Attribute("text")));
         }
 
         /// <summary>No window position is kept between runs.</summary>
@@ -366,17 +368,38 @@ namespace Talretec.Controls.Manager
             Save();
         }
 
+        /// <summary>The texts the program searched for, newest first.</summary>
+        public List<string> GetFindStringList(string appName)
+        {
+            return findStrings.FindAll(item => item.Key == appName).ConvertAll(item => item.Value);
+        }
+
+        /// <summary>Puts the text first in the program's find strings, keeping the newest ten.</summary>
+        public void AddFindString(string appName, string text)
+        {
+            findStrings.RemoveAll(item => item.Key == appName && item.Value == text);
+            findStrings.Insert(0, new KeyValuePair<string, string>(appName, text));
+            List<KeyValuePair<string, string>> ofApp = findStrings.FindAll(item => item.Key == appName);
+            for (int i = kMaxFindStrings; i < ofApp.Count; i++)
+                findStrings.Remove(ofApp[i]);
+            Save();
+        }
+
         private void Save()
         {
             XElement root = new XElement("Recent",
                 files.Select(file => new XElement("File", new XAttribute("path", file.PathName), new XAttribute("app", file.AppName), new XAttribute("fixed", file.IsFixed))),
-                launcherDontShowAgain.Select(app => new XElement("LauncherDontShowAgain", new XAttribute("app", app))));
+                launcherDontShowAgain.Select(app => new XElement("LauncherDontShowAgain", new XAttribute("app", app))),
+                findStrings.Select(item => new XElement("FindString", new XAttribute("app", item.Key), new XAttribute("text", item.Value))));
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             root.Save(path);
         }
 
+        private const int kMaxFindStrings = 10;
+
         private string path;
         private List<RecentFileData> files = new List<RecentFileData>();
+        private List<KeyValuePair<string, string>> findStrings = new List<KeyValuePair<string, string>>();
         private HashSet<string> launcherDontShowAgain = new HashSet<string>();
     }
 }

@@ -51,6 +51,11 @@ namespace Talretec.Controls.Manager
             this.engine = engine;
         }
 
+        public bool Run(string commandName)
+        {
+            return Run(commandName, null);
+        }
+
         public bool Run(string commandName, Widget sender)
         {
             Command command = engine.CommandManager.GetCommand(commandName);
@@ -95,6 +100,8 @@ namespace Talretec.Controls.Manager
             FrameWindow frame = engine.FrameManager.CurrentFrame;
             foreach (Widget widget in frame.Widgets)
                 widget.Update(flag);
+            foreach (Talretec.Controls.Views.WorkspaceItem workspace in frame.WorkspaceItems)
+                workspace.Update(flag);
             frame.Launcher.Update(flag);
         }
 
@@ -217,6 +224,11 @@ namespace Talretec.Controls.Manager
         public string GetFormatString(string id)
         {
             return System.Text.RegularExpressions.Regex.Replace(GetString(id), "%([1-9])", match => "{" + (match.Groups[1].Value[0] - '1') + "}");
+        }
+
+        public string GetFormatString(string id, ContainerType type)
+        {
+            return GetFormatString(id);
         }
 
         /// <summary>Gets a string; with removeMnemonic the access-key marker '&amp;' is taken out.</summary>
@@ -376,6 +388,14 @@ namespace Talretec.Controls.Manager
         public void InfoMessage(string message)
         {
             MessageBox.Show(message, Engine.PathManager.AppName, MessageBoxButton.OK, MessageBoxImage.Information);
+        }
+
+        /// <summary>Shows a warning with OK (type 0) or OK and Cancel (type 1); answers the button pressed (IDOK = 1, IDCANCEL = 2).</summary>
+        public int WarningMessage(string message, string caption, int type)
+        {
+            MessageBoxResult result = MessageBox.Show(message, string.IsNullOrEmpty(caption) ? Engine.PathManager.AppName : caption,
+                type == 1 ? MessageBoxButton.OKCancel : MessageBoxButton.OK, MessageBoxImage.Warning);
+            return result == MessageBoxResult.Cancel ? 2 : 1;
         }
 
         /// <summary>Shows a warning to the user; answers the button pressed (IDOK = 1).</summary>

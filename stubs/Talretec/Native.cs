@@ -29,7 +29,7 @@ namespace Talretec.Controls.Native
 
     public class ScrollImpl : ScrollViewer { }
 
-    /// <summary>A list box whose template scrolls its items in a ScrollImpl.</summary>
+    /// <summary>A list box whose template scrolls its items in a ScrollImpl, and shows NoListText while it is empty.</summary>
     public class ListImpl : ListBox
     {
         public bool isAllowSelectionWithRightButton;
@@ -38,7 +38,22 @@ namespace Talretec.Controls.Native
         {
             FrameworkElementFactory scroll = new FrameworkElementFactory(typeof(ScrollImpl), "PART_ScrollViewer");
             scroll.AppendChild(new FrameworkElementFactory(typeof(ItemsPresenter)));
-            Template = new ControlTemplate(typeof(ListImpl)) { VisualTree = scroll };
+            FrameworkElementFactory noList = new FrameworkElementFactory(typeof(TextBlock), "PART_NoList");
+            noList.SetValue(HorizontalAlignmentProperty, HorizontalAlignment.Center);
+            noList.SetValue(TextBlock.TextProperty, new System.Windows.TemplateBindingExtension(TagProperty));
+            FrameworkElementFactory grid = new FrameworkElementFactory(typeof(Grid));
+            grid.AppendChild(scroll);
+            grid.AppendChild(noList);
+            Template = new ControlTemplate(typeof(ListImpl)) { VisualTree = grid };
+        }
+
+        public string NoListText { get; set; }
+
+        /// <summary>The empty list shows NoListText (through Tag, which its template shows).</summary>
+        protected override void OnItemsChanged(System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
+        {
+            base.OnItemsChanged(e);
+            Tag = Items.Count == 0 ? NoListText : null;
         }
 
         public ScrollImpl ScrollViewer

@@ -40,7 +40,7 @@ namespace Talretec.Controls.Widgets
             {
                 visibility = value;
                 if (native != null)
-                    native.Visibility = value == AttrType.Visibility.Visible ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
+                    native.Visibility = value == AttrType.Visibility.Visible ? System.Windows.Visibility.Visible : value == AttrType.Visibility.Hidden ? System.Windows.Visibility.Hidden : System.Windows.Visibility.Collapsed;
             }
         }
 
@@ -139,14 +139,22 @@ namespace Talretec.Controls.Widgets
             native = null;
         }
 
-        /// <summary>Raises Commanding: the user acted on the widget.</summary>
+        /// <summary>Raises Commanding and BindCommanding: the user acted on the widget.</summary>
         protected void OnCommanding()
         {
+            OnCommanding(EventArgs.Empty);
+        }
+
+        protected void OnCommanding(EventArgs e)
+        {
             if (Commanding != null)
-                Commanding(this, EventArgs.Empty);
+                Commanding(this, e);
+            if (BindCommanding != null)
+                BindCommanding(this, e);
         }
 
         public event EventHandler Commanding;
+        public event EventHandler BindCommanding;
 
         private FrameworkElement native;
         private bool isEnabled;
@@ -287,10 +295,23 @@ namespace Talretec.Controls.Widgets
         private bool isChecked;
     }
 
-    /// <summary>A drop-down list of the items its layout element holds (Item elements with caption and tag).</summary>
+    /// <summary>A drop-down list of the items its layout element holds (Item elements with caption and tag);
+    /// with editable="true" the user may also type a text (EditingText), and each key raises BindCommanding.</summary>
     public class Combo : Widget, ISelectEditable
     {
+        public event EventHandler DropDownOpened;
+
         public DataSource ItemsSource { get; private set; }
+
+        public int ItemsCount
+        {
+            get { return ItemsSource.Count; }
+        }
+
+        public string EditingText
+        {
+            get { return box == null ? null : box.Text; }
+        }
 
         public int SelectedIndex
         {
@@ -308,26 +329,41 @@ namespace Talretec.Controls.Widgets
             return ItemsSource.GetAt(index);
         }
 
+        public void AddItem(Data data)
+        {
+            data.DataSourceIndex = ItemsSource.Count;
+            ItemsSource.Add(data);
+        }
+
+        public void RemoveAll()
+        {
+            ItemsSource.Clear();
+        }
+
         protected override void Load(XElement element)
         {
+            isEditable = (bool?)element.Attribute("editable") ?? false;
             ItemsSource = new DataSource();
             foreach (XElement item in element.Elements("Item"))
-                ItemsSource.Add(new Data() { Caption = Engine.StringManager.GetString((string)item.Attribute("caption") ?? string.Empty), Tag = (string)item.Attribute("tag"), DataSourceIndex = ItemsSource.Count });
+                AddItem(new Data() { Caption = Engine.StringManager.GetString((string)item.Attribute("caption") ?? string.Empty), Tag = (string)item.Attribute("tag") });
         }
 
         protected override FrameworkElement CreateNativeImpl()
         {
-            box = new System.Windows.Controls.ComboBox() { DisplayMemberPath = "Caption", ItemsSource = ItemsSource, SelectedIndex = selectedIndex };
+            box = new System.Windows.Controls.ComboBox() { DisplayMemberPath = "Caption", ItemsSource = ItemsSource, SelectedIndex = selectedIndex, IsEditable = isEditable, MinWidth = 120 };
             box.SelectionChanged += delegate
             {
                 selectedIndex = box.SelectedIndex;
                 OnCommanding();
             };
+            box.DropDownOpened += delegate { if (DropDownOpened != null) DropDownOpened(this, EventArgs.Empty); };
+            box.KeyDown += delegate (object sender, System.Windows.Input.KeyEventArgs e) { OnCommanding(e); };
             return box;
         }
 
         private System.Windows.Controls.ComboBox box;
         private int selectedIndex = -1;
+        private bool isEditable;
     }
 
     public class Progress : Widget
@@ -356,9 +392,20 @@ namespace Talretec.Controls.Widgets
 
         public bool IsIndeterminate { get; set; }
 
+        /// <summary>The text shown over the bar.</summary>
+        public string Text
+        {
+            get { return bar == null ? null : bar.ToolTip as string; }
+            set
+            {
+                if (bar != null)
+                    bar.ToolTip = value;
+            }
+        }
+
         protected override FrameworkElement CreateNativeImpl()
         {
-            bar = new System.Windows.Controls.ProgressBar() { Maximum = max, Value = cur, IsIndeterminate = IsIndeterminate };
+            bar = new System.Windows.Controls.ProgressBar() { Maximum = max, Value = cur, IsIndeterminate = IsIndeterminate, MinWidth = 200, Height = 16 };
             return bar;
         }
 
@@ -540,8 +587,32 @@ namespace Talretec.Controls.Widgets
 
         public bool IsFixColCount { get; private set; }
         public int ColCount { get; private set; }
-        public DataSource ItemsSource { get; private set; }
         public List<int> SelectedIndexes { get; private set; }
+
+        public DataSource ItemsSource
+        {
+            get { return itemsSource; }
+            set
+            {
+                itemsSource = value;
+                SelectedIndexes.Clear();
+                if (list != null)
+                    list.ItemsSource = value;
+            }
+        }
+
+        public Data SelectedItem
+        {
+            get { return ItemsSource.GetAt(SelectedIndex); }
+        }
+
+        /// <summary>The text the list shows while it is empty.</summary>
+        public void SetNoList(string text)
+        {
+            noListText = text;
+            if (list != null)
+                list.NoListText = text;
+        }
 
         public int ItemsCount
         {
@@ -570,8 +641,8 @@ namespace Talretec.Controls.Widgets
         {
             IsFixColCount = (bool?)element.Attribute("fixColCount") ?? false;
             ColCount = (int?)element.Attribute("colCount") ?? 0;
-            ItemsSource = new DataSource();
             SelectedIndexes = new List<int>();
+            ItemsSource = new DataSource();
         }
 
         public void AddItem(Data data)
@@ -608,7 +679,7 @@ namespace Talretec.Controls.Widgets
             item.AppendChild(image);
             item.AppendChild(caption);
 
-            list = new ListImpl() { ItemsSource = ItemsSource, SelectionMode = System.Windows.Controls.SelectionMode.Extended };
+            list = new ListImpl() { ItemsSource = ItemsSource, SelectionMode = System.Windows.Controls.SelectionMode.Extended, NoListText = noListText };
             list.ItemTemplate = new DataTemplate() { VisualTree = item };
             list.SelectionChanged += delegate
             {
@@ -622,6 +693,143 @@ namespace Talretec.Controls.Widgets
         }
 
         private ListImpl list;
+        private DataSource itemsSource;
+        private string noListText;
+    }
+
+    /// <summary>A table: its columns are the Column elements of its layout element (caption), its rows the
+    /// rows added. A double click raises ItemDbClicked.</summary>
+    public class ListView : Widget
+    {
+        public event EventHandler ItemDbClicked;
+
+        public int RowCount
+        {
+            get { return rows.Count; }
+        }
+
+        public int SelectedIndex
+        {
+            get { return list == null ? -1 : list.SelectedIndex; }
+            set
+            {
+                if (list != null)
+                    list.SelectedIndex = value;
+            }
+        }
+
+        public void SetNoList(string text)
+        {
+            noListText = text;
+        }
+
+        public void AddRow(object[] cells)
+        {
+            rows.Add(cells);
+        }
+
+        public void Clear()
+        {
+            rows.Clear();
+        }
+
+        protected override void Load(XElement element)
+        {
+            foreach (XElement column in element.Elements("Column"))
+                columns.Add(Engine.StringManager.GetString((string)column.Attribute("caption") ?? string.Empty));
+        }
+
+        protected override FrameworkElement CreateNativeImpl()
+        {
+            System.Windows.Controls.GridView view = new System.Windows.Controls.GridView();
+            for (int i = 0; i < columns.Count; i++)
+                view.Columns.Add(new System.Windows.Controls.GridViewColumn() { Header = columns[i], DisplayMemberBinding = new System.Windows.Data.Binding("[" + i + "]") });
+            list = new System.Windows.Controls.ListView() { View = view, ItemsSource = rows, ToolTip = noListText };
+            list.SelectionChanged += delegate { OnCommanding(); };
+            list.MouseDoubleClick += delegate { if (ItemDbClicked != null) ItemDbClicked(this, EventArgs.Empty); };
+            return list;
+        }
+
+        private System.Windows.Controls.ListView list;
+        private System.Collections.ObjectModel.ObservableCollection<object[]> rows = new System.Collections.ObjectModel.ObservableCollection<object[]>();
+        private List<string> columns = new List<string>();
+        private string noListText;
+    }
+
+    public enum TreeViewItemStyle
+    {
+        None,
+    }
+
+    /// <summary>An item of a tree: caption, image, tag and child items.</summary>
+    public class TreeViewItem
+    {
+        public TreeViewItem(Engine engine)
+        {
+            Native = new System.Windows.Controls.TreeViewItem() { Tag = this };
+        }
+
+        public TreeViewItemStyle Style { get; set; }
+        public Image Image { get; set; }
+        public object Tag { get; set; }
+
+        public string Caption
+        {
+            get { return Native.Header as string; }
+            set { Native.Header = value; }
+        }
+
+        public void AddItem(TreeViewItem item)
+        {
+            Native.Items.Add(item.Native);
+        }
+
+        internal System.Windows.Controls.TreeViewItem Native { get; private set; }
+    }
+
+    /// <summary>A tree of items; choosing an item raises Commanding.</summary>
+    public class TreeView : Widget
+    {
+        public int ItemsCount
+        {
+            get { return tree().Items.Count; }
+        }
+
+        public TreeViewItem SelectedItem
+        {
+            get
+            {
+                System.Windows.Controls.TreeViewItem selected = tree().SelectedItem as System.Windows.Controls.TreeViewItem;
+                return selected == null ? null : selected.Tag as TreeViewItem;
+            }
+        }
+
+        public void SetNoList(string text)
+        {
+            tree().ToolTip = text;
+        }
+
+        public void AddItem(TreeViewItem item)
+        {
+            tree().Items.Add(item.Native);
+        }
+
+        public void RemoveAllItem()
+        {
+            tree().Items.Clear();
+        }
+
+        protected override FrameworkElement CreateNativeImpl()
+        {
+            System.Windows.Controls.TreeView view = new System.Windows.Controls.TreeView();
+            view.SelectedItemChanged += delegate { OnCommanding(); };
+            return view;
+        }
+
+        private System.Windows.Controls.TreeView tree()
+        {
+            return (System.Windows.Controls.TreeView)GetNativeImpl();
+        }
     }
 
     /// <summary>The framework's hand-over of an owner-drawn item to the code that draws it.</summary>
@@ -797,13 +1005,23 @@ namespace Talretec.Controls
         {
             Visible,
             Hidden,
+            Collapsed,
             AUTO = Visible,
+            VISIBLE = Visible,
             HIDDEN = Hidden,
         }
     }
 
     public class DataSource : System.Collections.ObjectModel.ObservableCollection<Data>
     {
+        public DataSource()
+        {
+        }
+
+        public DataSource(Engine engine)
+        {
+        }
+
         public Data GetAt(int index)
         {
             return index >= 0 && index < Count ? this[index] : null;

@@ -1,7 +1,7 @@
 using System.Windows.Resources;
 
 using Talretec.Controls.Widgets;
-using Talretec.Controls.AttrType;
+using static Talretec.Controls.AttrType;
 using Talretec.Controls;
 
 namespace Hpdf.Updater
