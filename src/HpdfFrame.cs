@@ -318,6 +318,11 @@ namespace Hpdf
         /// </summary>
         public TalretecParameterSet PdfSecureConfigSet;
 
+        /// <summary>
+        /// 형광펜 주석의 색.
+        /// </summary>
+        public Talretec.Controls.Widgets.ColorInfo annotColorInfo;
+
         private HpdfFrameProxy frameProxy;
         private bool isWorkerRunning;
         private int pendingUpdateFlag = 0;

@@ -1,17 +1,15 @@
 using Talretec.Controls;
 using Talretec.Controls.Widgets;
-using FentatoAppModule;
+using HpdfAppModule;
 using TalretecParameterSetModule;
 using TalretecCoreModule;
-using Fentato;
 
-using static FentatoAppModule.ActionCode;
 using Talretec.Controls.Extensions;
 using Talretec.Controls.Commands;
 
-namespace Fentato.Actor
+namespace Hpdf.Actor
 {
-    internal class AnnotOwnerActor : FentatoFrameActor
+    internal class AnnotOwnerActor : HpdfFrameActor
     {
         protected override bool OnRun(RunEventArgs args)
         {
@@ -20,13 +18,13 @@ namespace Fentato.Actor
                 return false;
             }
 
-            FentatoFrame frame = FentatoApp.Instance.Current;
+            HpdfFrame frame = HpdfApp.Instance.Current;
             if (frame == null)
             {
                 return false;
             }
 
-            FentatoUIHelper helper = frame.GetUIHelper();
+            HpdfUIHelper helper = frame.GetUIHelper();
             if (helper == null)
             {
                 return false;

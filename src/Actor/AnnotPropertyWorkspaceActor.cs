@@ -1,9 +1,8 @@
 using Talretec.Controls.Views;
-using Fentato;
 
-namespace Fentato.Actor
+namespace Hpdf.Actor
 {
-    internal class AnnotPropertyWorkspaceActor : FentatoWorkspaceViewActor
+    internal class AnnotPropertyWorkspaceActor : HpdfWorkspaceViewActor
     {
         public AnnotPropertyWorkspaceActor()
         {

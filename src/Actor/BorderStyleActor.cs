@@ -1,14 +1,12 @@
 using Talretec.Controls;
 using Talretec.Controls.Widgets;
 using TalretecParameterSetModule;
-using FentatoAppModule;
-using Fentato;
+using HpdfAppModule;
 
-using static FentatoAppModule.ActionCode;
 
-namespace Fentato.Actor
+namespace Hpdf.Actor
 {
-    internal class BorderStyleActor : FentatoFrameActor
+    internal class BorderStyleActor : HpdfFrameActor
     {
         protected override bool OnRun(RunEventArgs args)
         {
@@ -17,13 +15,13 @@ namespace Fentato.Actor
                 return false;
             }
 
-            FentatoFrame frame = FentatoApp.Instance.Current;
+            HpdfFrame frame = HpdfApp.Instance.Current;
             if (frame == null)
             {
                 return false;
             }
 
-            FentatoUIHelper helper = frame.GetUIHelper();
+            HpdfUIHelper helper = frame.GetUIHelper();
             if (helper == null)
             {
                 return false;

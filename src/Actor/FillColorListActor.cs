@@ -2,13 +2,12 @@ using Talretec.Controls;
 using Talretec.Controls.Widgets;
 using Talretec.Office.Util;
 using TalretecOfficeModule;
-using FentatoAppModule;
+using HpdfAppModule;
 using TalretecParameterSetModule;
-using Fentato;
 
-namespace Fentato.Actor
+namespace Hpdf.Actor
 {
-    internal class FillColorListActor : FentatoColorPickerActor
+    internal class FillColorListActor : HpdfColorPickerActor
     {
         public FillColorListActor()
         {

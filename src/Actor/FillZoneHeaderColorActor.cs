@@ -4,13 +4,12 @@ using Talretec.Controls.Widgets;
 using Talretec.Office.Util;
 using TalretecOfficeModule;
 using TalretecZoneModule;
-using FentatoAppModule;
+using HpdfAppModule;
 using TalretecParameterSetModule;
-using Fentato;
 
-namespace Fentato.Actor
+namespace Hpdf.Actor
 {
-    internal class FillZoneHeaderColorActor : FentatoColorButtonActor
+    internal class FillZoneHeaderColorActor : HpdfColorButtonActor
     {
         public FillZoneHeaderColorActor() : base("FillEmpty")
         {

@@ -1,11 +1,10 @@
 using Talretec.Controls;
 using Talretec.Controls.Widgets;
 using TalretecParameterSetModule;
-using FentatoAppModule;
+using Hpdf.Define;
 
-using static FentatoAppModule.ActionCode;
 
-namespace Fentato.Actor
+namespace Hpdf.Actor
 {
     internal class LineEndEndingActor : LineEndingActor
     {

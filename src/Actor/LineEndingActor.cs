@@ -1,12 +1,11 @@
 using Talretec.Controls;
 using Talretec.Controls.Widgets;
 using TalretecParameterSetModule;
-using FentatoAppModule;
-using Fentato;
+using Hpdf.Define;
 
-namespace Fentato.Actor
+namespace Hpdf.Actor
 {
-    internal abstract class LineEndingActor : FentatoFrameActor
+    internal abstract class LineEndingActor : HpdfFrameActor
     {
         protected ParameterType parameterType;
 
@@ -22,13 +21,13 @@ namespace Fentato.Actor
                 return false;
             }
 
-            FentatoFrame frame = FentatoApp.Instance.Current;
+            HpdfFrame frame = HpdfApp.Instance.Current;
             if (frame == null)
             {
                 return false;
             }
 
-            FentatoUIHelper helper = frame.GetUIHelper();
+            HpdfAppModule.HpdfUIHelper helper = frame.GetUIHelper();
             if (helper == null)
             {
                 return false;

@@ -1,13 +1,12 @@
 using Talretec.Controls;
 using Talretec.Controls.Widgets;
 using TalretecParameterSetModule;
-using FentatoAppModule;
+using HpdfAppModule;
 
-using static FentatoAppModule.ActionCode;
 
-namespace Fentato.Actor
+namespace Hpdf.Actor
 {
-    internal class LineEndingStyleActor : FentatoFrameActor
+    internal class LineEndingStyleActor : HpdfFrameActor
     {
         protected override bool OnRun(RunEventArgs args)
         {

@@ -1,9 +1,9 @@
 using Talretec.Controls;
 using Talretec.Controls.Widgets;
 using TalretecParameterSetModule;
-using FentatoAppModule;
+using Hpdf.Define;
 
-namespace Fentato.Actor
+namespace Hpdf.Actor
 {
     internal class LineStartEndingActor : LineEndingActor
     {

@@ -1,13 +1,12 @@
-namespace Fentato.Actor
+namespace Hpdf.Actor
 {
     using Talretec.Controls;
     using Talretec.Controls.Widgets;
     using TalretecParameterSetModule;
-    using FentatoAppModule;
+    using HpdfAppModule;
 
-    using static FentatoAppModule.ActionCode;
 
-    internal class NoFillColorActor : FentatoFrameActor
+    internal class NoFillColorActor : HpdfFrameActor
     {
         protected override bool OnRun(RunEventArgs args)
         {
@@ -23,13 +22,13 @@ namespace Fentato.Actor
                 return false;
             }
 
-            FentatoFrame frame = FentatoApp.Instance.Current;
+            HpdfFrame frame = HpdfApp.Instance.Current;
             if (frame == null)
             {
                 return false;
             }
 
-            FentatoUIHelper helper = frame.GetUIHelper();
+            HpdfUIHelper helper = frame.GetUIHelper();
             if (helper == null)
             {
                 return false;

@@ -2,12 +2,11 @@ using Talretec.Controls;
 using Talretec.Controls.Widgets;
 using TalretecCoreModule;
 using TalretecParameterSetModule;
-using FentatoAppModule;
-using Fentato;
+using HpdfAppModule;
 
-namespace Fentato.Actor
+namespace Hpdf.Actor
 {
-    internal class ShapeTransparencyActor : FentatoFrameActor
+    internal class ShapeTransparencyActor : HpdfFrameActor
     {
         protected override bool OnRun(RunEventArgs args)
         {
@@ -16,13 +15,13 @@ namespace Fentato.Actor
                 return false;
             }
 
-            FentatoFrame frame = FentatoApp.Instance.Current;
+            HpdfFrame frame = HpdfApp.Instance.Current;
             if (frame == null)
             {
                 return false;
             }
 
-            FentatoUIHelper helper = frame.GetUIHelper();
+            HpdfUIHelper helper = frame.GetUIHelper();
             if (helper == null)
             {
                 return false;

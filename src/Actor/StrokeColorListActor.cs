@@ -2,13 +2,12 @@ using Talretec.Controls;
 using Talretec.Controls.Widgets;
 using Talretec.Office.Util;
 using TalretecOfficeModule;
-using FentatoAppModule;
+using HpdfAppModule;
 using TalretecParameterSetModule;
-using Fentato;
 
-namespace Fentato.Actor
+namespace Hpdf.Actor
 {
-    internal class StrokeColorListActor : FentatoColorPickerActor
+    internal class StrokeColorListActor : HpdfColorPickerActor
     {
         public StrokeColorListActor()
         {

@@ -1,12 +1,11 @@
 using Talretec.Controls;
 using Talretec.Controls.Widgets;
 using TalretecParameterSetModule;
-using FentatoAppModule;
-using Fentato;
+using HpdfAppModule;
 
-namespace Fentato.Actor
+namespace Hpdf.Actor
 {
-    internal class StrokeWidthActor : FentatoFrameActor
+    internal class StrokeWidthActor : HpdfFrameActor
     {
         private const int PointBaseUnit = 12700;
         
@@ -17,13 +16,13 @@ namespace Fentato.Actor
                 return false;
             }
 
-            FentatoFrame frame = FentatoApp.Instance.Current;
+            HpdfFrame frame = HpdfApp.Instance.Current;
             if (frame == null)
             {
                 return false;
             }
 
-            FentatoUIHelper helper = frame.GetUIHelper();
+            HpdfUIHelper helper = frame.GetUIHelper();
             if (helper == null)
             {
                 return false;

@@ -3,13 +3,12 @@ using Talretec.Controls.Commands;
 using Talretec.Controls.Widgets;
 using Talretec.Office.Util;
 using TalretecOfficeModule;
-using FentatoAppModule;
+using HpdfAppModule;
 using TalretecParameterSetModule;
-using Fentato;
 
-namespace Fentato.Actor
+namespace Hpdf.Actor
 {
-    internal class StrokeZoneHeaderColorActor : FentatoColorButtonActor
+    internal class StrokeZoneHeaderColorActor : HpdfColorButtonActor
     {
         public StrokeZoneHeaderColorActor() : base("StrokeEmpty")
         {

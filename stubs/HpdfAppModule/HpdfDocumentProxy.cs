@@ -87,6 +87,12 @@ namespace HpdfAppModule
             return document != null;
         }
 
+        /// <summary>The engine's other parts changed the document.</summary>
+        internal void SetModified()
+        {
+            status = HPDF_DOC_STATUS.HPDF_STATUS_MODIFIED;
+        }
+
         /// <summary>The open document, for the engine's other parts.</summary>
         internal PdfDocument Document
         {

@@ -41,6 +41,18 @@ namespace TalretecParameterSetModule
             items[itemId] = value;
         }
 
+        public void SetFloat(int itemId, int type, float value)
+        {
+            items[itemId] = value;
+        }
+
+        /// <summary>The item as a float; 0 when it is missing or not a float.</summary>
+        public float GetFloat(int itemId)
+        {
+            object value;
+            return items.TryGetValue(itemId, out value) && value is float ? (float)value : 0;
+        }
+
         public void SetItemSet(int itemId, TalretecParameterSet set)
         {
             items[itemId] = set;
@@ -196,6 +208,8 @@ namespace TalretecOfficeModule { internal class Placeholder { } }
 namespace TalretecUIModule { internal class Placeholder { } }
 namespace TalretecBaseModule { internal class Placeholder { } }
 namespace TalretecModule { internal class Placeholder { } }
+namespace TalretecCoreModule { internal class Placeholder { } }
+namespace TalretecZoneModule { internal class Placeholder { } }
 namespace PdfToX { internal class Placeholder { } }
 namespace HnframeModule { internal class Placeholder { } }
 namespace HnmsgModule { internal class Placeholder { } }

@@ -76,6 +76,12 @@ namespace Talretec.Controls
         public Engine Engine { get; private set; }
         public Command Command { get; private set; }
         public Widget Sender { get; private set; }
+
+        /// <summary>The data of a live preview (a pointer resting on a choice); the stand-in runs no previews.</summary>
+        public object PreviewDatas
+        {
+            get { return null; }
+        }
     }
 
     public interface IActor : IDisposable
@@ -153,7 +159,9 @@ namespace Talretec.Controls
             DockPanel.SetDock(statusBar, Dock.Bottom);
             content.Children.Add(statusBar);
             Widgets.AddRange(statusWidgets);
-            content.Children.Add(CreateWorkspacePane());
+            WorkspaceManager = new Talretec.Controls.Views.WorkspaceManager(WorkspaceItems);
+            DockPanel.SetDock(WorkspaceManager.Pane, Dock.Right);
+            content.Children.Add(WorkspaceManager.Pane);
             content.Children.Add(space);
 
             // A key of the layout's accelerators runs its command, unless a control took the key.
@@ -175,6 +183,13 @@ namespace Talretec.Controls
         public Launcher Launcher { get; private set; }
         public List<Widget> Widgets { get; private set; }
         public List<Talretec.Controls.Views.WorkspaceItem> WorkspaceItems { get; private set; }
+        public Talretec.Controls.Views.WorkspaceManager WorkspaceManager { get; private set; }
+
+        /// <summary>The frame does not hold back its updates.</summary>
+        public bool IsUpdateLock
+        {
+            get { return false; }
+        }
 
         /// <summary>The element that fills the window below the ribbon: the document view.</summary>
         public UIElement DocumentSpace
@@ -199,35 +214,6 @@ namespace Talretec.Controls
                 space.Children.Add(element);
             if (documentSpace != null)
                 documentSpace.Visibility = element == null ? Visibility.Visible : Visibility.Collapsed;
-        }
-
-        /// <summary>The workspaces at the right: a button each opens its workspace (and closes the open one), or closes it again.</summary>
-        private UIElement CreateWorkspacePane()
-        {
-            DockPanel pane = new DockPanel();
-            DockPanel.SetDock(pane, Dock.Right);
-            StackPanel buttons = new StackPanel();
-            DockPanel.SetDock(buttons, Dock.Right);
-            pane.Children.Add(buttons);
-            ContentControl shown = new ContentControl();
-            pane.Children.Add(shown);
-            foreach (Talretec.Controls.Views.WorkspaceItem item in WorkspaceItems)
-            {
-                Talretec.Controls.Views.WorkspaceItem workspace = item;
-                System.Windows.Controls.Primitives.ToggleButton button = new System.Windows.Controls.Primitives.ToggleButton() { Content = workspace.Caption };
-                button.Click += delegate
-                {
-                    foreach (Talretec.Controls.Views.WorkspaceItem other in WorkspaceItems)
-                        other.Hide();
-                    foreach (System.Windows.Controls.Primitives.ToggleButton other in buttons.Children)
-                        other.IsChecked = other == button && button.IsChecked == true;
-                    bool isShown = button.IsChecked == true && workspace.Show();
-                    button.IsChecked = isShown;
-                    shown.Content = isShown ? workspace.GetNativeImpl() : null;
-                };
-                buttons.Children.Add(button);
-            }
-            return pane;
         }
 
         public Size GetDocumentSpaceSize()

@@ -455,4 +455,23 @@ namespace Talretec.Office.Dlg
         public Check matchCase;
         public Check findDirectionUp;
     }
+
+    /// <summary>Binds widgets of a dialog to items of its parameter set.</summary>
+    public static class Binder
+    {
+        /// <summary>The label shows the item's text.</summary>
+        public static void BindText(Label label, TalretecParameterSet set, int itemId)
+        {
+            label.Caption = set.GetString(itemId);
+        }
+
+        /// <summary>The edit shows the item's text, and each change of the text is written to the item.</summary>
+        public static void BindEdit(Edit edit, TalretecParameterSet set, int itemId, bool isReadOnly)
+        {
+            edit.Text = set.GetString(itemId);
+            if (isReadOnly)
+                return;
+            edit.TextChanged += delegate { set.SetString(itemId, edit.Text); };
+        }
+    }
 }

@@ -67,7 +67,7 @@ namespace Talretec.Frame.Loader
                 return items;
             foreach (XElement element in section.Elements("Workspace"))
             {
-                WorkspaceItem item = workspaceItemFactory.Create((string)element.Attribute("id"));
+                WorkspaceItem item = workspaceItemFactory.Create((string)element.Attribute("name"));
                 if (item == null)
                     continue;
                 item.Load(element);
@@ -115,6 +115,7 @@ namespace Talretec.Controls.Views
         public event EventHandler Initialized;
 
         public Engine Engine { get; private set; }
+        public string Id { get; private set; }
         public string Caption { get; private set; }
         public AttrType.Visibility Visibility { get; private set; }
 
@@ -149,6 +150,7 @@ namespace Talretec.Controls.Views
         /// <summary>Builds the widgets of the workspace's layout element, then raises Initialized.</summary>
         internal void Load(XElement element)
         {
+            Id = (string)element.Attribute("id");
             Caption = Engine.StringManager.GetString((string)element.Attribute("caption") ?? string.Empty, true);
             foreach (XElement child in element.Elements())
             {
@@ -160,7 +162,23 @@ namespace Talretec.Controls.Views
                 Initialized(this, EventArgs.Empty);
         }
 
-        /// <summary>Shows the workspace when it agrees; it is then updated.</summary>
+        /// <summary>The workspace pane the workspace is shown in.</summary>
+        public WorkspaceManager Workspace { get; internal set; }
+
+        /// <summary>Show (or Visible) opens the workspace in its pane, when it agrees; Hide closes it.</summary>
+        public AttrType.Visibility VisibilityStatus
+        {
+            get { return Visibility; }
+            set
+            {
+                if (value == AttrType.Visibility.Visible)
+                    Workspace.Show(this);
+                else
+                    Workspace.Hide(this);
+            }
+        }
+
+        /// <summary>Opens the workspace when it agrees; it is then updated.</summary>
         internal bool Show()
         {
             if (!OnBeforeShowVisibilityStatus())
@@ -189,6 +207,67 @@ namespace Talretec.Controls.Views
 
         private List<Widget> widgets = new List<Widget>();
         private FrameworkElement native;
+    }
+
+    /// <summary>The frame window's workspace pane, at the right: a button for each workspace opens it (and
+    /// closes the open one), or closes it again. One workspace is open at a time.</summary>
+    public class WorkspaceManager
+    {
+        public WorkspaceManager(List<WorkspaceItem> items)
+        {
+            this.items = items;
+            System.Windows.Controls.DockPanel pane = new System.Windows.Controls.DockPanel();
+            System.Windows.Controls.StackPanel buttonPanel = new System.Windows.Controls.StackPanel();
+            System.Windows.Controls.DockPanel.SetDock(buttonPanel, System.Windows.Controls.Dock.Right);
+            pane.Children.Add(buttonPanel);
+            pane.Children.Add(shown);
+            foreach (WorkspaceItem item in items)
+            {
+                WorkspaceItem workspace = item;
+                workspace.Workspace = this;
+                System.Windows.Controls.Primitives.ToggleButton button = new System.Windows.Controls.Primitives.ToggleButton() { Content = workspace.Caption };
+                button.Click += delegate
+                {
+                    if (button.IsChecked == true)
+                        Show(workspace);
+                    else
+                        Hide(workspace);
+                };
+                buttons.Add(workspace, button);
+                buttonPanel.Children.Add(button);
+            }
+            Pane = pane;
+        }
+
+        public FrameworkElement Pane { get; private set; }
+
+        /// <summary>The workspace of that id.</summary>
+        public object Find(string id, bool recursive)
+        {
+            return items.Find(item => item.Id == id);
+        }
+
+        internal void Show(WorkspaceItem workspace)
+        {
+            foreach (WorkspaceItem item in items)
+                item.Hide();
+            bool isShown = workspace.Show();
+            foreach (KeyValuePair<WorkspaceItem, System.Windows.Controls.Primitives.ToggleButton> button in buttons)
+                button.Value.IsChecked = isShown && button.Key == workspace;
+            shown.Content = isShown ? workspace.GetNativeImpl() : null;
+        }
+
+        internal void Hide(WorkspaceItem workspace)
+        {
+            workspace.Hide();
+            buttons[workspace].IsChecked = false;
+            if (shown.Content == workspace.GetNativeImpl())
+                shown.Content = null;
+        }
+
+        private List<WorkspaceItem> items;
+        private System.Windows.Controls.ContentControl shown = new System.Windows.Controls.ContentControl();
+        private Dictionary<WorkspaceItem, System.Windows.Controls.Primitives.ToggleButton> buttons = new Dictionary<WorkspaceItem, System.Windows.Controls.Primitives.ToggleButton>();
     }
 }
 
@@ -229,6 +308,31 @@ namespace Talretec.SplashScreen
 
 namespace Talretec.Office.Util
 {
+    using Talretec.Controls.Widgets;
+
+    /// <summary>Colours as the engine's colour sets hold them: item 513 the colour type (0 none, 1 solid),
+    /// item 512 the ARGB value.</summary>
+    public static class ParameterSetUtil
+    {
+        private const int kArgbItem = 512, kColorTypeItem = 513;
+
+        public static ColorInfo ToColorInfo(TalretecParameterSet set)
+        {
+            if (set.GetInt(kColorTypeItem) == 0)
+                return null;
+            uint argb = unchecked((uint)set.GetInt(kArgbItem));
+            return new ColorInfo(System.Windows.Media.Color.FromArgb((byte)(argb >> 24), (byte)(argb >> 16), (byte)(argb >> 8), (byte)argb), null, null, null);
+        }
+
+        public static TalretecParameterSet ToColorParameterSet(ColorInfo colorInfo)
+        {
+            TalretecParameterSet set = new TalretecParameterSet(0);
+            set.SetInt(kColorTypeItem, 5, 1);
+            set.SetInt(kArgbItem, 5, unchecked((int)colorInfo.Argb));
+            return set;
+        }
+    }
+
     /// <summary>No web browser engine is started by this stand-in, so there is nothing to shut down.</summary>
     public static class TalretecWebBrowserUtil
     {
@@ -284,6 +388,8 @@ namespace Talretec.QuickHelp { internal class Placeholder { } }
 namespace Talretec.Frame.Logger { internal class Placeholder { } }
 namespace Talretec.Controls.Setting { internal class Placeholder { } }
 namespace Talretec.Controls.Event { internal class Placeholder { } }
+namespace Talretec.Controls.Extensions { internal class Placeholder { } }
+namespace Talretec.Office.UI { internal class Placeholder { } }
 namespace Talretec.Controls.ViewStyle { internal class Placeholder { } }
 namespace Talretec.Controls.LogCollector { internal class Placeholder { } }
 namespace Talretec.Controls.Core { internal class Placeholder { } }

@@ -13,7 +13,14 @@ using Talretec.Controls.Widgets;
 
 namespace Talretec.Controls.Widgets
 {
-    public class Widget
+    /// <summary>What every shown widget offers: its visibility and its enabled state.</summary>
+    public interface IView
+    {
+        AttrType.Visibility Visibility { get; set; }
+        bool IsEnabled { get; set; }
+    }
+
+    public class Widget : IView
     {
         public Engine Engine { get; private set; }
         public string Id { get; private set; }
@@ -83,6 +90,11 @@ namespace Talretec.Controls.Widgets
 
         protected virtual void Load(XElement element)
         {
+        }
+
+        public Widget Find(string id)
+        {
+            return Find(id, true);
         }
 
         public Widget Find(string id, bool recursive)
@@ -187,7 +199,19 @@ namespace Talretec.Controls.Widgets
         public ContainerType ContainerType { get; set; }
         public int FontSize { get; set; }
 
+        /// <summary>A button with child widgets (a drop-down menu) shows them below itself.</summary>
         protected override FrameworkElement CreateNativeImpl()
+        {
+            if (Children.Count == 0)
+                return CreateButton();
+            System.Windows.Controls.StackPanel panel = new System.Windows.Controls.StackPanel();
+            panel.Children.Add(CreateButton());
+            foreach (Widget child in Children)
+                panel.Children.Add(child.GetNativeImpl());
+            return panel;
+        }
+
+        private FrameworkElement CreateButton()
         {
             button = new ButtonImpl() { Content = Caption, ToolTip = ToolTip };
             button.Click += delegate
@@ -353,8 +377,12 @@ namespace Talretec.Controls.Widgets
             box = new System.Windows.Controls.ComboBox() { DisplayMemberPath = "Caption", ItemsSource = ItemsSource, SelectedIndex = selectedIndex, IsEditable = isEditable, MinWidth = 120 };
             box.SelectionChanged += delegate
             {
+                if (selectedIndex == box.SelectedIndex)
+                    return;
                 selectedIndex = box.SelectedIndex;
                 OnCommanding();
+                if (!string.IsNullOrEmpty(Command))
+                    Engine.ActorManager.Run(Command, this);
             };
             box.DropDownOpened += delegate { if (DropDownOpened != null) DropDownOpened(this, EventArgs.Empty); };
             box.KeyDown += delegate (object sender, System.Windows.Input.KeyEventArgs e) { OnCommanding(e); };
@@ -643,6 +671,8 @@ namespace Talretec.Controls.Widgets
             ColCount = (int?)element.Attribute("colCount") ?? 0;
             SelectedIndexes = new List<int>();
             ItemsSource = new DataSource();
+            foreach (XElement item in element.Elements("Item"))
+                AddItem(new Data(Engine.StringManager.GetString((string)item.Attribute("caption") ?? string.Empty), null, null));
         }
 
         public void AddItem(Data data)
@@ -687,7 +717,12 @@ namespace Talretec.Controls.Widgets
                 foreach (object selected in list.SelectedItems)
                     SelectedIndexes.Add(list.Items.IndexOf(selected));
             };
-            list.MouseLeftButtonUp += delegate { OnCommanding(); };
+            list.MouseLeftButtonUp += delegate
+            {
+                OnCommanding();
+                if (!string.IsNullOrEmpty(Command))
+                    Engine.ActorManager.Run(Command, this);
+            };
             list.MouseRightButtonUp += delegate { if (ExecuteContextMenu != null) ExecuteContextMenu(this, EventArgs.Empty); };
             return list;
         }
@@ -695,6 +730,198 @@ namespace Talretec.Controls.Widgets
         private ListImpl list;
         private DataSource itemsSource;
         private string noListText;
+    }
+
+    public interface INumberEditable
+    {
+        double Value { get; set; }
+        bool IsDontCare { get; set; }
+        bool IsEnabled { get; set; }
+    }
+
+    /// <summary>A number field; Enter raises Commanding and runs the widget's command. IsDontCare shows no value.</summary>
+    public class SpinCombo : Widget, INumberEditable
+    {
+        public double Value
+        {
+            get { return value; }
+            set
+            {
+                this.value = value;
+                IsDontCare = false;
+            }
+        }
+
+        public bool IsDontCare
+        {
+            get { return isDontCare; }
+            set
+            {
+                isDontCare = value;
+                if (box != null)
+                    box.Text = value ? string.Empty : Value.ToString();
+            }
+        }
+
+        protected override FrameworkElement CreateNativeImpl()
+        {
+            box = new System.Windows.Controls.TextBox() { Text = isDontCare ? string.Empty : value.ToString(), MinWidth = 48 };
+            box.KeyDown += delegate (object sender, System.Windows.Input.KeyEventArgs e)
+            {
+                double typed;
+                if (e.Key != System.Windows.Input.Key.Enter || !double.TryParse(box.Text, out typed))
+                    return;
+                Value = typed;
+                OnCommanding();
+                if (!string.IsNullOrEmpty(Command))
+                    e.Handled = Engine.ActorManager.Run(Command, this);
+            };
+            return box;
+        }
+
+        private System.Windows.Controls.TextBox box;
+        private double value;
+        private bool isDontCare;
+    }
+
+    public enum ColorInfoType
+    {
+        Rgb,
+        Scheme,
+    }
+
+    /// <summary>A colour: its ARGB value, and the colour scheme it comes from when it is a scheme colour.</summary>
+    public class ColorInfo
+    {
+        public ColorInfo(Color color, object colorScheme, object schemeIndex, object tint)
+        {
+            Color = color;
+            ColorSchemeRef = colorScheme;
+            Type = colorScheme == null ? ColorInfoType.Rgb : ColorInfoType.Scheme;
+        }
+
+        public Color Color { get; private set; }
+        public ColorInfoType Type { get; private set; }
+        public object ColorSchemeRef { get; set; }
+
+        public uint Argb
+        {
+            get { return (uint)(Color.A << 24 | Color.R << 16 | Color.G << 8 | Color.B); }
+        }
+    }
+
+    /// <summary>A button that shows a colour; a click runs its command with the colour (ColorInfo).</summary>
+    public class ColorButton : Button
+    {
+        public ColorInfo ColorInfo
+        {
+            get { return colorInfo; }
+            set
+            {
+                colorInfo = value;
+                if (swatch != null)
+                    swatch.Background = value == null ? null : new SolidColorBrush(value.Color);
+            }
+        }
+
+        /// <summary>While set, changes made by the program raise no command.</summary>
+        public bool IsEventLock { get; set; }
+        public bool CaptionVisibility { get; set; }
+
+        protected override FrameworkElement CreateNativeImpl()
+        {
+            FrameworkElement button = base.CreateNativeImpl();
+            swatch = button as System.Windows.Controls.Control;
+            ColorInfo = colorInfo;
+            return button;
+        }
+
+        private ColorInfo colorInfo;
+        private System.Windows.Controls.Control swatch;
+    }
+
+    /// <summary>A palette of the standard colours; choosing one sets CurrentColor and runs the widget's command.</summary>
+    public class ColorPicker : Widget
+    {
+        public ColorInfo CurrentColor { get; set; }
+
+        /// <summary>The colour scheme the palette's colours come from: none, the palette is of plain colours.</summary>
+        public object ColorScheme
+        {
+            get { return null; }
+        }
+
+        protected override FrameworkElement CreateNativeImpl()
+        {
+            System.Windows.Controls.WrapPanel palette = new System.Windows.Controls.WrapPanel() { Width = 120 };
+            foreach (Color color in new[] { Colors.Black, Colors.White, Colors.Red, Colors.Orange, Colors.Yellow, Colors.Green, Colors.Blue, Colors.Purple, Colors.Gray })
+            {
+                Color pick = color;
+                System.Windows.Controls.Button swatch = new System.Windows.Controls.Button() { Width = 20, Height = 20, Background = new SolidColorBrush(pick) };
+                swatch.Click += delegate
+                {
+                    CurrentColor = new ColorInfo(pick, null, null, null);
+                    OnCommanding();
+                    if (!string.IsNullOrEmpty(Command))
+                        Engine.ActorManager.Run(Command, this);
+                };
+                palette.Children.Add(swatch);
+            }
+            return palette;
+        }
+    }
+
+    /// <summary>A page of a Tab.</summary>
+    public class TabItem : Widget
+    {
+        protected override FrameworkElement CreateNativeImpl()
+        {
+            System.Windows.Controls.StackPanel panel = new System.Windows.Controls.StackPanel();
+            foreach (Widget child in Children)
+                panel.Children.Add(child.GetNativeImpl());
+            return new System.Windows.Controls.TabItem() { Header = Caption, Content = panel };
+        }
+    }
+
+    /// <summary>Tab pages (its TabItem children); choosing one raises Commanding and runs the widget's command.</summary>
+    public class Tab : Widget
+    {
+        public int SelectedIndex
+        {
+            get { return selectedIndex; }
+            set
+            {
+                selectedIndex = value;
+                if (tab != null)
+                    tab.SelectedIndex = value;
+            }
+        }
+
+        public TabItem SelectedTabItem
+        {
+            get { return selectedIndex >= 0 && selectedIndex < Children.Count ? Children[selectedIndex] as TabItem : null; }
+        }
+
+        protected override FrameworkElement CreateNativeImpl()
+        {
+            tab = new System.Windows.Controls.TabControl();
+            foreach (Widget child in Children)
+                tab.Items.Add(child.GetNativeImpl());
+            tab.SelectedIndex = selectedIndex;
+            tab.SelectionChanged += delegate (object sender, System.Windows.Controls.SelectionChangedEventArgs e)
+            {
+                if (e.OriginalSource != tab || selectedIndex == tab.SelectedIndex)
+                    return;
+                selectedIndex = tab.SelectedIndex;
+                OnCommanding();
+                if (!string.IsNullOrEmpty(Command))
+                    Engine.ActorManager.Run(Command, this);
+            };
+            return tab;
+        }
+
+        private System.Windows.Controls.TabControl tab;
+        private int selectedIndex;
     }
 
     /// <summary>A table: its columns are the Column elements of its layout element (caption), its rows the
@@ -1008,6 +1235,7 @@ namespace Talretec.Controls
             Collapsed,
             AUTO = Visible,
             VISIBLE = Visible,
+            Show = Visible,
             HIDDEN = Hidden,
         }
     }

@@ -8,9 +8,7 @@ using Hpdf.ProcessManager;
 using Talretec.Controls.Setting;
 using Talretec.Office.Dlg;
 using Hpdf.Util;
-using Hpdf.Layout;
 using Talretec.Controls.Native;
-using Size = Talretec.Foundation.Data.Size;
 using Talretec.Controls.Views;
 
 namespace Hpdf.Actor

@@ -1,4 +1,4 @@
-using Talretec.Controls.AttrType;
+using static Talretec.Controls.AttrType;
 using Talretec.Controls.Views;
 using Talretec.Controls.Widgets;
 using Talretec.Controls.Dialogs;

@@ -1,7 +1,7 @@
 using Hpdf;
 using Talretec.Controls.Widgets;
 using HpdfAppModule;
-using Talretec.Controls.AttrType;
+using static Talretec.Controls.AttrType;
 using Talretec.Controls.Views;
 
 
@@ -43,7 +43,7 @@ namespace Hpdf.Updater
         {
             bool visible = true;
 
-            ((View)propertyTab.Children[0]).Visibility = (visible) ? Visibility.Visible : Visibility.Collapsed;
+            propertyTab.Children[0].Visibility = (visible) ? Visibility.Visible : Visibility.Collapsed;
         }
     }
 }

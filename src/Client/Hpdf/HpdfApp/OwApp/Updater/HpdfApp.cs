@@ -6,7 +6,7 @@ using Talretec.Controls;
 
 using Talretec.Office.UI;
 using Talretec.Office.Util;
-using Talretec.Controls.AttrType;
+using static Talretec.Controls.AttrType;
 using HpdfAppModule;
 
 namespace Hpdf.Updater

@@ -2,24 +2,24 @@ using Talretec.Controls;
 using Talretec.Controls.Widgets;
 using Talretec.Office.Util;
 using TalretecOfficeModule;
-using FentatoAppModule;
+using HpdfAppModule;
 using TalretecParameterSetModule;
 using System;
 
-namespace Fentato.Actor
+namespace Hpdf.Actor
 {
-    internal abstract class FentatoColorButtonActor : FentatoFrameActor
+    internal abstract class HpdfColorButtonActor : HpdfFrameActor
     {
         private string emptyCommandName;
 
-        public FentatoColorButtonActor(string emptyCommandName)
+        public HpdfColorButtonActor(string emptyCommandName)
         {
             this.emptyCommandName = emptyCommandName;
         }
 
         protected override bool OnRun(RunEventArgs args)
         {
-            FentatoFrame frame = FentatoApp.Instance.Current;
+            HpdfFrame frame = HpdfApp.Instance.Current;
             if (frame == null)
             {
                 return false;
@@ -36,7 +36,7 @@ namespace Fentato.Actor
             {
                 action.Dispose();
                 return !String.IsNullOrEmpty(emptyCommandName) && 
-                       FentatoApp.ActorManager.Run(emptyCommandName, null);
+                       HpdfApp.ActorManager.Run(emptyCommandName, null);
             }
 
             var paramSet = OnToParameterSet(info);
@@ -82,9 +82,9 @@ namespace Fentato.Actor
         }
     }
 
-    internal abstract class FentatoColorPickerActor : FentatoColorButtonActor
+    internal abstract class HpdfColorPickerActor : HpdfColorButtonActor
     {
-        public FentatoColorPickerActor() : base("")
+        public HpdfColorPickerActor() : base("")
         {
         }
 

@@ -1,19 +1,18 @@
-namespace Fentato.Actor
+namespace Hpdf.Actor
 {
     using Talretec.Controls;
     using Talretec.Controls.Views;
-    using Fentato;
     using System;
     using System.Windows;
     using System.Windows.Threading;
 
-    internal abstract class FentatoWorkspaceViewActor : FentatoFrameActor
+    internal abstract class HpdfWorkspaceViewActor : HpdfFrameActor
     {
         protected string WorkspaceId { get; set; }
 
         protected override bool OnRun(RunEventArgs args)
         {
-            FentatoFrame frame = FentatoApp.Instance.Current;
+            HpdfFrame frame = HpdfApp.Instance.Current;
             if (frame == null)
             {
                 return false;
