@@ -288,6 +288,30 @@ namespace Hpdf
         {
             HpdfApp.UpdaterManager.Update(flag);
             MainViewLayout.UpdateLeftView(flag);
+
+            // 영역 선택 도구로 문서 뷰에서 영역을 고르고 마우스를 떼면 (HpdfViewHost) 그 영역을 내보낸다.
+            if (flag == kViewMouseUpFlag && MarkerProxy.GetToolMode() == (int)HpdfMarkerProxyType.ToolMode.SELECTAREA
+                && MarkerProxy.GetCurrentSelectedSectionType() == (int)SelectionType.SELECTION_FREERECT)
+            {
+                ExportSelectedArea();
+            }
+        }
+
+        /// <summary>
+        /// 고른 영역을 저장할 곳을 묻고 내보내기 진행 대화상자로 내보낸다.
+        /// </summary>
+        private void ExportSelectedArea()
+        {
+            SaveFileDialog dlg = new SaveFileDialog();
+            dlg.Filter = HpdfApp.StringManager.GetString("IDS_Filter_ExportSelectedArea");
+            if (dlg.ShowDialog(FrameWindow.Window) != true)
+                return;
+
+            using (HpdfExportSelectedAreaProgressDialog progress = new HpdfExportSelectedAreaProgressDialog(HpdfApp.ControlEngine))
+            {
+                progress.SaveLocation = dlg.FileName;
+                progress.ShowDialog();
+            }
         }
 
         public void UpdateLeftView(int flag)
@@ -313,6 +337,8 @@ namespace Hpdf
         #endregion
 
         #region Fields
+        private const int kViewMouseUpFlag = 0x80000;
+
         /// <summary>
         /// 문서 보안 설정 대화상자가 마지막으로 쓴 설정 (ref 로 넘겨지므로 필드).
         /// </summary>

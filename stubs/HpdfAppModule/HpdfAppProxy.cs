@@ -34,6 +34,11 @@ namespace HpdfAppModule
             return printerManager;
         }
 
+        public HpdfTransitionManagerProxy GetTransitionManager()
+        {
+            return HpdfTransitionManagerProxy.GetInstance();
+        }
+
         public HpdfDictionaryServiceManagerProxy GetDictionaryServiceManager()
         {
             return dictionaryServiceManager;
@@ -163,6 +168,11 @@ namespace HpdfAppModule
         {
             return 1;
         }
+
+        /// <summary>A DRM module tracks files made from a protected document; without one there is nothing to track.</summary>
+        public void NotifyTempFileCreate(string sourcePath, string tempPath)
+        {
+        }
     }
 
     /// <summary>The features of the installed edition: this build is the full edition.</summary>
@@ -224,6 +234,11 @@ namespace HpdfAppModule
             { 53763, 5 },       // find
             { 54028, 4 },       // zoom
             { 54042, 11 },      // view layout
+            { 54785, 12 },      // slide show and its transition (presentation set)
+            { 54786, 12 },
+            { 54787, 12 },
+            { 54788, 12 },
+            { 55044, 12 },
             { 54273, 7 },       // about
             { 54555, 13 },      // translate copy
             { 55816, 14 },      // edit annotation text

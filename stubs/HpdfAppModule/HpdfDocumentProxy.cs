@@ -87,6 +87,57 @@ namespace HpdfAppModule
             return document != null;
         }
 
+        /// <summary>The document's title: its file name without the extension.</summary>
+        public string GetTitle()
+        {
+            return Path.GetFileNameWithoutExtension(filePath);
+        }
+
+        /// <summary>The URI of the link annotation that holds the point (points from the page's lower-left corner), or null.</summary>
+        internal string GetLinkAt(int pageIndex, double x, double y)
+        {
+            if (document == null || pageIndex < 0 || pageIndex >= document.PageCount)
+                return null;
+            PdfArray annots = document.Pages[pageIndex].Elements.GetArray("/Annots");
+            if (annots == null)
+                return null;
+            foreach (PdfItem item in annots.Elements)
+            {
+                PdfDictionary annot = (item is PdfSharp.Pdf.Advanced.PdfReference ? ((PdfSharp.Pdf.Advanced.PdfReference)item).Value : item) as PdfDictionary;
+                PdfDictionary action = annot == null ? null : annot.Elements.GetDictionary("/A");
+                if (annot.Elements.GetName("/Subtype") != "/Link" || action == null || !action.Elements.ContainsKey("/URI"))
+                    continue;
+                PdfRectangle rect = annot.Elements.GetRectangle("/Rect");
+                if (x >= rect.X1 && x <= rect.X2 && y >= rect.Y1 && y <= rect.Y2)
+                    return action.Elements.GetString("/URI");
+            }
+            return null;
+        }
+
+        /// <summary>Writes an area of a page (x1, y1, x2, y2 in points) as a one-page PDF: the page cropped to the area.</summary>
+        internal bool ExportArea(int pageIndex, double[] area, string path)
+        {
+            try
+            {
+                using (MemoryStream stream = new MemoryStream())
+                {
+                    document.Save(stream, false);
+                    PdfDocument source = PdfReader.Open(stream, PdfDocumentOpenMode.Import);
+                    PdfDocument target = new PdfDocument();
+                    PdfPage page = target.AddPage(source.Pages[pageIndex]);
+                    PdfRectangle box = new PdfRectangle(new PdfSharp.Drawing.XPoint(area[0], area[1]), new PdfSharp.Drawing.XPoint(area[2], area[3]));
+                    page.MediaBox = box;
+                    page.CropBox = box;
+                    target.Save(path);
+                }
+                return true;
+            }
+            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is InvalidOperationException)
+            {
+                return false;
+            }
+        }
+
         /// <summary>The engine's other parts changed the document.</summary>
         internal void SetModified()
         {

@@ -14,6 +14,13 @@ namespace TalretecParameterSetModule
             SetId = setId;
         }
 
+        /// <summary>The kinds of item values.</summary>
+        public enum ItemType
+        {
+            String = 1,
+            Int = 5,
+        }
+
         public int SetId { get; private set; }
 
         public bool ItemExist(int itemId)
@@ -208,6 +215,7 @@ namespace TalretecOfficeModule { internal class Placeholder { } }
 namespace TalretecUIModule { internal class Placeholder { } }
 namespace TalretecBaseModule { internal class Placeholder { } }
 namespace TalretecModule { internal class Placeholder { } }
+namespace TalretecWrap { internal class Placeholder { } }
 namespace TalretecCoreModule { internal class Placeholder { } }
 namespace TalretecZoneModule { internal class Placeholder { } }
 namespace PdfToX { internal class Placeholder { } }

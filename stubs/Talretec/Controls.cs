@@ -94,6 +94,12 @@ namespace Talretec.Controls
         void Update(Widget widget, int flag);
     }
 
+    /// <summary>An updater that decides whether its widget is shown.</summary>
+    public interface IOptionalVisibility
+    {
+        bool IsVisible(Widget widget);
+    }
+
     /// <summary>Finds the updater class named "&lt;name&gt;Updater" in the assembly of the concrete factory.</summary>
     public class UpdaterFactory
     {
@@ -130,6 +136,7 @@ namespace Talretec.Controls
         TextBox,
         Image,
         RIBBONTOOL,
+        HomeTab,
     }
 
     /// <summary>One top-level window: the widgets built from the UX layout, the launcher and the document space.</summary>

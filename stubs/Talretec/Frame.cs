@@ -389,6 +389,9 @@ namespace Talretec.Frame.Logger { internal class Placeholder { } }
 namespace Talretec.Controls.Setting { internal class Placeholder { } }
 namespace Talretec.Controls.Event { internal class Placeholder { } }
 namespace Talretec.Controls.Extensions { internal class Placeholder { } }
+namespace Talretec.Controls.Framework.JobLib { internal class Placeholder { } }
+namespace Talretec.Controls.Framework.BufferLib { internal class Placeholder { } }
+namespace Talretec.Controls.PropertySet { internal class Placeholder { } }
 namespace Talretec.Office.UI { internal class Placeholder { } }
 namespace Talretec.Controls.ViewStyle { internal class Placeholder { } }
 namespace Talretec.Controls.LogCollector { internal class Placeholder { } }

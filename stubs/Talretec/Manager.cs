@@ -288,6 +288,8 @@ namespace Talretec.Controls.Manager
         Original,
         DEFAULT,
         kNormal,
+        Normal,
+        White,
     }
 
     /// <summary>No art is shipped: every image is blank.</summary>
@@ -383,6 +385,11 @@ namespace Talretec.Controls.Manager
         public bool IsOption(string option)
         {
             return options.Contains(option);
+        }
+
+        public void ErrorMessage(string message)
+        {
+            MessageBox.Show(message, Engine.PathManager.AppName, MessageBoxButton.OK, MessageBoxImage.Error);
         }
 
         public void InfoMessage(string message)

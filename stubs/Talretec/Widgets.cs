@@ -396,7 +396,7 @@ namespace Talretec.Controls.Widgets
 
     public class Progress : Widget
     {
-        public int Cur
+        public double Cur
         {
             get { return cur; }
             set
@@ -407,7 +407,7 @@ namespace Talretec.Controls.Widgets
             }
         }
 
-        public int Max
+        public double Max
         {
             get { return max; }
             set
@@ -438,8 +438,8 @@ namespace Talretec.Controls.Widgets
         }
 
         private System.Windows.Controls.ProgressBar bar;
-        private int cur;
-        private int max = 100;
+        private double cur;
+        private double max = 100;
     }
 
     /// <summary>A read-only rich text box.</summary>
@@ -609,7 +609,7 @@ namespace Talretec.Controls.Widgets
 
     /// <summary>A list of data items, each shown as its image and caption; an image is asked for
     /// (RequestSource) when its item is shown. A click raises Commanding.</summary>
-    public class List : Widget
+    public class List : Widget, ISelectEditable
     {
         public event EventHandler ExecuteContextMenu;
 
@@ -782,6 +782,11 @@ namespace Talretec.Controls.Widgets
         private System.Windows.Controls.TextBox box;
         private double value;
         private bool isDontCare;
+    }
+
+    /// <summary>A number field with up and down steps (a SpinCombo without a list).</summary>
+    public class Spin : SpinCombo
+    {
     }
 
     public enum ColorInfoType

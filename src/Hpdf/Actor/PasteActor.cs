@@ -5,12 +5,10 @@ using Microsoft.Win32;
 using Hpdf.ProcessManager;
 using Talretec.Controls.Setting;
 using Hpdf.Util;
-using Hpdf.Layout;
 using Talretec.Controls.LogCollector;
 using Talretec.Controls.Framework.BufferLib;
 using Talretec.Controls.Framework.JobLib;
 using Talretec.Controls.Native;
-using Size = Talretec.Foundation.Data.Size;
 using Talretec.Controls.Views;
 using Talretec.Controls.Widgets;
 

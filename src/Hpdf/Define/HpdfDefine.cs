@@ -34,4 +34,26 @@ namespace Hpdf.Define
 		ANNOT,
 		ROTATE
 	}
+
+	/// <summary>
+	/// 마커(뷰)의 도구 모드 (MarkerProxy.GetToolMode)
+	/// </summary>
+	public static class HpdfMarkerProxyType
+	{
+		public enum ToolMode
+		{
+			TEXTSELECT,
+			SCROLLVIEW,
+			SCREENSHOT,
+			SELECTAREA
+		}
+	}
+
+	/// <summary>
+	/// 사용 권한 종류 (DocumentProxy.GetUserAccessPermission): 화면 캡처는 내용 복사 권한을 따른다.
+	/// </summary>
+	public enum HpdfUserAccessPermission
+	{
+		SCREENSHOT = PermissionCategory.PERMISSION_COPY_CONTENTS
+	}
 }

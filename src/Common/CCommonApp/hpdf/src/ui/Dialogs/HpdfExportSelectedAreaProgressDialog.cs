@@ -123,7 +123,7 @@ namespace Hpdf.Dialogs {
 
             if (!HpdfPathUtil.IsPdfFormat(SaveLocation)) {
                 PdfToX.ConversionResultStatus pdf_to_x_result = (PdfToX.ConversionResultStatus)ConvertPdfToX(to_filepath, SaveLocation, Frame.DocumentProxy.GetPassword());
-                if (pdf_to_x_result != PdfToX.ConversionResultStatus.Success)
+                if (pdf_to_x_result != PdfToX.ConversionResultStatus.TALRETEC_PDFSDK_CRS_SUCCESS)
                     throw new PdfToXException(pdf_to_x_result);
             }
 
@@ -201,7 +201,7 @@ namespace Hpdf.Dialogs {
                 result = paramSet.GetInt((int)HpdfAppModule.HpdfAppParameter.PDF_TO_X_RESULT);
             }
 
-            if (result == (int)PdfToX.ConversionResultStatus.Success && HpdfPathUtil.IsImageFormat(destinationPath)) {
+            if (result == (int)PdfToX.ConversionResultStatus.TALRETEC_PDFSDK_CRS_SUCCESS && HpdfPathUtil.IsImageFormat(destinationPath)) {
                 try {
                     string temp_path = Path.GetFileNameWithoutExtension(sourcePath) + "_1." + format;
                     string single_page_exported_file_path = Path.Combine(Path.GetDirectoryName(destinationPath), temp_path);
@@ -212,7 +212,7 @@ namespace Hpdf.Dialogs {
                     HpdfPathUtil.MoveFileWithOverwrite(single_page_exported_file_path, destinationPath);
                 }
                 catch (Exception) {
-                    result = (int)PdfToX.ConversionResultStatus.WriteFailed;
+                    result = (int)PdfToX.ConversionResultStatus.TALRETEC_PDFSDK_CRS_IOERROR;
                     return result;
                 }
             }

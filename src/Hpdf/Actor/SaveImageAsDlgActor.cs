@@ -1,29 +1,23 @@
 using System;
 using System.Text;
 using Talretec.Controls.Presentations.Xaml;
-using X = Talretec.Controls.Services.OpenXml;
 
 namespace Hpdf.Actor
 {
     using Talretec.Controls;
-    using Talretec.Controls.Services.OpenXml.Map;
     using Talretec.Controls.Widgets;
     using Hpdf.Dialogs;
     using HpdfAppModule;
     using Talretec.Controls.Dialogs;
-    using Talretec.Controls.Services.Pdf.Map;
-    using Talretec.Controls.Services.Pdf;
     using System.IO;
     using System.Drawing.Imaging;
     using System.Drawing;
-    using Talretec.Controls.Undoes;
-    using Talretec.Controls.Styles;
     using Microsoft.Win32;
 
     /// <summary>
     /// 별도 저장
     /// </summary>
-    class SaveImageAsActor : Talretec.Controls.IActor
+    class SaveImageAsDlgActor : Talretec.Controls.IActor
     {
         public bool Run(RunEventArgs args)
         {
