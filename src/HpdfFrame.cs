@@ -43,6 +43,11 @@ namespace Hpdf
             get { return frameProxy.MarkerProxy; }
         }
 
+        public HpdfMergerProxy MergerProxy
+        {
+            get { return frameProxy.MergerProxy; }
+        }
+
         public HpdfViewProxy ViewProxy
         {
             get { return MainViewLayout.GetNativeView(); }

@@ -126,6 +126,27 @@ namespace Talretec.Controls
 
     public interface IContentControl { }
 
+    public enum MessageButtons
+    {
+        OK = 0,
+        OKCancel = 1,
+    }
+
+    public enum DialogResult
+    {
+        OK,
+        Cancel,
+    }
+
+    public static class DocInfoHelper
+    {
+        /// <summary>The kind of a file as shown to the user, from its extension (e.g. "PDF file").</summary>
+        public static string GetFileType(string path)
+        {
+            return Path.GetExtension(path).TrimStart('.').ToUpperInvariant() + " file";
+        }
+    }
+
     public interface IServerAPIData { }
 
     public interface IPersistData { }

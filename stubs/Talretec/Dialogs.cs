@@ -52,6 +52,12 @@ namespace Talretec.Controls.Views
         public bool IsDisposed { get; private set; }
         public bool IsModeless { get; set; }
 
+        /// <summary>Visible while the dialog is shown.</summary>
+        public AttrType.Visibility Visibility
+        {
+            get { return impl != null && impl.Window.IsVisible ? AttrType.Visibility.Visible : AttrType.Visibility.Hidden; }
+        }
+
 
         public Widget Find(string id)
         {
@@ -97,6 +103,12 @@ namespace Talretec.Controls.Views
         {
             if (impl != null)
                 impl.Window.Hide();
+        }
+
+        public void Focus()
+        {
+            if (impl != null)
+                impl.Window.Activate();
         }
 
         public void Close()

@@ -389,6 +389,7 @@ namespace Talretec.Frame.Logger { internal class Placeholder { } }
 namespace Talretec.Controls.Setting { internal class Placeholder { } }
 namespace Talretec.Controls.Event { internal class Placeholder { } }
 namespace Talretec.Controls.Extensions { internal class Placeholder { } }
+namespace Talretec.Controls.Attrs { internal class Placeholder { } }
 namespace Talretec.Controls.Framework.JobLib { internal class Placeholder { } }
 namespace Talretec.Controls.Framework.BufferLib { internal class Placeholder { } }
 namespace Talretec.Controls.PropertySet { internal class Placeholder { } }

@@ -171,6 +171,12 @@ namespace Talretec.Controls.Manager
                 frame.Close();
         }
 
+        /// <summary>Brings the frame window to the front.</summary>
+        public void ActivateEnabledWindow(FrameWindow frame)
+        {
+            frame.Window.Activate();
+        }
+
         internal void Activate(FrameWindow frame)
         {
             CurrentFrame = frame;
@@ -290,6 +296,7 @@ namespace Talretec.Controls.Manager
         kNormal,
         Normal,
         White,
+        Small,
     }
 
     /// <summary>No art is shipped: every image is blank.</summary>
@@ -360,16 +367,33 @@ namespace Talretec.Controls.Manager
         public void Open(string menuId)
         {
             Widget menu = engine.FrameManager.UxXmlLoader.Build(engine, "ContextMenus").Find(m => m.Id == menuId);
-            if (menu == null)
-                return;
-            System.Windows.Controls.ContextMenu native = new System.Windows.Controls.ContextMenu();
+            if (menu != null)
+                Open(menu);
+        }
+
+        /// <summary>Opens a menu of the widget's children at the pointer.</summary>
+        public void Open(Widget menu)
+        {
+            opened = new System.Windows.Controls.ContextMenu();
             foreach (Widget item in menu.Children)
-                native.Items.Add(item.GetNativeImpl());
-            native.IsOpen = true;
+            {
+                FrameworkElement native = item.GetNativeImpl();
+                if (native.Parent is System.Windows.Controls.ItemsControl)
+                    ((System.Windows.Controls.ItemsControl)native.Parent).Items.Remove(native);
+                opened.Items.Add(native);
+            }
+            opened.IsOpen = true;
+        }
+
+        /// <summary>A context menu is open.</summary>
+        public bool IsOpenedContextMenu(bool includeSubMenu)
+        {
+            return opened != null && opened.IsOpen;
         }
 
         private Engine engine;
         private Dictionary<int, string> menuMap = new Dictionary<int, string>();
+        private System.Windows.Controls.ContextMenu opened;
     }
 
     /// <summary>The application framework: options and the splash delegates.</summary>
@@ -395,6 +419,11 @@ namespace Talretec.Controls.Manager
         public void InfoMessage(string message)
         {
             MessageBox.Show(message, Engine.PathManager.AppName, MessageBoxButton.OK, MessageBoxImage.Information);
+        }
+
+        public DialogResult WarningMessage(string message, string caption, MessageButtons buttons)
+        {
+            return WarningMessage(message, caption, (int)buttons) == 1 ? DialogResult.OK : DialogResult.Cancel;
         }
 
         /// <summary>Shows a warning with OK (type 0) or OK and Cancel (type 1); answers the button pressed (IDOK = 1, IDCANCEL = 2).</summary>

@@ -22,6 +22,18 @@ namespace Talretec.Controls.Widgets
 
     public class Widget : IView
     {
+        public Widget()
+        {
+        }
+
+        /// <summary>A widget the program makes itself (not from a layout file).</summary>
+        public Widget(Engine engine)
+        {
+            Engine = engine;
+            Children = new List<Widget>();
+            isEnabled = true;
+        }
+
         public Engine Engine { get; private set; }
         public string Id { get; private set; }
         public string Command { get; private set; }
@@ -177,12 +189,30 @@ namespace Talretec.Controls.Widgets
     /// <summary>An item of a menu or a bar that can be checked.</summary>
     public class MenuItemBase : Talretec.Controls.Views.View
     {
+        public MenuItemBase()
+        {
+        }
+
+        public MenuItemBase(Engine engine)
+            : base(engine)
+        {
+        }
+
         public bool IsChecked { get; set; }
     }
 
     /// <summary>A command button: a click raises Commanding and runs the actor of its command.</summary>
     public class Button : MenuItemBase
     {
+        public Button()
+        {
+        }
+
+        public Button(Engine engine)
+            : base(engine)
+        {
+        }
+
         public Image Image
         {
             get { return image; }
@@ -232,12 +262,80 @@ namespace Talretec.Controls.Widgets
     {
     }
 
+    /// <summary>A caption, or an image when it has one.</summary>
     public class Label : Widget
     {
+        public Image Image
+        {
+            get { return image; }
+            set
+            {
+                image = value;
+                if (label != null)
+                    label.Content = value == null ? (object)Caption : new System.Windows.Controls.Image() { Source = value.Source };
+            }
+        }
+
+        public double Width { get { return GetNativeImpl().Width; } set { GetNativeImpl().Width = value; } }
+        public double Height { get { return GetNativeImpl().Height; } set { GetNativeImpl().Height = value; } }
+
+        protected override FrameworkElement CreateNativeImpl()
+        {
+            label = (System.Windows.Controls.Label)base.CreateNativeImpl();
+            Image = image;
+            return label;
+        }
+
+        private System.Windows.Controls.Label label;
+        private Image image;
+    }
+
+    /// <summary>A frame of a fixed size (attributes width and height) around its children.</summary>
+    public class Border : Widget
+    {
+        public double Width { get; private set; }
+        public double Height { get; private set; }
+
+        protected override void Load(XElement element)
+        {
+            Width = (double?)element.Attribute("width") ?? 200;
+            Height = (double?)element.Attribute("height") ?? 200;
+        }
+
+        protected override FrameworkElement CreateNativeImpl()
+        {
+            System.Windows.Controls.StackPanel panel = new System.Windows.Controls.StackPanel();
+            foreach (Widget child in Children)
+                panel.Children.Add(child.GetNativeImpl());
+            return new System.Windows.Controls.Border() { Width = Width, Height = Height, BorderBrush = Brushes.Gray, BorderThickness = new Thickness(1), Child = panel };
+        }
+    }
+
+    /// <summary>A context menu the program fills with widgets; ContextMenuManager.Open shows it.</summary>
+    public class ContextMenu : Widget
+    {
+        public ContextMenu(Engine engine)
+            : base(engine)
+        {
+        }
+
+        public void Add(Widget item)
+        {
+            Children.Add(item);
+        }
     }
 
     public class Separator : Widget
     {
+        public Separator()
+        {
+        }
+
+        public Separator(Engine engine)
+            : base(engine)
+        {
+        }
+
         protected override FrameworkElement CreateNativeImpl()
         {
             return new System.Windows.Controls.Separator();
@@ -580,6 +678,28 @@ namespace Talretec.Controls.Widgets
             }
         }
 
+        public double Min
+        {
+            get { return min; }
+            set
+            {
+                min = value;
+                if (slider != null)
+                    slider.Minimum = value;
+            }
+        }
+
+        public double Max
+        {
+            get { return max; }
+            set
+            {
+                max = value;
+                if (slider != null)
+                    slider.Maximum = value;
+            }
+        }
+
         protected override void Load(XElement element)
         {
             min = (double?)element.Attribute("min") ?? 0;
@@ -615,7 +735,22 @@ namespace Talretec.Controls.Widgets
 
         public bool IsFixColCount { get; private set; }
         public int ColCount { get; private set; }
-        public List<int> SelectedIndexes { get; private set; }
+        /// <summary>The indexes of the selected items; setting them selects those items.</summary>
+        public IList<int> SelectedIndexes
+        {
+            get { return selectedIndexes; }
+            set
+            {
+                List<int> indexes = new List<int>(value);
+                selectedIndexes.Clear();
+                selectedIndexes.AddRange(indexes);
+                if (list == null)
+                    return;
+                list.SelectedItems.Clear();
+                foreach (int index in indexes)
+                    list.SelectedItems.Add(ItemsSource.GetAt(index));
+            }
+        }
 
         public DataSource ItemsSource
         {
@@ -649,12 +784,12 @@ namespace Talretec.Controls.Widgets
 
         public int SelectedIndex
         {
-            get { return SelectedIndexes.Count > 0 ? SelectedIndexes[0] : -1; }
+            get { return selectedIndexes.Count > 0 ? selectedIndexes[0] : -1; }
             set
             {
-                SelectedIndexes.Clear();
+                selectedIndexes.Clear();
                 if (value >= 0)
-                    SelectedIndexes.Add(value);
+                    selectedIndexes.Add(value);
                 if (list != null)
                     list.SelectedIndex = value;
             }
@@ -669,16 +804,41 @@ namespace Talretec.Controls.Widgets
         {
             IsFixColCount = (bool?)element.Attribute("fixColCount") ?? false;
             ColCount = (int?)element.Attribute("colCount") ?? 0;
-            SelectedIndexes = new List<int>();
             ItemsSource = new DataSource();
             foreach (XElement item in element.Elements("Item"))
                 AddItem(new Data(Engine.StringManager.GetString((string)item.Attribute("caption") ?? string.Empty), null, null));
+        }
+
+        public event System.Windows.Input.MouseButtonEventHandler ItemDoubleClick;
+
+        /// <summary>The most the list grows to; it scrolls past it.</summary>
+        public double MaxHeight
+        {
+            get { return GetNativeImpl().MaxHeight; }
+            set { GetNativeImpl().MaxHeight = value; }
+        }
+
+        /// <summary>The selected items, in the order of SelectedIndexes.</summary>
+        public List<Data> SelectedItems
+        {
+            get { return selectedIndexes.ConvertAll(index => ItemsSource.GetAt(index)); }
         }
 
         public void AddItem(Data data)
         {
             data.DataSourceIndex = ItemsSource.Count;
             ItemsSource.Add(data);
+        }
+
+        public void InsertItem(int index, Data data)
+        {
+            ItemsSource.Insert(index, data);
+        }
+
+        public void RemoveItemAt(int index)
+        {
+            ItemsSource.RemoveAt(index);
+            SelectedIndexes.Remove(index);
         }
 
         public Data GetItemAt(int index)
@@ -713,9 +873,9 @@ namespace Talretec.Controls.Widgets
             list.ItemTemplate = new DataTemplate() { VisualTree = item };
             list.SelectionChanged += delegate
             {
-                SelectedIndexes.Clear();
+                selectedIndexes.Clear();
                 foreach (object selected in list.SelectedItems)
-                    SelectedIndexes.Add(list.Items.IndexOf(selected));
+                    selectedIndexes.Add(list.Items.IndexOf(selected));
             };
             list.MouseLeftButtonUp += delegate
             {
@@ -724,10 +884,12 @@ namespace Talretec.Controls.Widgets
                     Engine.ActorManager.Run(Command, this);
             };
             list.MouseRightButtonUp += delegate { if (ExecuteContextMenu != null) ExecuteContextMenu(this, EventArgs.Empty); };
+            list.MouseDoubleClick += delegate (object sender, System.Windows.Input.MouseButtonEventArgs e) { if (ItemDoubleClick != null) ItemDoubleClick(this, e); };
             return list;
         }
 
         private ListImpl list;
+        private List<int> selectedIndexes = new List<int>();
         private DataSource itemsSource;
         private string noListText;
     }
@@ -1064,6 +1226,30 @@ namespace Talretec.Controls.Widgets
         }
     }
 
+    /// <summary>An item with a tool tip.</summary>
+    public class ToolTipData : Talretec.Controls.Data
+    {
+        public string ToolTip { get; set; }
+    }
+
+    /// <summary>A description of an item in three parts: two highlighted expressions and plain text.</summary>
+    public class HighlightItem : Widget
+    {
+        public HighlightItem(Engine engine)
+            : base(engine)
+        {
+        }
+
+        public string Expression2 { get; set; }
+        public string Expression3 { get; set; }
+        public string Description { get; set; }
+
+        public override string ToString()
+        {
+            return string.Join(" ", new[] { Expression3, Expression2, Description });
+        }
+    }
+
     /// <summary>The framework's hand-over of an owner-drawn item to the code that draws it.</summary>
     public class OwnerDrawingInfo
     {
@@ -1083,6 +1269,14 @@ namespace Talretec.Controls.Views
     /// <summary>A widget that is shown (a control, as opposed to a layout panel).</summary>
     public class View : Talretec.Controls.Widgets.Widget
     {
+        public View()
+        {
+        }
+
+        public View(Engine engine)
+            : base(engine)
+        {
+        }
     }
 }
 
@@ -1143,6 +1337,13 @@ namespace Talretec.Controls
         public bool IsValid { get; set; }
         public int RefCount { get; set; }
         public object Tag { get; set; }
+
+        /// <summary>The icon the shell shows for the file.</summary>
+        public static Image CreateFromIcon(Engine engine, string path)
+        {
+            using (System.Drawing.Icon icon = System.Drawing.Icon.ExtractAssociatedIcon(path))
+                return new Image(engine, System.Windows.Interop.Imaging.CreateBitmapSourceFromHIcon(icon.Handle, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions()));
+        }
 
         /// <summary>An image of a GDI bitmap; the bitmap handle is released.</summary>
         public static Image CreateFromHBitmap(Engine engine, IntPtr hBitmap)
@@ -1220,6 +1421,15 @@ namespace Talretec.Controls
 
         public object Tag { get; set; }
         public int DataSourceIndex { get; set; }
+
+        /// <summary>A widget that describes the item beside its caption.</summary>
+        public object Desc { get; set; }
+
+        public void Dispose()
+        {
+            if (image != null)
+                image.Dispose();
+        }
 
         private void OnPropertyChanged(string name)
         {

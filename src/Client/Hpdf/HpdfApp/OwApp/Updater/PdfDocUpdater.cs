@@ -1,5 +1,5 @@
 using Talretec.Controls.Widgets;
-using Talretec.Controls.AttrType;
+using static Talretec.Controls.AttrType;
 using Talretec.Office.UI;
 using TalretecOfficeModule;
 using Talretec.Controls.Manager;

@@ -4,7 +4,7 @@ namespace Hpdf.Dialogs
     using System.Collections.Generic;
     using System.Windows;
     using Talretec.Controls;
-    using Talretec.Controls.AttrType;
+    using static Talretec.Controls.AttrType;
     using Talretec.Controls.Manager;
     using Talretec.Controls.Panels;
     using Talretec.Controls.Views;

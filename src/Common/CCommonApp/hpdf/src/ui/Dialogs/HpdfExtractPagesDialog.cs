@@ -1,6 +1,7 @@
 using Talretec.Controls.Widgets;
 using Talretec.Controls.Views;
 using Talretec.Foundation;
+using Talretec.Controls;
 using Hpdf.Util;
 using System;
 using System.Text;

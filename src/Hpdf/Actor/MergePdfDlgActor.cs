@@ -1,0 +1,14 @@
+namespace Hpdf.Actor
+{
+	class MergePdfDlgActor : HpdfDlgActor
+	{
+	}
+
+	class MergePdfActor : HpdfActor
+	{
+	}
+
+	class MergePdfDlgAddFileActor : HpdfActor
+	{
+	}
+}
