@@ -177,7 +177,10 @@ namespace Hpdf
             TALRETEC_PDFSDK_CRS_NOGRAYSCALE = 151,         ///< No Gray Scale
             TALRETEC_PDFSDK_CRS_PSDUNSUPPORTEDMODE = 152,  ///< PSD Unsupported Mode
             // UNKNOWN
-            TALRETEC_PDFSDK_CRS_UNKNOWN = 200					///< None
+            TALRETEC_PDFSDK_CRS_UNKNOWN = 200,					///< None
+
+            Success = TALRETEC_PDFSDK_CRS_SUCCESS,
+            Failure_Unknown = TALRETEC_PDFSDK_CRS_UNKNOWN
         }
 
         public class Docx

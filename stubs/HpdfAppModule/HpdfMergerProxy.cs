@@ -91,7 +91,7 @@ namespace HpdfAppModule
         }
 
         /// <summary>A white bitmap of the page's proportions that fits the width and height.</summary>
-        public IntPtr GetThumbnailBitmap(int pageIndex, int width, int height, bool keepRatio, bool drawAnnotation, int rotation)
+        public IntPtr GetThumbnailBitmap(int pageIndex, int width, int height, bool keepRatio, bool drawAnnotation, int rotation = 0)
         {
             PdfPage page = document.Pages[pageIndex];
             double scale = Math.Min(width / page.Width.Point, height / page.Height.Point);

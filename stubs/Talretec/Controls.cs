@@ -154,6 +154,7 @@ namespace Talretec.Controls
     public enum ContainerType
     {
         kMainControl,
+        Application,
         TextBox,
         Image,
         RIBBONTOOL,

@@ -58,6 +58,11 @@ namespace Talretec.Controls.Views
             get { return impl != null && impl.Window.IsVisible ? AttrType.Visibility.Visible : AttrType.Visibility.Hidden; }
         }
 
+        public bool IsShow
+        {
+            get { return Visibility == AttrType.Visibility.Visible; }
+        }
+
 
         public Widget Find(string id)
         {
@@ -74,6 +79,12 @@ namespace Talretec.Controls.Views
         protected virtual void OnClosed() { }
 
         public virtual void Update(int flag) { }
+
+        /// <summary>Updates every part of the dialog.</summary>
+        public void Update()
+        {
+            Update(-1);
+        }
 
         protected virtual void OnOK()
         {

@@ -297,6 +297,7 @@ namespace Talretec.Controls.Manager
         Normal,
         White,
         Small,
+        Dialog,
     }
 
     /// <summary>No art is shipped: every image is blank.</summary>

@@ -279,15 +279,29 @@ namespace Talretec.Controls.Widgets
         public double Width { get { return GetNativeImpl().Width; } set { GetNativeImpl().Width = value; } }
         public double Height { get { return GetNativeImpl().Height; } set { GetNativeImpl().Height = value; } }
 
+        /// <summary>The tool tip of the label.</summary>
+        public string Desc
+        {
+            get { return desc; }
+            set
+            {
+                desc = value;
+                if (label != null)
+                    label.ToolTip = value;
+            }
+        }
+
         protected override FrameworkElement CreateNativeImpl()
         {
             label = (System.Windows.Controls.Label)base.CreateNativeImpl();
+            label.ToolTip = desc;
             Image = image;
             return label;
         }
 
         private System.Windows.Controls.Label label;
         private Image image;
+        private string desc;
     }
 
     /// <summary>A frame of a fixed size (attributes width and height) around its children.</summary>
@@ -311,17 +325,15 @@ namespace Talretec.Controls.Widgets
         }
     }
 
-    /// <summary>A context menu the program fills with widgets; ContextMenuManager.Open shows it.</summary>
-    public class ContextMenu : Widget
+    /// <summary>Its child widgets in a frame under its caption.</summary>
+    public class GroupBox : Widget
     {
-        public ContextMenu(Engine engine)
-            : base(engine)
+        protected override FrameworkElement CreateNativeImpl()
         {
-        }
-
-        public void Add(Widget item)
-        {
-            Children.Add(item);
+            System.Windows.Controls.StackPanel panel = new System.Windows.Controls.StackPanel();
+            foreach (Widget child in Children)
+                panel.Children.Add(child.GetNativeImpl());
+            return new System.Windows.Controls.GroupBox() { Header = Caption, Content = panel };
         }
     }
 
@@ -389,7 +401,8 @@ namespace Talretec.Controls.Widgets
     /// <summary>A check box; a click raises Commanding.</summary>
     public class Check : Widget, ICheckable
     {
-        public bool IsChecked
+        /// <summary>Checked, unchecked, or null when the items it stands for differ.</summary>
+        public bool? IsChecked
         {
             get { return isChecked; }
             set
@@ -400,12 +413,18 @@ namespace Talretec.Controls.Widgets
             }
         }
 
+        bool ICheckable.IsChecked
+        {
+            get { return isChecked == true; }
+            set { IsChecked = value; }
+        }
+
         protected override FrameworkElement CreateNativeImpl()
         {
             box = new System.Windows.Controls.CheckBox() { Content = Caption, IsChecked = isChecked };
             box.Click += delegate
             {
-                isChecked = box.IsChecked == true;
+                isChecked = box.IsChecked;
                 OnCommanding();
                 if (!string.IsNullOrEmpty(Command))
                     Engine.ActorManager.Run(Command, this);
@@ -414,7 +433,7 @@ namespace Talretec.Controls.Widgets
         }
 
         private System.Windows.Controls.CheckBox box;
-        private bool isChecked;
+        private bool? isChecked = false;
     }
 
     /// <summary>A drop-down list of the items its layout element holds (Item elements with caption and tag);
@@ -449,6 +468,11 @@ namespace Talretec.Controls.Widgets
         public Data GetItemAt(int index)
         {
             return ItemsSource.GetAt(index);
+        }
+
+        public Data GetSelectedItem()
+        {
+            return selectedIndex < 0 ? null : ItemsSource.GetAt(selectedIndex);
         }
 
         public void AddItem(Data data)
@@ -864,6 +888,7 @@ namespace Talretec.Controls.Widgets
             }));
             FrameworkElementFactory caption = new FrameworkElementFactory(typeof(System.Windows.Controls.TextBlock));
             caption.SetBinding(System.Windows.Controls.TextBlock.TextProperty, new System.Windows.Data.Binding("Caption"));
+            caption.SetBinding(System.Windows.Controls.TextBlock.ForegroundProperty, new System.Windows.Data.Binding("CaptionColor") { TargetNullValue = Brushes.Black });
             caption.SetValue(FrameworkElement.HorizontalAlignmentProperty, HorizontalAlignment.Center);
             FrameworkElementFactory item = new FrameworkElementFactory(typeof(System.Windows.Controls.StackPanel));
             item.AppendChild(image);
@@ -911,6 +936,20 @@ namespace Talretec.Controls.Widgets
             {
                 this.value = value;
                 IsDontCare = false;
+            }
+        }
+
+        /// <summary>The text shown; an empty text leaves the value unset.</summary>
+        public string Text
+        {
+            get { return isDontCare ? string.Empty : Value.ToString(); }
+            set
+            {
+                double typed;
+                if (double.TryParse(value, out typed))
+                    Value = typed;
+                else
+                    IsDontCare = true;
             }
         }
 
@@ -1266,6 +1305,20 @@ namespace Talretec.Controls.Widgets
 
 namespace Talretec.Controls.Views
 {
+    /// <summary>A context menu the program fills with widgets; ContextMenuManager.Open shows it.</summary>
+    public class ContextMenu : Talretec.Controls.Widgets.Widget
+    {
+        public ContextMenu(Engine engine)
+            : base(engine)
+        {
+        }
+
+        public void Add(Widget item)
+        {
+            Children.Add(item);
+        }
+    }
+
     /// <summary>A widget that is shown (a control, as opposed to a layout panel).</summary>
     public class View : Talretec.Controls.Widgets.Widget
     {
@@ -1298,6 +1351,20 @@ namespace Talretec.Controls.Panels
         }
 
         private bool horizontal;
+    }
+
+    /// <summary>Rows of widgets: each child element is one row, its children the widgets of that row.</summary>
+    public class Grid : Linear
+    {
+        public int RowCount
+        {
+            get { return Children.Count; }
+        }
+
+        public List<Widget> GetRowWidget(int row)
+        {
+            return Children[row].Children;
+        }
     }
 
     public class Panel : Widget
@@ -1422,6 +1489,13 @@ namespace Talretec.Controls
         public object Tag { get; set; }
         public int DataSourceIndex { get; set; }
 
+        /// <summary>The colour of the caption; null for the list's own colour.</summary>
+        public Brush CaptionColor
+        {
+            get { return captionColor; }
+            set { captionColor = value; OnPropertyChanged("CaptionColor"); }
+        }
+
         /// <summary>A widget that describes the item beside its caption.</summary>
         public object Desc { get; set; }
 
@@ -1439,6 +1513,7 @@ namespace Talretec.Controls
 
         private Image image;
         private string caption;
+        private Brush captionColor;
     }
 
     public static class AttrType

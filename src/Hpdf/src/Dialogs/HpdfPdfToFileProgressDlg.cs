@@ -12,6 +12,8 @@ using Talretec.Controls.Widgets;
 using Talretec.Controls.Manager;
 using Talretec.Office.Dlg;
 using Hpdf.Util;
+using Hpdf.Define;
+using static Hpdf.Define.HpdfSetId;
 
 namespace Hpdf.Dialogs
 {
@@ -293,27 +295,27 @@ namespace Hpdf.Dialogs
                 {
                     using (TalretecParameterSetModule.TalretecParameterSet parameterSet = new TalretecParameterSetModule.TalretecParameterSet(10))
                     {
-                        parameterSet.SetInt((int)HframeId.hinotoframeID_PdfToX_Format, (int)TalretecParameterSetModule.TalretecParameterSetID.hpsPdfToXFormat, (int)CurrentProperties.PdfToXProp.Format);
-                        parameterSet.SetString((int)HframeId.hinotoframeID_PdfToX_Source, filePath);                                        // Input File
-                        parameterSet.SetString((int)HframeId.hinotoframeID_PdfToX_Dest, outPath);                                           // Output File
-                        parameterSet.SetString((int)HframeId.hinotoframeID_PdfToX_PageRanges, pageRanges);                                  // Range
-                        parameterSet.SetString((int)HframeId.hinotoframeID_PdfToX_EncryptPassword, CurrentProperties.Password);                      // Password
-                        parameterSet.SetInt((int)HframeId.hinotoframeID_PdfToX_DocxReconstructionMode, (int)TalretecParameterSetModule.TalretecParameterSetID.hpsPdfToXDocxReconstructionMode, (int)CurrentProperties.PdfToXProp.DocxReconstructionMode);
-                        parameterSet.SetInt((int)HframeId.hinotoframeID_PdfToX_DocxSupportRTL, (int)TalretecParameterSetModule.TalretecParameterSetID.hpsPdfToXDocxSupportRTL, (int)CurrentProperties.PdfToXProp.DocxSupportRTL);
-                        parameterSet.SetInt((int)HframeId.hinotoframeID_PdfToX_XlsxTablesOnSheet, (int)TalretecParameterSetModule.TalretecParameterSetID.hpsPdfToXXlsxTablesOnSheet, (int)CurrentProperties.PdfToXProp.XlsxTablesOnSheet);
-                        parameterSet.SetInt((int)HframeId.hinotoframeID_PdfToX_XlsxTablesFromContent, (int)TalretecParameterSetModule.TalretecParameterSetID.hpsPdfToXXlsxTablesFromContent, (int)CurrentProperties.PdfToXProp.XlsxTablesFromContent);
-                        parameterSet.SetInt((int)HframeId.hinotoframeID_PdfToX_Image_ConversionType, (int)TalretecParameterSetModule.TalretecParameterSetID.hpsPdfToXImageConvertType, (int)CurrentProperties.PdfToXProp.ImageConversionType);
-                        parameterSet.SetInt((int)HframeId.hinotoframeID_PdfToX_Image_ImageDpi, (int)TalretecParameterSetModule.TalretecParameterSetID.hpsPdfToXImageDpi, CurrentProperties.PdfToXProp.ImageDPI);
+                        parameterSet.SetInt((int)HPDFSETID_PDF_TO_OFFICE.HPDFITID_PDF_TO_OFFICE_FORMAT, (int)TalretecParameterSetModule.TalretecParameterSet.ItemType.Int, (int)CurrentProperties.PdfToXProp.Format);
+                        parameterSet.SetString((int)HPDFSETID_PDF_TO_OFFICE.HPDFITID_PDF_TO_OFFICE_PDF_PATH, filePath);                                        // Input File
+                        parameterSet.SetString((int)HPDFSETID_PDF_TO_OFFICE.HPDFITID_PDF_TO_OFFICE_OUT_PATH, outPath);                                           // Output File
+                        parameterSet.SetString((int)HPDFSETID_PDF_TO_OFFICE.HPDFITID_PDF_TO_OFFICE_PAGE_RANGE, pageRanges);                                  // Range
+                        parameterSet.SetString((int)HPDFSETID_PDF_TO_OFFICE.HPDFITID_PDF_TO_OFFICE_PASSWORD, CurrentProperties.Password);                      // Password
+                        parameterSet.SetInt((int)HPDFSETID_PDF_TO_OFFICE.HPDFITID_PDF_TO_OFFICE_DOCX_IMODE, (int)TalretecParameterSetModule.TalretecParameterSet.ItemType.Int, (int)CurrentProperties.PdfToXProp.DocxReconstructionMode);
+                        parameterSet.SetInt((int)HPDFSETID_PDF_TO_OFFICE.HPDFITID_PDF_TO_OFFICE_DOCX_SUPPORT_RTL, (int)TalretecParameterSetModule.TalretecParameterSet.ItemType.Int, (int)CurrentProperties.PdfToXProp.DocxSupportRTL);
+                        parameterSet.SetInt((int)HPDFSETID_PDF_TO_OFFICE.HPDFITID_PDF_TO_OFFICE_XLSX_SINGLE_TABLE, (int)TalretecParameterSetModule.TalretecParameterSet.ItemType.Int, (int)CurrentProperties.PdfToXProp.XlsxTablesOnSheet);
+                        parameterSet.SetInt((int)HPDFSETID_PDF_TO_OFFICE.HPDFITID_PDF_TO_OFFICE_XLSX_TABLES_FROM_CONTENT, (int)TalretecParameterSetModule.TalretecParameterSet.ItemType.Int, (int)CurrentProperties.PdfToXProp.XlsxTablesFromContent);
+                        parameterSet.SetInt((int)HPDFSETID_PDF_TO_OFFICE.HPDFITID_PDF_TO_OFFICE_IMAGE_CONVERSION_TYPE, (int)TalretecParameterSetModule.TalretecParameterSet.ItemType.Int, (int)CurrentProperties.PdfToXProp.ImageConversionType);
+                        parameterSet.SetInt((int)HPDFSETID_PDF_TO_OFFICE.HPDFITID_PDF_TO_OFFICE_IMAGE_PAGE_DPI, (int)TalretecParameterSetModule.TalretecParameterSet.ItemType.Int, CurrentProperties.PdfToXProp.ImageDPI);
 
-                        if (CurrentProperties.PdfToXProp.OCRLanguage != PdfToX.OcrLanguage.none)
+                        if (CurrentProperties.PdfToXProp.OCRLanguage != PdfToX.OCRLanguageCode.none)
                         {
-                            parameterSet.SetInt((int)HframeId.hinotoframeID_PdfToX_OCRLanguage, (int)TalretecParameterSetModule.TalretecParameterSetID.hpsPdfToXOCRLanguage, (int)CurrentProperties.PdfToXProp.OCRLanguage);   // OCR Language
-                            parameterSet.SetString((int)HframeId.hinotoframeID_PdfToX_OCRLanguageStr, CurrentProperties.PdfToXProp.OCRLanguage.ToString());
+                            parameterSet.SetInt((int)HPDFSETID_PDF_TO_OFFICE.HPDFITID_PDF_TO_OFFICE_OCR_CODE, (int)TalretecParameterSetModule.TalretecParameterSet.ItemType.Int, (int)CurrentProperties.PdfToXProp.OCRLanguage);   // OCR Language
+                            parameterSet.SetString((int)HPDFSETID_PDF_TO_OFFICE.HPDFITID_PDF_TO_OFFICE_OCR_LANGUAGE, CurrentProperties.PdfToXProp.OCRLanguage.ToString());
                         }
 
-                        Frame.ExecuteSetAction((int)NativeActionID.hinotoActionID_PdfToX, parameterSet);
+                        Frame.ExecuteSetAction((int)HpdfActionID.HPDFAID_TOOLS_PDF_TO_FILE, parameterSet);
 
-                        resultCode = parameterSet.GetInt((int)HframeId.hinotoframeID_PdfToX_Result);
+                        resultCode = parameterSet.GetInt((int)HPDFSETID_PDF_TO_OFFICE.HPDFITID_PDF_TO_OFFICE_RESULT_CODE);
                     }
                 }
 
@@ -451,7 +453,7 @@ namespace Hpdf.Dialogs
         {
             if (Worker != null && Worker.IsBusy == true)
             {
-                Frame.ExecuteAction((int)NativeActionID.hinotoActionID_CancelWorking);
+                Frame.ExecuteAction((int)HpdfActionID.HPDFAID_TOOLS_PDF_TO_FILE_CANCEL);
                 Worker.CancelAsync();
             }
         }

@@ -1,12 +1,12 @@
 using Talretec.Controls;
-using Talretec.Controls.Views;
 
-using PdfToX;
+using static Hpdf.PdfToX;
 using Hpdf.Dialogs;
+using Talretec.Controls.Views;
 
 namespace Hpdf.Actor
 {
-    class ConvertSelectedToImageDlgActor : HpdfFrameActor
+    class PdfSelPageToFileDlgActor : HpdfFrameActor
     {
         protected override bool OnRun(RunEventArgs args)
         {
@@ -15,9 +15,9 @@ namespace Hpdf.Actor
             if (frame == null)
                 return false;
 
-            using (HpdfConvertPdfToXDialog dlg = new HpdfConvertPdfToXDialog(HpdfApp.ControlEngine))
+            using (HpdfPdfToFileDlg dlg = new HpdfPdfToFileDlg(HpdfApp.ControlEngine))
             {
-                dlg.DefaultFormat = Format.png;
+                dlg.DefaultFormat = Format.docx;
 
                 string pageRange = frame.ThumbnailView.SelectedRange;
 
@@ -28,7 +28,7 @@ namespace Hpdf.Actor
 
                 dlg.ShowDialog();
             }
-            
+
             return true;
         }
     }

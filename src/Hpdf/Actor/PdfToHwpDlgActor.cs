@@ -8,7 +8,7 @@ namespace Hpdf.Actor
     /// pdf to hwp 변환창을 연다.
     /// </summary>
     /// <remarks>인자가 전달되지 않는다.</remarks>
-    internal class PdfToHwpActor : IActor
+    internal class PdfToHwpDlgActor : IActor
     {
         /// <summary>
         /// 액터
@@ -20,9 +20,9 @@ namespace Hpdf.Actor
             HpdfFrame frame = HpdfApp.Instance.Current;
             if (frame == null) return false;
 
-            using (HpdfToOfficeBatchDialog dlg = new HpdfToOfficeBatchDialog(HpdfApp.ControlEngine))
+            using (HpdfPdfToFileDlg dlg = new HpdfPdfToFileDlg(HpdfApp.ControlEngine))
             {
-                dlg.ConversionFormat = PdfToOffice.Define.Format.hwp;
+                dlg.DefaultFormat = PdfToX.Format.hwp;
 
                 dlg.ShowDialog();
             }

@@ -5,17 +5,15 @@ namespace Hpdf.Actor
 {
     using Hpdf.Dialogs;
 
-    class PdfToXlsxActor : Talretec.Controls.IActor
+    class PdfToPptxDlgActor : Talretec.Controls.IActor
     {
         public bool Run(RunEventArgs args)
         {
-
-            using (HpdfToOfficeBatchDialog dlg = new HpdfToOfficeBatchDialog(HpdfApp.ControlEngine))
+            using (HpdfPdfToFileDlg dlg = new HpdfPdfToFileDlg(HpdfApp.ControlEngine))
             {
-                dlg.ConversionFormat = PdfToOffice.Define.Format.xlsx;
+                dlg.DefaultFormat = PdfToX.Format.pptx;
                 dlg.ShowDialog();
             }
-
             return true;
         }
         #region IDisposable 멤버

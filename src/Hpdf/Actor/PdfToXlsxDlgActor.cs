@@ -1,17 +1,18 @@
 using System;
+using Talretec.Controls;
 
 namespace Hpdf.Actor
 {
-    using Talretec.Controls;
     using Hpdf.Dialogs;
 
-    class PdfToDocxActor : Talretec.Controls.IActor
+    class PdfToXlsxDlgActor : Talretec.Controls.IActor
     {
         public bool Run(RunEventArgs args)
         {
-            using (HpdfToOfficeBatchDialog dlg = new HpdfToOfficeBatchDialog(HpdfApp.ControlEngine))
+
+            using (HpdfPdfToFileDlg dlg = new HpdfPdfToFileDlg(HpdfApp.ControlEngine))
             {
-                dlg.ConversionFormat = PdfToOffice.Define.Format.docx;
+                dlg.DefaultFormat = PdfToX.Format.xlsx;
                 dlg.ShowDialog();
             }
 

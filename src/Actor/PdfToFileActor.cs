@@ -1,18 +1,17 @@
 using Talretec.Controls;
-using Hpdf.Dialogs;
-using Hpdf.Util;
-using Talretec.Controls.Views;
+
 
 namespace Hpdf.Actor
 {
     /// <summary>
-    /// PDF 변환/파일추가
+    ///  상단 메뉴 : PDF변환 / 상세
     /// </summary>
-    class PdfToXDlgAddFileActor : HpdfFrameActor
+    class PdfToFileActor : HpdfFrameActor
     {
         protected override bool OnRun(RunEventArgs args)
-        {
+        {            
             return true;
-        }        
+        }
+
     }
 }

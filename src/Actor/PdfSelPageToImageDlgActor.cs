@@ -1,12 +1,12 @@
 using Talretec.Controls;
-
-using PdfToX;
-using Hpdf.Dialogs;
 using Talretec.Controls.Views;
+
+using static Hpdf.PdfToX;
+using Hpdf.Dialogs;
 
 namespace Hpdf.Actor
 {
-    class ConvertSelectedToOfficeDlgActor : HpdfFrameActor
+    class PdfSelPageToImageDlgActor : HpdfFrameActor
     {
         protected override bool OnRun(RunEventArgs args)
         {
@@ -15,9 +15,9 @@ namespace Hpdf.Actor
             if (frame == null)
                 return false;
 
-            using (HpdfConvertPdfToXDialog dlg = new HpdfConvertPdfToXDialog(HpdfApp.ControlEngine))
+            using (HpdfPdfToFileDlg dlg = new HpdfPdfToFileDlg(HpdfApp.ControlEngine))
             {
-                dlg.DefaultFormat = Format.docx;
+                dlg.DefaultFormat = Format.png;
 
                 string pageRange = frame.ThumbnailView.SelectedRange;
 
@@ -28,7 +28,7 @@ namespace Hpdf.Actor
 
                 dlg.ShowDialog();
             }
-
+            
             return true;
         }
     }

@@ -1,23 +1,19 @@
 using System;
-using Talretec.Controls;
 
 namespace Hpdf.Actor
 {
+    using Talretec.Controls;
     using Hpdf.Dialogs;
 
-    class PdfToImageActor : Talretec.Controls.IActor
+    class PdfToDocxDlgActor : Talretec.Controls.IActor
     {
         public bool Run(RunEventArgs args)
         {
-
-            using (HpdfToOfficeBatchDialog dlg = new HpdfToOfficeBatchDialog(HpdfApp.ControlEngine))
+            using (HpdfPdfToFileDlg dlg = new HpdfPdfToFileDlg(HpdfApp.ControlEngine))
             {
-                dlg.ConversionFormat = PdfToOffice.Define.Format.png;
+                dlg.DefaultFormat = PdfToX.Format.docx;
                 dlg.ShowDialog();
-
             }
-
-
 
             return true;
         }

@@ -1,29 +1,29 @@
 using System.Collections.Generic;
 
 using Talretec.Controls;
+using Talretec.Controls.Views;
 
-using PdfToX;
+using static Hpdf.PdfToX;
 using Hpdf.Dialogs;
 using Hpdf.Util;
-using Talretec.Controls.Views;
 
 namespace Hpdf.Actor
 {
-    class ConvertCurrentPageToOfficeDlgActor : HpdfFrameActor
+    class PdfCurPageToImageDlgActor : HpdfFrameActor
     {
         protected override bool OnRun(RunEventArgs args)
         {
             HpdfFrame frame = HpdfApp.Instance.Current;
-            
+
             if (frame == null)
                 return false;
 
             if (!frame.DocumentProxy.IsOpened())
                 return false;
 
-            using (HpdfConvertPdfToXDialog dlg = new HpdfConvertPdfToXDialog(HpdfApp.ControlEngine))
+            using (HpdfPdfToFileDlg dlg = new HpdfPdfToFileDlg(HpdfApp.ControlEngine))
             {
-                dlg.DefaultFormat = Format.docx;  
+                dlg.DefaultFormat = Format.png;  
 
                 string pageRange = string.Empty;
 
@@ -44,10 +44,10 @@ namespace Hpdf.Actor
 
                 if (props != null)
                     dlg.SourcePropertiesList.Add(props);
-                
+
                 dlg.ShowDialog();
             }
-
+            
             return true;
         }
     }

@@ -1,17 +1,18 @@
 using Talretec.Controls;
-
+using Hpdf.Dialogs;
+using Hpdf.Util;
+using Talretec.Controls.Views;
 
 namespace Hpdf.Actor
 {
     /// <summary>
-    ///  상단 메뉴 : PDF변환 / 상세
+    /// PDF 변환/파일추가
     /// </summary>
-    class PdfToXActor : HpdfFrameActor
+    class PdfToFileDlgAddActor : HpdfFrameActor
     {
         protected override bool OnRun(RunEventArgs args)
-        {            
+        {
             return true;
-        }
-
+        }        
     }
 }

@@ -5,15 +5,20 @@ namespace Hpdf.Actor
 {
     using Hpdf.Dialogs;
 
-    class PdfToPptxActor : Talretec.Controls.IActor
+    class PdfToImageDlgActor : Talretec.Controls.IActor
     {
         public bool Run(RunEventArgs args)
         {
-            using (HpdfToOfficeBatchDialog dlg = new HpdfToOfficeBatchDialog(HpdfApp.ControlEngine))
+
+            using (HpdfPdfToFileDlg dlg = new HpdfPdfToFileDlg(HpdfApp.ControlEngine))
             {
-                dlg.ConversionFormat = PdfToOffice.Define.Format.pptx;
+                dlg.DefaultFormat = PdfToX.Format.png;
                 dlg.ShowDialog();
+
             }
+
+
+
             return true;
         }
         #region IDisposable 멤버

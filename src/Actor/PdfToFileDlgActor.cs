@@ -1,0 +1,6 @@
+namespace Hpdf.Actor
+{
+    class PdfToFileDlgActor : HpdfDlgActor
+    {
+    }
+}
