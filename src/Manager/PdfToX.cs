@@ -180,7 +180,9 @@ namespace Hpdf
             TALRETEC_PDFSDK_CRS_UNKNOWN = 200,					///< None
 
             Success = TALRETEC_PDFSDK_CRS_SUCCESS,
-            Failure_Unknown = TALRETEC_PDFSDK_CRS_UNKNOWN
+            Failure_Unknown = TALRETEC_PDFSDK_CRS_UNKNOWN,
+            ResultSuccess = TALRETEC_PDFSDK_CRS_SUCCESS,
+            ResultDefault = TALRETEC_PDFSDK_CRS_UNKNOWN
         }
 
         public class Docx

@@ -1,6 +1,5 @@
 using System.Text;
 
-using Hpdf.Apps;
 
 using Talretec.Controls;
 using Talretec.Controls.Widgets;

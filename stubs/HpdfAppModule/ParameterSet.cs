@@ -163,6 +163,24 @@ namespace TalretecParameterSetModule
     {
         PRINT_PREVIEW_INT32_ROWS = 0x3100,
     }
+
+    /// <summary>Items of the PDF-to-Office set, by the engine's own names (the items of the program's HPDFSETID_PDF_TO_OFFICE).</summary>
+    public enum eParameterID
+    {
+        Office_Type = 512,
+        Office_InputFilePath = 513,
+        Office_OutputFilePath = 514,
+        Office_Page = 515,
+        Office_ReconstructionMode = 516,
+        Office_SupportRTL = 517,
+        Office_SheetSepMode = 518,
+        Office_ExtractedTable = 519,
+        Image_ConversionType = 520,
+        Image_DPI = 521,
+        Office_LanguageCode = 522,
+        Office_LanguageCode_String = 523,
+        Office_ResultCode = 524,
+    }
 }
 
 namespace Talretec.Controls
@@ -204,6 +222,25 @@ namespace Talretec.Controls
     }
 }
 
+namespace Talretec.Controls
+{
+    /// <summary>Engine actions by their public names: PDF to Office conversion and its cancelling.</summary>
+    public enum ePublicAction
+    {
+        HPDF_PDFToPDENC = 53771,
+        HPDF_CancelPDFToPDENC = 53772,
+    }
+
+    /// <summary>The engine's result codes.</summary>
+    public static class Err
+    {
+        public static class eResultCode
+        {
+            public const int RC_OK = 0;
+        }
+    }
+}
+
 namespace Talretec.Frame
 {
     /// <summary>The framework side that the engine is initialised with.</summary>
@@ -225,3 +262,6 @@ namespace HnmarkModule { internal class Placeholder { } }
 namespace Hncnfw { internal class Placeholder { } }
 namespace HncnfwModule { internal class Placeholder { } }
 namespace HncmsgModule { internal class Placeholder { } }
+namespace HpdfMergerModule { internal class Placeholder { } }
+namespace HpdfMergerModule.Objects { internal class Placeholder { } }
+namespace HpdfAppModule.Office { internal class Placeholder { } }

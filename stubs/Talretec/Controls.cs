@@ -126,6 +126,23 @@ namespace Talretec.Controls
 
     public interface IContentControl { }
 
+    /// <summary>The buttons of a message, as their message-box types.</summary>
+    public enum MessageButton
+    {
+        OK = 0,
+        OKCancel = 1,
+        YesNo = 4,
+    }
+
+    /// <summary>The button a message was closed with.</summary>
+    public enum MessageResult
+    {
+        OK = 1,
+        Cancel = 2,
+        Yes = 6,
+        No = 7,
+    }
+
     public enum MessageButtons
     {
         OK = 0,
@@ -208,6 +225,11 @@ namespace Talretec.Controls
 
         public Engine Engine { get; private set; }
         public Window Window { get; private set; }
+
+        public IntPtr GetWindowHandle()
+        {
+            return new System.Windows.Interop.WindowInteropHelper(Window).Handle;
+        }
         public Dispatcher Dispatcher { get { return Window.Dispatcher; } }
         public Launcher Launcher { get; private set; }
         public List<Widget> Widgets { get; private set; }

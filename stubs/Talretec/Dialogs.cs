@@ -98,9 +98,17 @@ namespace Talretec.Controls.Views
             Close();
         }
 
+        /// <summary>Whether the dialog can open; a dialog that answers false is not shown.</summary>
+        protected virtual bool OnCheck()
+        {
+            return true;
+        }
+
         public virtual bool? ShowDialog()
         {
             result = false;
+            if (!OnCheck())
+                return false;
             GetImpl().Window.ShowDialog();
             return result;
         }
@@ -208,6 +216,18 @@ namespace Talretec.Office.Dlg
     }
 
     /// <summary>A dialog over a parameter set.</summary>
+    /// <summary>Names the id a parameter-set dialog is known by.</summary>
+    [AttributeUsage(AttributeTargets.Class)]
+    public class ParameterSetDlgAttribute : Attribute
+    {
+        public ParameterSetDlgAttribute(string id)
+        {
+            Id = id;
+        }
+
+        public string Id { get; private set; }
+    }
+
     public class ParameterSetDlg : Dialog
     {
         public ParameterSetDlg(Engine engine, string xmlName)
@@ -496,5 +516,48 @@ namespace Talretec.Office.Dlg
                 return;
             edit.TextChanged += delegate { set.SetString(itemId, edit.Text); };
         }
+    }
+}
+
+namespace TalretecBaseModule
+{
+    /// <summary>The framework's folder picker (only the folder kind is used).</summary>
+    public class ExplorerStyleFileDlg : IDisposable
+    {
+        public enum DIALOG_TYPE
+        {
+            DIALOG_TYPE_FOLDER,
+        }
+
+        public ExplorerStyleFileDlg(DIALOG_TYPE type, Talretec.Controls.Manager.Framework framework)
+        {
+        }
+
+        public void SetTitle(string title)
+        {
+            dialog.Description = title;
+        }
+
+        public void SetFolder(string folder)
+        {
+            dialog.SelectedPath = folder;
+        }
+
+        public bool ShowDialog(IntPtr owner)
+        {
+            return dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK;
+        }
+
+        public string GetPathName()
+        {
+            return dialog.SelectedPath;
+        }
+
+        public void Dispose()
+        {
+            dialog.Dispose();
+        }
+
+        private System.Windows.Forms.FolderBrowserDialog dialog = new System.Windows.Forms.FolderBrowserDialog();
     }
 }

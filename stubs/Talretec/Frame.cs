@@ -370,6 +370,8 @@ namespace Talretec.Office.Dlg
 }
 
 namespace Talretec.Office.Controls { internal class Placeholder { } }
+namespace Talretec.Office.Ctrl { internal class Placeholder { } }
+namespace Talretec.Office.Dlg.Controls { internal class Placeholder { } }
 namespace Talretec.Controls.Framework { internal class Placeholder { } }
 namespace Talretec.Controls.Server { internal class Placeholder { } }
 namespace Talretec.Controls.Dialogs { internal class Placeholder { } }

@@ -298,6 +298,7 @@ namespace Talretec.Controls.Manager
         White,
         Small,
         Dialog,
+        UI,
     }
 
     /// <summary>No art is shipped: every image is blank.</summary>
@@ -372,6 +373,24 @@ namespace Talretec.Controls.Manager
                 Open(menu);
         }
 
+        /// <summary>A context menu of the layout file, by its id, for the program to hook up before it opens it.</summary>
+        public Talretec.Controls.Views.ContextMenu Load(string menuId, bool recursive = true)
+        {
+            Widget menu = engine.FrameManager.UxXmlLoader.Build(engine, "ContextMenus").Find(m => m.Id == menuId);
+            if (menu == null)
+                return null;
+            Talretec.Controls.Views.ContextMenu contextMenu = new Talretec.Controls.Views.ContextMenu(engine);
+            foreach (Widget item in menu.Children)
+                contextMenu.Add(item);
+            return contextMenu;
+        }
+
+        /// <summary>Opens the menu for the widget it belongs to.</summary>
+        public void Open(Widget menu, Widget owner, Widget target)
+        {
+            Open(menu);
+        }
+
         /// <summary>Opens a menu of the widget's children at the pointer.</summary>
         public void Open(Widget menu)
         {
@@ -427,12 +446,18 @@ namespace Talretec.Controls.Manager
             return WarningMessage(message, caption, (int)buttons) == 1 ? DialogResult.OK : DialogResult.Cancel;
         }
 
-        /// <summary>Shows a warning with OK (type 0) or OK and Cancel (type 1); answers the button pressed (IDOK = 1, IDCANCEL = 2).</summary>
+        /// <summary>Shows a warning with OK (type 0), OK and Cancel (type 1) or Yes and No (type 4); answers the button pressed
+        /// (IDOK = 1, IDCANCEL = 2, IDYES = 6, IDNO = 7).</summary>
         public int WarningMessage(string message, string caption, int type)
         {
             MessageBoxResult result = MessageBox.Show(message, string.IsNullOrEmpty(caption) ? Engine.PathManager.AppName : caption,
-                type == 1 ? MessageBoxButton.OKCancel : MessageBoxButton.OK, MessageBoxImage.Warning);
-            return result == MessageBoxResult.Cancel ? 2 : 1;
+                type == 4 ? MessageBoxButton.YesNo : type == 1 ? MessageBoxButton.OKCancel : MessageBoxButton.OK, MessageBoxImage.Warning);
+            return result == MessageBoxResult.Yes ? 6 : result == MessageBoxResult.No ? 7 : result == MessageBoxResult.Cancel ? 2 : 1;
+        }
+
+        public int WarningMessage(string message, string caption)
+        {
+            return WarningMessage(message, caption, 0);
         }
 
         /// <summary>Shows a warning to the user; answers the button pressed (IDOK = 1).</summary>

@@ -34,10 +34,16 @@ namespace Talretec.Controls.Native
     {
         public bool isAllowSelectionWithRightButton;
 
+        /// <summary>The panel that shows the items; null until the list is shown.</summary>
+        public ItemsPresenter StackPanel
+        {
+            get { return GetTemplateChild("PART_ItemsPresenter") as ItemsPresenter; }
+        }
+
         public ListImpl()
         {
             FrameworkElementFactory scroll = new FrameworkElementFactory(typeof(ScrollImpl), "PART_ScrollViewer");
-            scroll.AppendChild(new FrameworkElementFactory(typeof(ItemsPresenter)));
+            scroll.AppendChild(new FrameworkElementFactory(typeof(ItemsPresenter), "PART_ItemsPresenter"));
             FrameworkElementFactory noList = new FrameworkElementFactory(typeof(TextBlock), "PART_NoList");
             noList.SetValue(HorizontalAlignmentProperty, HorizontalAlignment.Center);
             noList.SetValue(TextBlock.TextProperty, new System.Windows.TemplateBindingExtension(TagProperty));

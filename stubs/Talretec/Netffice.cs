@@ -48,6 +48,12 @@ namespace TalretecOfficeModule
             return new NetfficeItem(DriveUrl);
         }
 
+        /// <summary>Whether the drive is a customised Netffice (such as an education site); the stand-in drive is the standard one.</summary>
+        public bool IsCustomNetffice()
+        {
+            return false;
+        }
+
         /// <summary>1 when the file is in that folder of the drive, else 0.</summary>
         public int FileExists(string relativeFolderPath, string fileName)
         {

@@ -38,6 +38,8 @@ namespace Talretec.Controls.Widgets
         public string Id { get; private set; }
         public string Command { get; private set; }
         public List<Widget> Children { get; private set; }
+        /// <summary>The widget that holds this one in its layout; null for a top-level widget.</summary>
+        public Widget Parent { get; private set; }
         public Command CommandRef { get { return string.IsNullOrEmpty(Command) ? null : Engine.CommandManager.GetCommand(Command); } }
 
         /// <summary>The text shown on the widget (a string id of the layout is looked up in the string table).</summary>
@@ -95,7 +97,10 @@ namespace Talretec.Controls.Widgets
             {
                 Widget item = Create(engine, child);
                 if (item != null)
+                {
+                    item.Parent = widget;
                     widget.Children.Add(item);
+                }
             }
             return widget;
         }
@@ -757,6 +762,9 @@ namespace Talretec.Controls.Widgets
     {
         public event EventHandler ExecuteContextMenu;
 
+        /// <summary>The item a context menu was opened on.</summary>
+        public int ExecuteIndex { get; private set; }
+
         public bool IsFixColCount { get; private set; }
         public int ColCount { get; private set; }
         /// <summary>The indexes of the selected items; setting them selects those items.</summary>
@@ -908,7 +916,12 @@ namespace Talretec.Controls.Widgets
                 if (!string.IsNullOrEmpty(Command))
                     Engine.ActorManager.Run(Command, this);
             };
-            list.MouseRightButtonUp += delegate { if (ExecuteContextMenu != null) ExecuteContextMenu(this, EventArgs.Empty); };
+            list.MouseRightButtonUp += delegate
+            {
+                ExecuteIndex = list.SelectedIndex;
+                if (ExecuteContextMenu != null)
+                    ExecuteContextMenu(this, EventArgs.Empty);
+            };
             list.MouseDoubleClick += delegate (object sender, System.Windows.Input.MouseButtonEventArgs e) { if (ItemDoubleClick != null) ItemDoubleClick(this, e); };
             return list;
         }
@@ -1161,6 +1174,39 @@ namespace Talretec.Controls.Widgets
             rows.Add(cells);
         }
 
+        public object GetItem(int row, int column)
+        {
+            return rows[row][column];
+        }
+
+        public void SetItem(object value, int row, int column)
+        {
+            object[] cells = (object[])rows[row].Clone();
+            cells[column] = value;
+            rows[row] = cells;
+        }
+
+        public void RemoveRow(int row)
+        {
+            rows.RemoveAt(row);
+        }
+
+        /// <summary>The rows as a table whose columns are the cells of a row, in order.</summary>
+        public System.Data.DataTable dataTable
+        {
+            get
+            {
+                System.Data.DataTable table = new System.Data.DataTable();
+                foreach (object[] cells in rows)
+                {
+                    while (table.Columns.Count < cells.Length)
+                        table.Columns.Add();
+                    table.Rows.Add(cells);
+                }
+                return table;
+            }
+        }
+
         public void Clear()
         {
             rows.Clear();
@@ -1316,6 +1362,11 @@ namespace Talretec.Controls.Views
         public void Add(Widget item)
         {
             Children.Add(item);
+        }
+
+        public MenuItemBase FindMenuItem(string id, bool recursive = true)
+        {
+            return Find(id, recursive) as MenuItemBase;
         }
     }
 
@@ -1523,6 +1574,8 @@ namespace Talretec.Controls
             Visible,
             Hidden,
             Collapsed,
+            Invisible = Collapsed,
+            Hide = Hidden,
             AUTO = Visible,
             VISIBLE = Visible,
             Show = Visible,

@@ -1,7 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using Hpdf.Actor;
+using Hpdf.Dialogs;
 using Hpdf.Util;
+using Talretec.Office.Dlg;
+using TalretecParameterSetModule;
 using Xunit;
 
 namespace Hpdf.Tests
@@ -35,5 +39,44 @@ namespace Hpdf.Tests
                 File.Delete(hwp);
             }
         }
+
+        #region Older conversion dialogs
+        private class BatchConvert : ConvertPdfToOfficeBatchDlgActor
+        {
+            public IParameterSetConverter Converter()
+            {
+                return OnCreateParameterSetConverter();
+            }
+        }
+
+        [Fact]
+        public void BatchDlg_CarriesFormatPathsRangeAndOcrToTheConversionItemsAndBack()
+        {
+            TalretecParameterSet dlgSet = new TalretecParameterSet(0);
+            dlgSet.SetInt(0, 5, (int)PdfToX.Format.xlsx);
+            dlgSet.SetString(1, "/docs/a.pdf");
+            dlgSet.SetString(2, "/out/a.xlsx");
+            dlgSet.SetString(3, "2-4");
+            dlgSet.SetInt(10, 5, (int)PdfToX.OCRLanguageCode.de);
+            dlgSet.SetString(11, "de");
+            IParameterSetConverter converter = new BatchConvert().Converter();
+
+            TalretecParameterSet engineSet = converter.ToEngineSet(dlgSet);
+            Assert.Equal((int)PdfToX.Format.xlsx, engineSet.GetInt(512));
+            Assert.Equal("/docs/a.pdf", engineSet.GetString(513));
+            Assert.Equal("/out/a.xlsx", engineSet.GetString(514));
+            Assert.Equal("2-4", engineSet.GetString(515));
+            Assert.Equal((int)PdfToX.OCRLanguageCode.de, engineSet.GetInt(522));
+            Assert.Equal("de", engineSet.GetString(523));
+            Assert.Equal("2-4", converter.ToDlgSet(engineSet).GetString(3));
+        }
+
+        [Fact]
+        public void BatchOutPath_PutsImagesInAFolderOfTheirOwn()
+        {
+            Assert.Equal(System.IO.Path.Combine("out", "report.docx"), HpdfToOfficeBatchDialog.GetOutPath("/docs/report.pdf", "out", PdfToOffice.Define.Format.docx));
+            Assert.Equal(System.IO.Path.Combine("out", "report-png-Images", "report_1.png"), HpdfToOfficeBatchDialog.GetOutPath("/docs/report.pdf", "out", PdfToOffice.Define.Format.png));
+        }
+        #endregion
     }
 }

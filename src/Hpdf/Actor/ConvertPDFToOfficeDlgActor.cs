@@ -4,7 +4,6 @@ using Talretec.Controls;
 namespace Hpdf.Actor
 {
     using Hpdf.Dialogs;
-    using Hpdf.Widgets;
 
     class ConvertPDFToOfficeDlgActor : Talretec.Controls.IActor
     {

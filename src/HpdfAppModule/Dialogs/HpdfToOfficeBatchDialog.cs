@@ -178,9 +178,9 @@ namespace Hpdf.Dialogs
             InitializeControls();
             if (Frame.DocumentProxy.IsOpened())
             {
-                if (HpdfPathUtil.IsWebFile(Frame.DocumentProxy.GetFilePath()))
+                if (Talretec.Util.PathUtil.IsWebPath(Frame.DocumentProxy.GetFilePath()))
                 {
-                    AddPdfFileToList(Frame.DocumentProxy.GetTempPathToOpen(), PageIndexesList);
+                    AddPdfFileToList(Frame.DocumentProxy.GetLocalPath(), PageIndexesList);
                 }
                 else
                 {
@@ -911,7 +911,7 @@ namespace Hpdf.Dialogs
                 {
                     throw new Exception();
                 }
-                fileLength = DocInfoHelper.ByteToString(fileInfo.Length);
+                fileLength = HpdfPathUtil.ByteToString(fileInfo.Length);
             }
             catch (Exception)
             {

@@ -4,7 +4,7 @@ using System.IO;
 using System.ComponentModel;
 using System.Collections.Generic;
 using Talretec.Controls;
-using Talretec.Controls.AttrType;
+using static Talretec.Controls.AttrType;
 using Talretec.Controls.Widgets;
 using Talretec.Controls.Native;
 using Talretec.Office.Dlg;
@@ -365,7 +365,7 @@ namespace Hpdf.Dialogs
                             ps.SetInt(521, 5, this.CurrentProperties.PdfToXProp.ImageDPI);
 
                             // OCR Language.
-                            if (this.CurrentProperties.PdfToXProp.OCRLanguage != PdfToX.OCR.Language.Ignore)
+                            if (this.CurrentProperties.PdfToXProp.OCRLanguage != PdfToX.OCRLanguageCode.none)
                             {
                                 ps.SetInt(522, 5, (int)this.CurrentProperties.PdfToXProp.OCRLanguage);
                                 ps.SetString(523, this.CurrentProperties.PdfToXProp.OCRLanguage.ToString());

@@ -744,7 +744,7 @@ namespace Hpdf.Dialogs
             if (this.FileList.SelectedIndexes.Count == 0)
                 return;
 
-            using (var propertiesDlg = new HpdfConvertPdfToXPropertiesDialog(this.Engine))
+            using (var propertiesDlg = new HpdfPdfToFilePropertiesDlg(this.Engine))
             {
                 foreach (Data data in this.FileList.SelectedItems)
                 {

@@ -13,7 +13,7 @@ using Talretec.Controls.Views;
 
 namespace Hpdf.Dialogs
 {
-	internal class HpdfToOfficeProgressDialog : Dialog
+	internal class HpdfToOfficeProgressDialog : Dialog, IHpdfProgressDialog
 	{
 		#region member variables
 		//전체 PDF원본 리스트
@@ -184,7 +184,7 @@ namespace Hpdf.Dialogs
 					convertWorker.Dispose();
 				}
 
-				Frame.DialogSite = null;
+				Frame.ProgressDialogSite = null;
 
 				if (pdfToOfficeLabel != null)
 				{
@@ -233,7 +233,7 @@ namespace Hpdf.Dialogs
 		{
 			base.OnInitDialog();
 
-			Frame.DialogSite = this;
+			Frame.ProgressDialogSite = this;
 
 			InitializeControls();
 			//Dialog 초기화 후 바로 실행
@@ -454,7 +454,7 @@ namespace Hpdf.Dialogs
 					ohpss.SetInt((int)TalretecParameterSetModule.eParameterID.Office_ExtractedTable, 5, (int)SpreadSheetTablesFromContent); //excel Table from content
 					ohpss.SetInt((int)TalretecParameterSetModule.eParameterID.Image_ConversionType, 5, (int)ImageConversionType); //Image conversion type
 					ohpss.SetInt((int)TalretecParameterSetModule.eParameterID.Image_DPI, 5, (int)ImageDPI); //DPI 
-					if (PdfToOffice.Define.OCRLanguageCode.OCR_None != OCRLanguageCode)
+					if (PdfToOffice.Define.OCRLanguageCode.none != OCRLanguageCode)
 					{
 						ohpss.SetInt((int)TalretecParameterSetModule.eParameterID.Office_LanguageCode, 5, (int)OCRLanguageCode); //OCR
 						ohpss.SetString((int)TalretecParameterSetModule.eParameterID.Office_LanguageCode_String, OCRLanguageCode.ToString()); //OCR String
@@ -723,7 +723,7 @@ namespace Hpdf.Dialogs
 			}
 			else
 			{
-				Frame.OpenDocument(outPath, string.Empty, false);
+				Frame.OpenDocument(outPath, string.Empty);
 			}
 		}
 
