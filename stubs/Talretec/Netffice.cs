@@ -38,6 +38,12 @@ namespace TalretecOfficeModule
             return IsUsable() && IsLoggedIn;
         }
 
+        /// <summary>Ends the signed-in session (cloud and translator share it).</summary>
+        public void NetfficeLogout()
+        {
+            IsLoggedIn = false;
+        }
+
         public int IsSessionValid()
         {
             return FindSessionByNetfficeDriveUrl() ? 1 : 0;
