@@ -85,7 +85,13 @@ namespace HpdfAppModule
             return smartDictionarySearchesForSelectText;
         }
 
-        private bool smartDictionarySearchesForSelectText;
+        /// <summary>Switches the look-up of selected text on or off (one setting for the whole program).</summary>
+        internal static void ToggleSmartDictionarySearchesForSelectText()
+        {
+            smartDictionarySearchesForSelectText = !smartDictionarySearchesForSelectText;
+        }
+
+        private static bool smartDictionarySearchesForSelectText;
     }
 
     /// <summary>The printers the engine knows, one proxy each, kept by name.</summary>
@@ -189,6 +195,21 @@ namespace HpdfAppModule
         }
 
         public bool NeedDictionary()
+        {
+            return true;
+        }
+
+        public bool NeedBugBoard()
+        {
+            return true;
+        }
+
+        public bool NeedLanguageConfig()
+        {
+            return true;
+        }
+
+        public bool NeedUserConfig()
         {
             return true;
         }

@@ -28,6 +28,8 @@ namespace Talretec.Controls
         }
 
         public Talretec.Controls.Manager.Framework Framework { get; set; }
+        /// <summary>Whether the program shows advertising; no ad service is part of this stand-in.</summary>
+        public bool IsShowAdView { get { return false; } }
         public ContextMenuManager ContextMenuManager { get; set; }
         public Talretec.Controls.Manager.CommandManager CommandManager { get; set; }
         public FrameManager FrameManager { get; set; }

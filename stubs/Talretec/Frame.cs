@@ -283,6 +283,13 @@ namespace Talretec.SplashScreen
         public double Progress { get; set; }
         public bool IsVisible { get; private set; }
 
+        /// <summary>The address of an image of the program's resources; empty when there is none (no art is shipped).</summary>
+        public static string GetImageUri(string appName, string uxXmlName, string defaultUxXmlName, string culture, bool isRtl, string exeDir, string fileName)
+        {
+            string path = System.IO.Path.Combine(exeDir, "Resources", fileName);
+            return System.IO.File.Exists(path) ? new Uri(path).AbsoluteUri : string.Empty;
+        }
+
         public void Show(double progress)
         {
             Progress = progress;
@@ -371,6 +378,8 @@ namespace Talretec.Office.Dlg
 
 namespace Talretec.Office.Controls { internal class Placeholder { } }
 namespace Talretec.Office.Ctrl { internal class Placeholder { } }
+namespace Talretec.Frame.Util { internal class Placeholder { } }
+namespace Talretec.Office.Dlg.Other_Dlg { internal class Placeholder { } }
 namespace Talretec.Office.Dlg.Controls { internal class Placeholder { } }
 namespace Talretec.Controls.Framework { internal class Placeholder { } }
 namespace Talretec.Controls.Server { internal class Placeholder { } }

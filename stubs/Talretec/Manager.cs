@@ -263,6 +263,17 @@ namespace Talretec.Controls.Manager
         }
 
         public string AppName { get; private set; }
+        public string UxXmlName { get { return DefaultUxXmlName; } }
+        public string CultureName { get { return CultureInfo.CurrentUICulture.Name; } }
+
+        /// <summary>The address of the product's online pages: the setting HPDF_ONLINE_URL, else this machine.</summary>
+        public static string OnlineUrl
+        {
+            get { return Environment.GetEnvironmentVariable("HPDF_ONLINE_URL") ?? "http://localhost/hpdf"; }
+        }
+
+        public string OfficeHoneyPotUrl { get { return OnlineUrl + "/honeypot"; } }
+        public string DramezaDocsSubscriptionUrl { get { return OnlineUrl + "/subscription"; } }
 
         /// <summary>The program's folder in the user's application data.</summary>
         public string AppDataDir { get; private set; }
@@ -439,6 +450,11 @@ namespace Talretec.Controls.Manager
         public void InfoMessage(string message)
         {
             MessageBox.Show(message, Engine.PathManager.AppName, MessageBoxButton.OK, MessageBoxImage.Information);
+        }
+
+        public void InfoMessageUsingKey(string stringId)
+        {
+            InfoMessage(Engine.StringManager.GetString(stringId));
         }
 
         public DialogResult WarningMessage(string message, string caption, MessageButtons buttons)

@@ -70,6 +70,19 @@ namespace Talretec.Controls.Native
 
     public static class NativeMethods
     {
+        public enum ShowCommands
+        {
+            SW_NORMAL = 1,
+            SW_SHOWNORMAL = 1,
+        }
+
+        /// <summary>Opens the file or address with the program the system has for it.</summary>
+        public static IntPtr ShellExecute(IntPtr owner, string operation, string file, string parameters, string directory, ShowCommands show)
+        {
+            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(file, parameters ?? string.Empty) { UseShellExecute = true, WorkingDirectory = directory ?? string.Empty });
+            return new IntPtr(33);
+        }
+
         [DllImport("user32.dll")]
         public static extern bool InvalidateRect(IntPtr hWnd, IntPtr lpRect, bool bErase);
 

@@ -12,7 +12,7 @@ namespace Hpdf.Actor
             if (args is null)
                 return false;
 
-            NativeMethods.ShellExecute((IntPtr)0, "open", args.Engine.PathManager.DramezaDocsSubscriptionUrl, null, null, ShowCommands.SW_NORMAL);
+            NativeMethods.ShellExecute((IntPtr)0, "open", args.Engine.PathManager.DramezaDocsSubscriptionUrl, null, null, NativeMethods.ShowCommands.SW_NORMAL);
             args.Engine.Framework.InfoMessageUsingKey("IDS_DramezaDocsSubscriptionMsg");
             return true;
         }

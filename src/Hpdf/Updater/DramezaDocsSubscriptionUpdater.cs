@@ -1,3 +1,4 @@
+using Talretec.Controls;
 using Talretec.Controls.Widgets;
 using Talretec.Foundation.Interface;
 
@@ -21,7 +22,7 @@ namespace Hpdf.Updater
                 widget.Visibility = AttrType.Visibility.Collapsed;
             }
 
-            ITalretecView toolseperator = widget.Parent!.Find("IDC_DramezaDocsSubscriptionSeparator", false);
+            IView toolseperator = widget.Parent!.Find("IDC_DramezaDocsSubscriptionSeparator", false);
             if (toolseperator is not null)
                 toolseperator.Visibility = widget.Visibility;
         }

@@ -2,7 +2,7 @@ using Hpdf;
 using Hpdf.Define;
 using Talretec.Controls.Widgets;
 using Talretec.Controls.Views;
-using Talretec.Controls.AttrType;
+using static Talretec.Controls.AttrType;
 
 namespace Hpdf.Updater
 {
@@ -11,17 +11,17 @@ namespace Hpdf.Updater
         protected override void OnUpdate(Widget widget, int flag)
         {
             if (!HpdfApp.Instance.CoreApp.IsLicenseValid())
-                ((View)widget).IsEnabled = false;
+                ((Talretec.Controls.Views.View)widget).IsEnabled = false;
             else
-                ((View)widget).IsEnabled = true;
+                ((Talretec.Controls.Views.View)widget).IsEnabled = true;
         }
 
         protected override void OnVisible(Widget widget)
         {
             if (!HpdfApp.ProductProfile.NeedUserConfig())
-                ((View)widget).Visibility = Visibility.Collapsed;
+                ((Talretec.Controls.Views.View)widget).Visibility = Visibility.Collapsed;
             else
-                ((View)widget).Visibility = Visibility.Visible;
+                ((Talretec.Controls.Views.View)widget).Visibility = Visibility.Visible;
         }
     }
 }

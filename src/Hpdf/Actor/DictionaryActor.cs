@@ -1,0 +1,14 @@
+namespace Hpdf.Actor
+{
+	class DictionaryExecuteDlgActor : HpdfActor
+	{
+	}
+
+	class SmartDictionarySetupDlgActor : HpdfActor
+	{
+	}
+
+	class SmartDictionarySearchesForSelectTextActor : HpdfActor
+	{
+	}
+}
