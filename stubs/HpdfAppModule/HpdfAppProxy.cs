@@ -178,6 +178,16 @@ namespace HpdfAppModule
     /// <summary>The features of the installed edition: this build is the full edition.</summary>
     public class HpdfProductProfileManagerProxy
     {
+        public bool NeedNetffice()
+        {
+            return true;
+        }
+
+        public bool NeedLanguageConfig()
+        {
+            return true;
+        }
+
         public bool NeedPdfToOffice()
         {
             return true;

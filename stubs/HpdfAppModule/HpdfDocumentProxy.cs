@@ -1,5 +1,6 @@
 // Stand-in for the native PDF engine wrapper (HpdfAppModule): the open document of a frame. PDF
 // file work (open, save, document information, passwords and permissions) is handed on to PDFsharp.
+// A file of the cloud drive (a web path) is read and written in the drive's local folder.
 using System;
 using System.Globalization;
 using System.IO;
@@ -38,7 +39,7 @@ namespace HpdfAppModule
         {
             try
             {
-                return PdfReader.Open(path, password, mode);
+                return PdfReader.Open(TalretecOfficeModule.NetfficeDrive.ToLocalPath(path), password, mode);
             }
             catch (Exception e) when (e is IOException || e is PdfReaderException || e is UnauthorizedAccessException || e is InvalidOperationException)
             {
@@ -155,6 +156,13 @@ namespace HpdfAppModule
             return filePath;
         }
 
+        /// <summary>Data an application keeps with the document (such as its document-authentication id): the
+        /// authentication server that registers documents is not here, so none is kept.</summary>
+        public string GetAppData(string appName, string label)
+        {
+            return string.Empty;
+        }
+
         public int GetTotalPageCount()
         {
             return document == null ? 0 : document.PageCount;
@@ -260,7 +268,7 @@ namespace HpdfAppModule
                 using (MemoryStream stream = new MemoryStream())
                 {
                     document.Save(stream, false);
-                    File.WriteAllBytes(path, stream.ToArray());
+                    File.WriteAllBytes(TalretecOfficeModule.NetfficeDrive.ToLocalPath(path), stream.ToArray());
                 }
             }
             catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is InvalidOperationException)
@@ -399,5 +407,19 @@ namespace HpdfAppModule
         private uint permissions;
         private string userPassword;
         private string ownerPassword;
+    }
+
+    /// <summary>The names under which document authentication keeps its id in a document.</summary>
+    public static class HpdfDocAuthUtil
+    {
+        public static string GetAppName()
+        {
+            return "HpdfDocAuth";
+        }
+
+        public static string GetDocAuthIdLabel()
+        {
+            return "DocAuthId";
+        }
     }
 }

@@ -380,7 +380,7 @@ namespace HpdfAppModule
                 return texts;
             try
             {
-                using (PigDocument document = PigDocument.Open(path, new UglyToad.PdfPig.ParsingOptions { Password = password }))
+                using (PigDocument document = PigDocument.Open(TalretecOfficeModule.NetfficeDrive.ToLocalPath(path), new UglyToad.PdfPig.ParsingOptions { Password = password }))
                 {
                     for (int page = 1; page <= document.NumberOfPages; page++)
                         texts.Add(Regex.Replace(ContentOrderTextExtractor.GetText(document.GetPage(page)), @"\s+", " ").Trim());

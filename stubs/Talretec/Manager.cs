@@ -212,6 +212,7 @@ namespace Talretec.Controls.Manager
     {
         public StringManager(PathManager pathManager)
         {
+            this.pathManager = pathManager;
             string path = Path.Combine(pathManager.ResourceDir, "strings.xml");
             if (File.Exists(path))
             {
@@ -244,6 +245,13 @@ namespace Talretec.Controls.Manager
             return removeMnemonic ? text.Replace("&", string.Empty) : text;
         }
 
+        /// <summary>The program's name, as message titles show it.</summary>
+        public string AppName
+        {
+            get { return pathManager.AppName; }
+        }
+
+        private PathManager pathManager;
         private Dictionary<string, string> strings = new Dictionary<string, string>();
     }
 

@@ -1,26 +1,38 @@
 // Stand-in for the Netffice cloud service of the Talretec framework (TalretecOfficeModule,
 // Talretec.Office.Dlg, Talretec.Office.Util, Talretec.Util). Sign-in is plain: the login dialog
-// answers as a user who signs in. The cloud drive is a local folder named by the environment
-// variable HPDF_NETFFICE_DRIVE; without it the cloud is not usable. Its files have web paths under
-// http://localhost/netffice (this machine).
+// answers as a user who signs in, and the session's account is the one the environment variable
+// HPDF_NETFFICE_ACCOUNT names; without it no session starts. The cloud drive is a local folder named
+// by the environment variable HPDF_NETFFICE_DRIVE (see NetfficeDrive); without it the cloud is not
+// usable. Its files have web paths under http://localhost/netffice (this machine). The cloud file
+// dialog lists the drive's files; the launcher's cloud panels run the program's cloud commands.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Talretec.Controls;
 using Talretec.Controls.Panels;
+using Talretec.Controls.Widgets;
 
 namespace TalretecOfficeModule
 {
     public class NetfficeUtilProxy
     {
-        public const string DriveUrl = "http://localhost/netffice";
+        public const string DriveUrl = NetfficeDrive.Url;
 
         /// <summary>The local folder that holds the cloud drive, or null.</summary>
         public static string DriveFolder
         {
-            get { return Environment.GetEnvironmentVariable("HPDF_NETFFICE_DRIVE"); }
+            get { return NetfficeDrive.Folder; }
+        }
+
+        /// <summary>The account that signing in starts a session with, or null.</summary>
+        public static string AccountSetting
+        {
+            get { return Environment.GetEnvironmentVariable("HPDF_NETFFICE_ACCOUNT"); }
         }
 
         internal static bool IsLoggedIn { get; set; }
+        internal static string Account { get; set; }
 
         public bool IsUsable()
         {
@@ -42,6 +54,13 @@ namespace TalretecOfficeModule
         public void NetfficeLogout()
         {
             IsLoggedIn = false;
+            Account = null;
+        }
+
+        /// <summary>The account of the signed-in session, or empty.</summary>
+        public string GetAccountName()
+        {
+            return FindSessionByNetfficeDriveUrl() ? Account : string.Empty;
         }
 
         public int IsSessionValid()
@@ -60,10 +79,10 @@ namespace TalretecOfficeModule
             return false;
         }
 
-        /// <summary>1 when the file is in that folder of the drive, else 0.</summary>
+        /// <summary>1 when the file is in that folder of the drive, else 0 (a leading '/' of the name is the folder's separator).</summary>
         public int FileExists(string relativeFolderPath, string fileName)
         {
-            return IsUsable() && File.Exists(Path.Combine(DriveFolder, relativeFolderPath, fileName)) ? 1 : 0;
+            return IsUsable() && File.Exists(Path.Combine(DriveFolder, relativeFolderPath, fileName.TrimStart('/'))) ? 1 : 0;
         }
     }
 
@@ -98,6 +117,25 @@ namespace Talretec.Office.Util
 {
     using TalretecOfficeModule;
 
+    /// <summary>Whether the title bar shows the cloud-space button: when the cloud drive is usable and online
+    /// services are not turned off.</summary>
+    public static class NetfficeUtil
+    {
+        public static bool IsVisibleDramezaSpace(Talretec.Controls.Manager.Framework framework)
+        {
+            return !framework.IsOption("DisableOnlineService") && new NetfficeUtilProxy().IsUsable();
+        }
+    }
+
+    /// <summary>The cloud space's settings (its title-bar menu) are there while the cloud drive is usable.</summary>
+    public static class TalretecSpaceConfigUtil
+    {
+        public static bool HasTalretecSpaceConfigManager(Engine engine)
+        {
+            return new NetfficeUtilProxy().IsUsable();
+        }
+    }
+
     public static class PathUtil
     {
         /// <summary>The drive file that a web path under the drive's URL names exists.</summary>
@@ -128,11 +166,154 @@ namespace Talretec.Office.Dlg
             return new NetfficeUtilProxy().IsUsable();
         }
 
+        /// <summary>Signs in with the account of the setting: a session starts when the drive is usable and an account is named.</summary>
         public bool? ShowDialog()
         {
-            NetfficeUtilProxy.IsLoggedIn = IsUsable();
+            string account = NetfficeUtilProxy.AccountSetting;
+            NetfficeUtilProxy.IsLoggedIn = IsUsable() && !string.IsNullOrEmpty(account);
+            NetfficeUtilProxy.Account = NetfficeUtilProxy.IsLoggedIn ? account : null;
             return NetfficeUtilProxy.IsLoggedIn;
         }
+    }
+
+    /// <summary>The buttons of a framework message (the type Framework.WarningMessage takes).</summary>
+    public enum MessageBoxButton
+    {
+        OK = 0,
+        OKCancel = 1,
+        YesNo = 4,
+    }
+
+    /// <summary>The answer of a framework message: the button pressed.</summary>
+    public enum MessageBoxResult
+    {
+        OK = 1,
+        Cancel = 2,
+        Yes = 6,
+        No = 7,
+    }
+
+    /// <summary>The framework's tracker of transfers with the cloud server. The stand-in's transfers are copies
+    /// within the drive folder, done at once, so none is ever in progress.</summary>
+    public class CommCtrlManager
+    {
+        public static CommCtrlManager Instance { get; } = new CommCtrlManager();
+
+        public bool IsCommunicating()
+        {
+            return false;
+        }
+
+        public void MsgCommunicatingNetfficeLogin()
+        {
+            System.Windows.MessageBox.Show("A transfer with the cloud is in progress. Sign in when it has ended.");
+        }
+
+        public void MsgCommunicatingNetfficeLogout()
+        {
+            System.Windows.MessageBox.Show("A transfer with the cloud is in progress. Sign out when it has ended.");
+        }
+    }
+
+    /// <summary>
+    /// The framework's cloud file dialog, built from its layout (CommonNetfficeFileDlg.xml): the files of the
+    /// cloud drive that the chosen file type lets through, and the file name (a file chosen in the list, or a
+    /// name typed). OK answers the file's web path under the drive's URL.
+    /// </summary>
+    public class CommonNetfficeFileDlg : Talretec.Controls.Views.Dialog
+    {
+        public enum NetfficeDlgType
+        {
+            Open,
+            Save,
+            Word,
+        }
+
+        public CommonNetfficeFileDlg(Engine engine, NetfficeDlgType type)
+            : base(engine, "CommonNetfficeFileDlg.xml")
+        {
+            Caption = engine.StringManager.GetString(type == NetfficeDlgType.Save ? "IDS_SaveNetfficeDlg" : "IDS_LoadNetfficeDlg");
+            fileTypeCombo = (Combo)Find("IDC_FileType");
+            fileList = (List)Find("IDC_FileList");
+            fileNameEdit = (Edit)Find("IDC_FileName");
+        }
+
+        protected int defaultFileTypeIndex;
+
+        /// <summary>Adds a file type, such as "PDF documents (*.pdf)|*.pdf".</summary>
+        public void AddFilter(string filter)
+        {
+            string[] parts = filter.Split('|');
+            fileTypeCombo.AddItem(new Data(parts[0], null, parts.Length > 1 ? parts[1] : "*.*"));
+        }
+
+        public void SetDefaultExt(string extension)
+        {
+            defaultExt = extension;
+        }
+
+        public void SetDefaultFileName(string fileName)
+        {
+            fileNameEdit.Text = fileName;
+        }
+
+        /// <summary>Chooses the file type and lists the drive's files of that type.</summary>
+        public void SetFileTypeComboSelectedIndex(int index)
+        {
+            fileTypeCombo.SelectedIndex = index;
+            ListFiles();
+        }
+
+        public virtual void OnInit()
+        {
+            fileTypeCombo.Commanding += delegate { ListFiles(); };
+            fileList.Commanding += delegate
+            {
+                if (fileList.SelectedIndex >= 0)
+                    fileNameEdit.Text = fileList.SelectedItem.Caption;
+            };
+        }
+
+        /// <summary>The web path of the chosen file, or null.</summary>
+        public string GetPathName()
+        {
+            return pathName;
+        }
+
+        protected override void OnInitDialog()
+        {
+            OnInit();
+        }
+
+        protected override void OnOK()
+        {
+            string name = (fileNameEdit.Text ?? string.Empty).Trim().Replace('\\', '/').Trim('/');
+            if (name.Length == 0)
+                return;
+            if (Path.GetExtension(name).Length == 0 && !string.IsNullOrEmpty(defaultExt))
+                name += defaultExt;
+            pathName = NetfficeDrive.Url + "/" + name;
+            base.OnOK();
+        }
+
+        /// <summary>Lists the drive's files (paths relative to the drive, '/' between folders) that a pattern of the chosen type matches.</summary>
+        private void ListFiles()
+        {
+            fileList.RemoveAll();
+            Data type = fileTypeCombo.GetSelectedItem();
+            string folder = NetfficeDrive.Folder;
+            if (type == null || string.IsNullOrEmpty(folder) || !Directory.Exists(folder))
+                return;
+            IEnumerable<string> files = ((string)type.Tag).Split(';').SelectMany(pattern => Directory.GetFiles(folder, pattern.Trim(), SearchOption.AllDirectories)).Distinct();
+            foreach (string file in files.OrderBy(file => file, StringComparer.OrdinalIgnoreCase))
+                fileList.AddItem(new Data(file.Substring(folder.TrimEnd(Path.DirectorySeparatorChar).Length + 1).Replace(Path.DirectorySeparatorChar, '/'), null, null));
+        }
+
+        private Combo fileTypeCombo;
+        private List fileList;
+        private Edit fileNameEdit;
+        private string defaultExt;
+        private string pathName;
     }
 
     public class CommonNetfficePanel : LauncherPanel
@@ -143,8 +324,9 @@ namespace Talretec.Office.Dlg
             Save,
         }
 
+        /// <summary>The panel of its type: a button that runs the program's cloud open or save command.</summary>
         public CommonNetfficePanel(Engine engine, NetfficeType type)
-            : base(engine, "hpdf_lc_netffice_panel.xml")
+            : base(engine, type == NetfficeType.Open ? "hpdf_lc_netffice_open_panel.xml" : "hpdf_lc_netffice_save_panel.xml")
         {
         }
     }

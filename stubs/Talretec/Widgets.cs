@@ -234,6 +234,18 @@ namespace Talretec.Controls.Widgets
         public ContainerType ContainerType { get; set; }
         public int FontSize { get; set; }
 
+        /// <summary>The colour of the caption.</summary>
+        public System.Windows.Media.Color FontColor
+        {
+            get { return fontColor; }
+            set
+            {
+                fontColor = value;
+                if (button != null)
+                    button.Foreground = new System.Windows.Media.SolidColorBrush(value);
+            }
+        }
+
         /// <summary>A button with child widgets (a drop-down menu) shows them below itself.</summary>
         protected override FrameworkElement CreateNativeImpl()
         {
@@ -260,6 +272,7 @@ namespace Talretec.Controls.Widgets
 
         private ButtonImpl button;
         private Image image;
+        private System.Windows.Media.Color fontColor;
     }
 
     /// <summary>A button of a dialog's button row (OK, Cancel).</summary>
@@ -1368,6 +1381,30 @@ namespace Talretec.Controls.Views
         {
             return Find(id, recursive) as MenuItemBase;
         }
+
+        public UIElement PlacementTarget { get; set; }
+        public System.Windows.Controls.Primitives.PlacementMode Placement { get; set; }
+        public bool StaysOpen { get; set; }
+
+        /// <summary>Opening shows the menu's items at its placement target; closing hides them.</summary>
+        public bool IsOpen
+        {
+            get { return opened != null && opened.IsOpen; }
+            set
+            {
+                if (opened != null)
+                    opened.IsOpen = false;
+                opened = null;
+                if (!value)
+                    return;
+                opened = new System.Windows.Controls.ContextMenu() { PlacementTarget = PlacementTarget, Placement = Placement, StaysOpen = StaysOpen };
+                foreach (Widget item in Children)
+                    opened.Items.Add(item.GetNativeImpl());
+                opened.IsOpen = true;
+            }
+        }
+
+        private System.Windows.Controls.ContextMenu opened;
     }
 
     /// <summary>A widget that is shown (a control, as opposed to a layout panel).</summary>

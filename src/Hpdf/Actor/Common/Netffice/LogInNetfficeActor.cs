@@ -1,5 +1,4 @@
 using Talretec.Controls.Manager;
-using Talretec.Controls.MessageBox;
 using Talretec.Office.Dlg;
 using TalretecOfficeModule;
 

@@ -5,7 +5,7 @@ using System.Text;
 
 using Talretec.Controls;
 using Talretec.Controls.Widgets;
-using Talretec.Controls.AttrType;
+using static Talretec.Controls.AttrType;
 
 namespace Hpdf.Updater
 {
@@ -147,7 +147,7 @@ namespace Hpdf.Updater
                 return;
 
             bool use_OtherApp_RecentFile = widget.Engine.FrameSite.UseOtherAppRecentFileList;
-            IList<Talretec.Controls.RecentFileInfo> xList = use_OtherApp_RecentFile ? widget.Engine.RecentManager.GetRecentFileListInfos(null)
+            IList<Talretec.Controls.Manager.RecentFileData> xList = use_OtherApp_RecentFile ? widget.Engine.RecentManager.GetRecentFileListInfos(null)
                                                                               : widget.Engine.RecentManager.GetRecentFileListInfos(widget.Engine.PathManager.AppName);
 
             widget.IsEnabled = (0 < xList.Count);
