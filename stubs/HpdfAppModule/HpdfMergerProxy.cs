@@ -65,7 +65,7 @@ namespace HpdfAppModule
         {
             try
             {
-                return PdfReader.Open(path, password ?? string.Empty, PdfDocumentOpenMode.Import);
+                return PdfReader.Open(TalretecOfficeModule.NetfficeDrive.ToLocalPath(path), password ?? string.Empty, PdfDocumentOpenMode.Import);
             }
             catch (PdfReaderException)
             {

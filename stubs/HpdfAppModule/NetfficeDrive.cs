@@ -17,12 +17,15 @@ namespace TalretecOfficeModule
             get { return Environment.GetEnvironmentVariable("HPDF_NETFFICE_DRIVE"); }
         }
 
-        /// <summary>The local file of the drive that a web path under the drive's URL names; any other path as it is.</summary>
+        /// <summary>The local file of the drive that a web path under the drive's URL names; any other path (or one
+        /// that leads out of the drive) as it is.</summary>
         public static string ToLocalPath(string path)
         {
             if (path == null || string.IsNullOrEmpty(Folder) || !path.StartsWith(Url + "/", StringComparison.OrdinalIgnoreCase))
                 return path;
-            return Path.Combine(Folder, path.Substring(Url.Length + 1).Replace('/', Path.DirectorySeparatorChar));
+            string root = Path.GetFullPath(Folder).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            string local = Path.GetFullPath(Path.Combine(root, path.Substring(Url.Length + 1).Replace('/', Path.DirectorySeparatorChar)));
+            return local.StartsWith(root, StringComparison.OrdinalIgnoreCase) ? local : path;
         }
     }
 }
