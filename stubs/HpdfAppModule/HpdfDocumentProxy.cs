@@ -156,11 +156,43 @@ namespace HpdfAppModule
             return filePath;
         }
 
-        /// <summary>Data an application keeps with the document (such as its document-authentication id): the
-        /// authentication server that registers documents is not here, so none is kept.</summary>
+        /// <summary>Data an application keeps in the document (such as its document-authentication id), in the
+        /// catalog's application data (/PieceInfo /app /Private /label); empty when there is none.</summary>
         public string GetAppData(string appName, string label)
         {
-            return string.Empty;
+            PdfDictionary data = AppData(appName, false);
+            return data == null ? string.Empty : data.Elements.GetString("/" + label);
+        }
+
+        /// <summary>Keeps the value in the document's application data; the document is then modified.</summary>
+        internal bool SetAppData(string appName, string label, string value)
+        {
+            PdfDictionary data = AppData(appName, true);
+            if (data == null)
+                return false;
+            data.Elements.SetString("/" + label, value);
+            status = HPDF_DOC_STATUS.HPDF_STATUS_MODIFIED;
+            return true;
+        }
+
+        private PdfDictionary AppData(string appName, bool create)
+        {
+            if (document == null || (create && document.IsReadOnly))
+                return null;
+            PdfDictionary parent = document.Internals.Catalog;
+            foreach (string key in new[] { "/PieceInfo", "/" + appName, "/Private" })
+            {
+                PdfDictionary child = parent.Elements.GetDictionary(key);
+                if (child == null)
+                {
+                    if (!create)
+                        return null;
+                    child = new PdfDictionary(document);
+                    parent.Elements[key] = child;
+                }
+                parent = child;
+            }
+            return parent;
         }
 
         public int GetTotalPageCount()

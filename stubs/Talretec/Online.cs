@@ -3,8 +3,8 @@
 // (TalretecOfficeModule). Online pages (help, homepage, purchase, feedback, Q&A) are opened in the browser
 // at the address the setting HPDF_ONLINE_URL names, by default http://localhost/hpdf (this machine); a
 // purchase made there is not known to the program, so the licence stays invalid. The framework's about,
-// settings, language and Q&A dialogs are plain: they answer as a user who presses OK. The licence
-// server always refuses.
+// settings, language, Q&A and document-authentication dialogs are plain: they answer as a user who
+// presses OK. The licence server always refuses.
 using System;
 using Talretec.Controls;
 using Talretec.Controls.Manager;
@@ -131,6 +131,39 @@ namespace TalretecOfficeModule
         }
 
         public void Dispose()
+        {
+        }
+    }
+}
+
+namespace Talretec.Office.Dlg
+{
+    /// <summary>The framework's document-authentication dialogs (register, update, history): plain.</summary>
+    public class DocAuthRegisterDlg : ParameterSetDlg
+    {
+        public DocAuthRegisterDlg(Engine engine)
+            : base(engine, "DocAuthRegisterDlg.xml")
+        {
+        }
+
+        public override bool? ShowDialog()
+        {
+            return true;
+        }
+    }
+
+    public class DocAuthUpdateDlg : DocAuthRegisterDlg
+    {
+        public DocAuthUpdateDlg(Engine engine)
+            : base(engine)
+        {
+        }
+    }
+
+    public class DocAuthHistoryDlg : DocAuthRegisterDlg
+    {
+        public DocAuthHistoryDlg(Engine engine)
+            : base(engine)
         {
         }
     }
