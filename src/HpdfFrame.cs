@@ -17,7 +17,7 @@ namespace Hpdf
     /// <summary>
     /// 프레임 윈도우 하나: 프레임 창, 문서 뷰, 엔진 프록시를 가지고 문서를 열고 액션을 실행한다.
     /// </summary>
-    public sealed class HpdfFrame
+    public sealed partial class HpdfFrame
     {
         #region Properties
         public FrameWindow FrameWindow { get; private set; }

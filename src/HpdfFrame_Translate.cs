@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using Talretec.Controls;
-using Talretec.Controls.Command;
 using Talretec.Controls.ProgressDlg;
 using TalretecOfficeModule;
 
@@ -70,6 +69,57 @@ namespace Hpdf
 
         public void Dispose()
         {
+        }
+    }
+
+    /// <summary>
+    /// 프레임의 번역: 번역 작업자, 엔진의 프레임 프록시(번역 관리자), 번역 계정 세션.
+    /// </summary>
+    public sealed partial class HpdfFrame
+    {
+        private const int TranslateSessionProgressId = 0x7A01;
+
+        private HpdfTranslateWorker translateWorker;
+
+        public HpdfAppModule.HpdfFrameProxy FrameProxy
+        {
+            get { return frameProxy; }
+        }
+
+        public HpdfTranslateWorker TranslateWorker
+        {
+            get { return translateWorker ?? (translateWorker = new HpdfTranslateWorker()); }
+        }
+
+        /// <summary>Checks the translator session on the progress dialog; its end sets the translate state.</summary>
+        public void CheckTranslatorValidSession()
+        {
+            HpdfAppModule.HpdfTranslateManagerProxy manager = FrameProxy.GetTranslateManager();
+            if (manager == null || !manager.BeginSessionCheck())
+                return;
+
+            HpdfTranslateCheckSession session = new HpdfTranslateCheckSession() { Id = TranslateSessionProgressId };
+            HpdfApp.Framework.ProgressDlg(session.Id, HpdfApp.StringManager.GetString("IDS_TranslateCaption"), HpdfApp.StringManager.GetString("IDS_TranslateCheckSession"), (int)ProgressState.STATE_START, session, true);
+        }
+
+        public void SetTranslateState(bool isLogin, bool isValidSession)
+        {
+            HpdfAppModule.HpdfTranslateManagerProxy manager = FrameProxy.GetTranslateManager();
+            if (manager != null)
+                manager.SetSessionState(isLogin, isValidSession);
+        }
+
+        /// <summary>Logs out of the translator and of the cloud account it shares.</summary>
+        public void LogoutTranslate()
+        {
+            NetfficeUtilProxy utilNetffice = new NetfficeUtilProxy();
+            if (utilNetffice.InitProtocolModule())
+                utilNetffice.NetfficeLogout();
+            new TalretecTranslatorSessionUIProxy().Logout();
+
+            HpdfAppModule.HpdfTranslateManagerProxy manager = FrameProxy.GetTranslateManager();
+            if (manager != null)
+                manager.SetLogin(false);
         }
     }
 }

@@ -192,6 +192,11 @@ namespace HpdfAppModule
         {
             return true;
         }
+
+        public bool NeedTranslation()
+        {
+            return true;
+        }
     }
 
     /// <summary>The engine's action registry: which actions take a parameter set, and which one.</summary>

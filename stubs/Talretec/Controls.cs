@@ -77,6 +77,10 @@ namespace Talretec.Controls
         public Command Command { get; private set; }
         public Widget Sender { get; private set; }
 
+        /// <summary>What a menu item's run carries besides its sender: the menu item, then the widget its menu was
+        /// opened on; empty for a widget's own run.</summary>
+        public List<object> AddedDatas { get; private set; } = new List<object>();
+
         /// <summary>The data of a live preview (a pointer resting on a choice); the stand-in runs no previews.</summary>
         public object PreviewDatas
         {
@@ -176,11 +180,25 @@ namespace Talretec.Controls
         Image,
         RIBBONTOOL,
         HomeTab,
+        POPUP,
+        CT_POPUP = POPUP,
+    }
+
+    /// <summary>What an update of the framework's widgets covers.</summary>
+    public enum UpdateFlag
+    {
+        UT_ENABLE_ALL = -1,
     }
 
     /// <summary>One top-level window: the widgets built from the UX layout, the launcher and the document space.</summary>
     public class FrameWindow
     {
+        /// <summary>Updates the window's widgets.</summary>
+        public void Update(HpdfAppModule.HpdfUpdateFlag flag)
+        {
+            Engine.UpdaterManager.Update((int)flag);
+        }
+
         public FrameWindow(Engine engine)
         {
             Engine = engine;

@@ -241,10 +241,13 @@ namespace Talretec.Controls.Views
 
         public FrameworkElement Pane { get; private set; }
 
-        /// <summary>The workspace of that id.</summary>
+        /// <summary>The workspace of that id; recursive, also a widget of that id in a workspace.</summary>
         public object Find(string id, bool recursive)
         {
-            return items.Find(item => item.Id == id);
+            object found = items.Find(item => item.Id == id);
+            foreach (WorkspaceItem item in items)
+                found = found ?? (recursive ? item.Find(id, true) : null);
+            return found;
         }
 
         internal void Show(WorkspaceItem workspace)
@@ -422,5 +425,11 @@ namespace Talretec.Controls.ProgressDlg
         void Cancel();
         IntPtr Run();
         void Complete(IntPtr param);
+    }
+
+    public enum ProgressState
+    {
+        STATE_START,
+        STATE_CANCEL,
     }
 }

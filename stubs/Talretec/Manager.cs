@@ -56,6 +56,11 @@ namespace Talretec.Controls.Manager
             return Run(commandName, null);
         }
 
+        public bool Run(Command command, Widget sender)
+        {
+            return command != null && Run(command.Name, sender);
+        }
+
         public bool Run(string commandName, Widget sender)
         {
             Command command = engine.CommandManager.GetCommand(commandName);
@@ -212,6 +217,7 @@ namespace Talretec.Controls.Manager
     {
         public StringManager(PathManager pathManager)
         {
+            AppName = pathManager.AppName;
             string path = Path.Combine(pathManager.ResourceDir, "strings.xml");
             if (File.Exists(path))
             {
@@ -219,6 +225,9 @@ namespace Talretec.Controls.Manager
                     strings[(string)item.Attribute("id")] = item.Value;
             }
         }
+
+        /// <summary>The program's name (message captions).</summary>
+        public string AppName { get; private set; }
 
         public string GetString(string id)
         {
@@ -235,6 +244,11 @@ namespace Talretec.Controls.Manager
         public string GetFormatString(string id, ContainerType type)
         {
             return GetFormatString(id);
+        }
+
+        public string GetString(string id, ContainerType type)
+        {
+            return GetString(id);
         }
 
         /// <summary>Gets a string; with removeMnemonic the access-key marker '&amp;' is taken out.</summary>
@@ -299,6 +313,7 @@ namespace Talretec.Controls.Manager
         Small,
         Dialog,
         UI,
+        Image,
     }
 
     /// <summary>No art is shipped: every image is blank.</summary>
@@ -469,6 +484,31 @@ namespace Talretec.Controls.Manager
             if (restoreSplash != null)
                 restoreSplash();
             return 1;
+        }
+
+        /// <summary>A warning with a help topic; the stand-in has no help topics.</summary>
+        public int WarningMessage(string message, string caption, int type, object owner, int helpId, string helpKey)
+        {
+            return WarningMessage(message, caption, type);
+        }
+
+        /// <summary>Updates the widgets of the current frame.</summary>
+        public void Update(UpdateFlag flag)
+        {
+            Engine.UpdaterManager.Update((int)flag);
+        }
+
+        public void Update(int flag, bool immediately)
+        {
+            Engine.UpdaterManager.Update(flag);
+        }
+
+        /// <summary>The progress dialog of a piece of work. STATE_START runs the site's work and completes it (the dialog
+        /// shows until the work is done); STATE_CANCEL closes the dialog of that id, which is no longer shown.</summary>
+        public void ProgressDlg(int id, string title, string message, int state, Talretec.Controls.ProgressDlg.IProgressEngineSite site, bool modal)
+        {
+            if (state == (int)Talretec.Controls.ProgressDlg.ProgressState.STATE_START && site != null)
+                site.Complete(site.Run());
         }
 
         public void SettingAppSplashDelegate(Action hideSplash, Action restoreSplash)

@@ -36,11 +36,15 @@ namespace Talretec.Controls.Widgets
 
         public Engine Engine { get; private set; }
         public string Id { get; private set; }
-        public string Command { get; private set; }
+        public string Command { get; internal set; }
         public List<Widget> Children { get; private set; }
         /// <summary>The widget that holds this one in its layout; null for a top-level widget.</summary>
-        public Widget Parent { get; private set; }
-        public Command CommandRef { get { return string.IsNullOrEmpty(Command) ? null : Engine.CommandManager.GetCommand(Command); } }
+        public Widget Parent { get; internal set; }
+        public Command CommandRef
+        {
+            get { return string.IsNullOrEmpty(Command) ? null : Engine.CommandManager.GetCommand(Command); }
+            set { Command = value == null ? null : value.Name; }
+        }
 
         /// <summary>The text shown on the widget (a string id of the layout is looked up in the string table).</summary>
         public string Caption
@@ -233,6 +237,37 @@ namespace Talretec.Controls.Widgets
         public bool BorderVisibility { get; set; }
         public ContainerType ContainerType { get; set; }
         public int FontSize { get; set; }
+        public ButtonStyle ButtonStyle { get; set; }
+        /// <summary>The colour of the caption; null for the button's own colour.</summary>
+        public Color? TextColor { get; private set; }
+
+        public void SetTextColor(Color color)
+        {
+            TextColor = color;
+        }
+
+        /// <summary>Adds a menu item that runs a command (the caption is a string id or a text).</summary>
+        public void Add(string caption, string command)
+        {
+            Add(caption, command, null, null);
+        }
+
+        public void Add(string caption, string command, Image image, string accessKey)
+        {
+            Button item = new Button(Engine) { Caption = Engine.StringManager.GetString(caption, true), Image = image, Command = command };
+            Add(item);
+        }
+
+        public void Add(Widget item)
+        {
+            item.Parent = this;
+            Children.Add(item);
+        }
+
+        public void Clear()
+        {
+            Children.Clear();
+        }
 
         /// <summary>A button with child widgets (a drop-down menu) shows them below itself.</summary>
         protected override FrameworkElement CreateNativeImpl()
@@ -397,10 +432,33 @@ namespace Talretec.Controls.Widgets
 
     public interface ISelectEditable
     {
+        string Id { get; }
         int SelectedIndex { get; set; }
         DataSource ItemsSource { get; }
         bool IsEnabled { get; set; }
         Data GetItemAt(int index);
+    }
+
+    /// <summary>A list whose items a context menu acts on: the item the menu was opened on.</summary>
+    public interface IMultiSelectEditable : ISelectEditable
+    {
+        int ExecuteIndex { get; }
+    }
+
+    /// <summary>The look of a button: a plain button, or a button that opens its child widgets as a menu.</summary>
+    public enum ButtonStyle
+    {
+        Normal,
+        Menu,
+    }
+
+    /// <summary>A pane that shows or folds away its one child widget.</summary>
+    public class Expander : Widget
+    {
+        public Widget Child
+        {
+            get { return Children.Count == 0 ? null : Children[0]; }
+        }
     }
 
     /// <summary>A check box; a click raises Commanding.</summary>
@@ -489,6 +547,23 @@ namespace Talretec.Controls.Widgets
         public void RemoveAll()
         {
             ItemsSource.Clear();
+        }
+
+        /// <summary>The caption of the selected item, or "".</summary>
+        public string Text
+        {
+            get { return GetSelectedItem() == null ? string.Empty : GetSelectedItem().Caption; }
+        }
+
+        /// <summary>The index of the first item with that caption, or -1.</summary>
+        public int FindString(string caption)
+        {
+            for (int i = 0; i < ItemsSource.Count; i++)
+            {
+                if (ItemsSource[i].Caption == caption)
+                    return i;
+            }
+            return -1;
         }
 
         protected override void Load(XElement element)
@@ -607,7 +682,23 @@ namespace Talretec.Controls.Widgets
 
     public class Edit : Widget
     {
+        public Edit()
+        {
+        }
+
+        /// <summary>An edit the program makes itself (a result view).</summary>
+        public Edit(Engine engine)
+            : base(engine)
+        {
+        }
+
         public event System.Windows.Controls.TextChangedEventHandler TextChanged;
+
+        public bool IsEditable { get; set; } = true;
+        public bool Multiline { get; set; }
+        /// <summary>The size in pixels; negative sizes fit the content (-2) or the container.</summary>
+        public double Width { get; set; }
+        public double Height { get; set; }
 
         public string Text
         {
@@ -628,7 +719,7 @@ namespace Talretec.Controls.Widgets
 
         protected override FrameworkElement CreateNativeImpl()
         {
-            box = new System.Windows.Controls.TextBox() { Text = Text, MinWidth = 32 };
+            box = new System.Windows.Controls.TextBox() { Text = Text, MinWidth = 32, IsReadOnly = !IsEditable, AcceptsReturn = Multiline, TextWrapping = Multiline ? TextWrapping.Wrap : TextWrapping.NoWrap };
             box.KeyDown += delegate (object sender, System.Windows.Input.KeyEventArgs e)
             {
                 if (e.Key == System.Windows.Input.Key.Enter && !string.IsNullOrEmpty(Command))
@@ -758,7 +849,7 @@ namespace Talretec.Controls.Widgets
 
     /// <summary>A list of data items, each shown as its image and caption; an image is asked for
     /// (RequestSource) when its item is shown. A click raises Commanding.</summary>
-    public class List : Widget, ISelectEditable
+    public class List : Widget, IMultiSelectEditable
     {
         public event EventHandler ExecuteContextMenu;
 
@@ -1425,6 +1516,21 @@ namespace Talretec.Controls.Panels
             return Children[index];
         }
 
+        public int Count
+        {
+            get { return Children.Count; }
+        }
+
+        public void Add(Widget item)
+        {
+            Children.Add(item);
+        }
+
+        public void Clear()
+        {
+            Children.Clear();
+        }
+
         protected override FrameworkElement CreateNativeImpl()
         {
             System.Windows.Controls.StackPanel panel = new System.Windows.Controls.StackPanel();
@@ -1580,6 +1686,18 @@ namespace Talretec.Controls
             VISIBLE = Visible,
             Show = Visible,
             HIDDEN = Hidden,
+            /// <summary>Shown (a widget's normal state).</summary>
+            Normal = Visible,
+            /// <summary>Shown; whether it can be used is its enabled state.</summary>
+            Enabled = Visible,
+            /// <summary>Not shown while it has nothing to show.</summary>
+            Disabled = Collapsed,
+        }
+
+        public enum UpdateType
+        {
+            /// <summary>The title of the document window (it shows the signed-in account).</summary>
+            UPDATE_DOCUMENT_TITLE = 0x10,
         }
     }
 

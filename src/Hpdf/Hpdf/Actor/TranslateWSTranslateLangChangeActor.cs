@@ -306,8 +306,8 @@ namespace Hpdf.Actor
 			}
 
 			string msg = HpdfApp.StringManager.GetString("IDS_TraslateSlideErrorMsg");
-			if (Talretec.Controls.MessageBox.Show(HpdfApp.ControlEngine, msg, HpdfApp.ControlEngine.StringManager.AppName,
-											  Talretec.Controls.MessageBox.ButtonStyle.YesNoButtons, Talretec.Controls.MessageBox.IconStyle.QuestionIcon, null, null) == Talretec.Controls.MessageBox.Result.No)
+			if (HpdfApp.Framework.WarningMessage(msg, HpdfApp.ControlEngine.StringManager.AppName,
+											  (int)HpdfApp.MessageType.MT_WARNING_YESNO) != (int)HpdfApp.MessageType.MT_WARNING_RESULT_YES)
 			{
 				frame.FrameProxy.GetTranslateManager().OnTranslateReset();
 				return true;

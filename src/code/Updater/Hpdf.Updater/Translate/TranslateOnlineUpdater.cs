@@ -257,9 +257,9 @@ namespace Hpdf.Updater
         private const double AutoSizeLength = -2;
 
         // Find a control.
-        private static View FindControl(string id, bool descendant)
+        private static Widget FindControl(string id, bool descendant)
         {
-            return HpdfApp.FrameManager.CurrentFrame.WorkspaceManager.Find(id, descendant); ;
+            return HpdfApp.FrameManager.CurrentFrame.WorkspaceManager.Find(id, descendant) as Widget; ;
         }
 
         protected override bool OnIsEnabled()
