@@ -90,12 +90,14 @@ namespace HpdfAppModule
             document = null;
         }
 
-        /// <summary>A white bitmap of the page's proportions that fits the width and height.</summary>
+        /// <summary>A white bitmap of the page's proportions (turned by the rotation) that fits the width and height.</summary>
         public IntPtr GetThumbnailBitmap(int pageIndex, int width, int height, bool keepRatio, bool drawAnnotation, int rotation = 0)
         {
             PdfPage page = document.Pages[pageIndex];
-            double scale = Math.Min(width / page.Width.Point, height / page.Height.Point);
-            using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(Math.Max(1, (int)(page.Width.Point * scale)), Math.Max(1, (int)(page.Height.Point * scale))))
+            bool turned = (page.Rotate + rotation) % 180 != 0;
+            double pageWidth = turned ? page.MediaBox.Height : page.MediaBox.Width, pageHeight = turned ? page.MediaBox.Width : page.MediaBox.Height;
+            double scale = Math.Min(width / pageWidth, height / pageHeight);
+            using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(Math.Max(1, (int)(pageWidth * scale)), Math.Max(1, (int)(pageHeight * scale))))
             {
                 using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(bitmap))
                     graphics.Clear(System.Drawing.Color.White);

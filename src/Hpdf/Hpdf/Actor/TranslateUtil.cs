@@ -1,6 +1,6 @@
 namespace Hpdf.Actor
 {
-	using System.Diagnostics;
+	using Talretec.Controls.Native;
 
 	/// <summary>
 	/// Helpers of the translate actors.
@@ -17,7 +17,7 @@ namespace Hpdf.Actor
 				return;
 			}
 
-			Process.Start(new ProcessStartInfo(url) { UseShellExecute = true });
+			NativeMethods.ShellExecute(System.IntPtr.Zero, "open", url, null, null, NativeMethods.ShowCommands.SW_SHOWNORMAL);
 		}
 	}
 }
