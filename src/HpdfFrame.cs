@@ -143,9 +143,35 @@ namespace Hpdf
             }
         }
 
+        /// <summary>
+        /// 문서를 연다. 암호가 필요한 파일은 암호를 물어 그 암호로 연다 (틀린 암호면 알리고 열지 않는다).
+        /// </summary>
         public void OpenDocument(string path, string password = "")
         {
-            if (!DocumentProxy.Open(path, password))
+            bool opened;
+            try
+            {
+                opened = DocumentProxy.Open(path, password);
+            }
+            catch (HpdfPasswordException)
+            {
+                if (!string.IsNullOrEmpty(password))
+                {
+                    HpdfApp.Framework.WarningMessage(HpdfApp.StringManager.GetString("IDS_INVALID_PASSWORD"));
+                    return;
+                }
+
+                using (HpdfDocPasswordDlg passwordDlg = new HpdfDocPasswordDlg(HpdfApp.ControlEngine))
+                {
+                    passwordDlg.Description = HpdfApp.StringManager.GetString("IDS_InputPermissionPassword");
+                    passwordDlg.Caption = Path.GetFileName(path);
+                    if (passwordDlg.ShowDialog() == true)
+                        OpenDocument(path, passwordDlg.Password);
+                }
+                return;
+            }
+
+            if (!opened)
             {
                 HpdfApp.Framework.WarningMessage(string.Format(HpdfApp.StringManager.GetString("IDS_MSG_FileOpenFail"), path));
                 return;

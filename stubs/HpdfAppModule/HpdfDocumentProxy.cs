@@ -24,13 +24,24 @@ namespace HpdfAppModule
     /// (algorithm, permissions, passwords) is kept here and applied again on save.</remarks>
     public class HpdfDocumentProxy
     {
-        /// <summary>Opens the file for editing with the owner password, else read-only with the user password.</summary>
+        /// <summary>Opens the file for editing with the owner password, else read-only with the user password;
+        /// HpdfPasswordException when the file needs a password that was not given, or not the right one.</summary>
         public bool Open(string path, string password)
         {
             Close();
-            PdfDocument opened = Read(path, password, PdfDocumentOpenMode.Modify) ?? Read(path, password, PdfDocumentOpenMode.ReadOnly);
-            if (opened == null)
+            PdfDocument opened = Read(path, password, PdfDocumentOpenMode.Modify);
+            try
+            {
+                opened = opened ?? PdfReader.Open(TalretecOfficeModule.NetfficeDrive.ToLocalPath(path), password, PdfDocumentOpenMode.ReadOnly);
+            }
+            catch (PdfReaderException)
+            {
+                throw new HpdfPasswordException(path);
+            }
+            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is InvalidOperationException)
+            {
                 return false;
+            }
             Load(opened, path, password);
             return true;
         }
@@ -120,23 +131,42 @@ namespace HpdfAppModule
         {
             try
             {
-                using (MemoryStream stream = new MemoryStream())
-                {
-                    document.Save(stream, false);
-                    PdfDocument source = PdfReader.Open(stream, PdfDocumentOpenMode.Import);
-                    PdfDocument target = new PdfDocument();
-                    PdfPage page = target.AddPage(source.Pages[pageIndex]);
-                    PdfRectangle box = new PdfRectangle(new PdfSharp.Drawing.XPoint(area[0], area[1]), new PdfSharp.Drawing.XPoint(area[2], area[3]));
-                    page.MediaBox = box;
-                    page.CropBox = box;
-                    target.Save(path);
-                }
+                PdfDocument source = ImportCopy();
+                PdfDocument target = new PdfDocument();
+                PdfPage page = target.AddPage(source.Pages[pageIndex]);
+                PdfRectangle box = new PdfRectangle(new PdfSharp.Drawing.XPoint(area[0], area[1]), new PdfSharp.Drawing.XPoint(area[2], area[3]));
+                page.MediaBox = box;
+                page.CropBox = box;
+                target.Save(path);
                 return true;
             }
             catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is InvalidOperationException)
             {
                 return false;
             }
+        }
+
+        /// <summary>
+        /// The document as it is now, as the bytes of a PDF file. PDFsharp saves a document only once: a document
+        /// that is unchanged or read-only is its file; a changed one is saved into memory and the open document is
+        /// read again from there, so that it can still be changed and saved.
+        /// </summary>
+        internal byte[] GetContent()
+        {
+            if (document.IsReadOnly || status == HPDF_DOC_STATUS.HPDF_STATUS_NORMAL)
+                return File.ReadAllBytes(TalretecOfficeModule.NetfficeDrive.ToLocalPath(filePath));
+            using (MemoryStream stream = new MemoryStream())
+            {
+                document.Save(stream, false);
+                document = PdfReader.Open(new MemoryStream(stream.ToArray()), PdfDocumentOpenMode.Modify);
+                return stream.ToArray();
+            }
+        }
+
+        /// <summary>The document as it is now, opened for importing its pages.</summary>
+        internal PdfDocument ImportCopy()
+        {
+            return PdfReader.Open(new MemoryStream(GetContent()), password, PdfDocumentOpenMode.Import);
         }
 
         /// <summary>The engine's other parts changed the document.</summary>

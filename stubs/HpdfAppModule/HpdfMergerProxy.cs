@@ -3,7 +3,6 @@
 // from the renderer, which draws blank pages.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using PdfSharp.Pdf;
 using PdfSharp.Pdf.IO;
 
@@ -141,19 +140,15 @@ namespace HpdfAppModule
         public void ExtractPages(string path, string range)
         {
             extractCanceled = false;
-            using (MemoryStream stream = new MemoryStream())
+            PdfDocument source = frame.DocumentProxy.ImportCopy();
+            PdfDocument target = new PdfDocument();
+            foreach (int pageIndex in PageRange.ToIndexes(range, source.PageCount))
             {
-                frame.DocumentProxy.Document.Save(stream, false);
-                PdfDocument source = PdfReader.Open(stream, PdfDocumentOpenMode.Import);
-                PdfDocument target = new PdfDocument();
-                foreach (int pageIndex in PageRange.ToIndexes(range, source.PageCount))
-                {
-                    if (extractCanceled)
-                        return;
-                    target.AddPage(source.Pages[pageIndex]);
-                }
-                target.Save(path);
+                if (extractCanceled)
+                    return;
+                target.AddPage(source.Pages[pageIndex]);
             }
+            target.Save(path);
         }
 
         public void CancelExtractPages()
