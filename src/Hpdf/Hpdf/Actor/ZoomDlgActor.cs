@@ -4,6 +4,9 @@ namespace Hpdf.Actor
 	using Talretec.Controls.Actors;
 	using Talretec.Drawing;
 	using Talretec.Office.Dlg;
+	using Talretec.Controls.Widgets;
+	using TalretecParameterSetModule;
+	using Hpdf.Define;
 
 	class ZoomDlgActor : HpdfDlgActor, ZoomDlg_Hpdf.IZoomDlgSite
 	{
@@ -109,11 +112,37 @@ namespace Hpdf.Actor
 	{
 	}
 
-	class StatusBarZoomSliderActor : HpdfActor
+	/// <summary>
+	/// 상태 표시줄의 슬라이더 값을 보기 배율로 한다.
+	/// </summary>
+	class StatusBarZoomSliderActor : HpdfFrameActor
 	{
+		protected override bool OnRun(RunEventArgs args)
+		{
+			HpdfFrame frame = HpdfApp.Instance.Current;
+			Slider slider = args.Sender as Slider;
+			if (frame == null || slider == null)
+			{
+				return false;
+			}
+
+			TalretecParameterSet param = new TalretecParameterSet((int)HpdfSetId.HPDFSETID.HPDFSETID_VIEW_ZOOM);
+			param.SetInt(HpdfApp.PARAM_DOCUMENT_ZOOM_VALUE, 5, (int)slider.Cur);
+			bool result = frame.ExecuteSetAction((int)HpdfActionID.HPDFAID_STATUSBAR_ZOOM_SLIDER, param);
+			param.Dispose();
+
+			return result;
+		}
 	}
 
-	class StatusBarZoomDlgActor : HpdfActor
+	/// <summary>
+	/// 상태 표시줄의 배율 단추: 배율 대화상자(ZoomDlg)를 연다.
+	/// </summary>
+	class StatusBarZoomDlgActor : HpdfFrameActor
 	{
+		protected override bool OnRun(RunEventArgs args)
+		{
+			return HpdfApp.ActorManager.Run("ZoomDlg", args.Sender);
+		}
 	}
 }
