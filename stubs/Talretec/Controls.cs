@@ -192,7 +192,7 @@ namespace Talretec.Controls
         UT_ENABLE_ALL = -1,
     }
 
-    /// <summary>One top-level window: the widgets built from the UX layout, the launcher and the document space.</summary>
+    /// <summary>One top-level window: the File tab, the widgets built from the UX layout, the launcher and the document space.</summary>
     public class FrameWindow
     {
         /// <summary>Updates the window's widgets.</summary>
@@ -214,6 +214,17 @@ namespace Talretec.Controls
             Window.Height = 768;
             Window.Content = content = new DockPanel();
             ToolBar bar = new ToolBar();
+            // The File tab opens the launcher again on its first category (the recent-file panel the start shows),
+            // no longer as the launcher of the start; a second click closes it.
+            System.Windows.Controls.Button fileTab = new System.Windows.Controls.Button() { Content = "File" };
+            fileTab.Click += delegate
+            {
+                bool isShown = launcherContent != null;
+                Launcher.Close();
+                if (!isShown)
+                    Launcher.Show(Launcher.GetImpl().GetCategoryPanel().Children[0].Id, true);
+            };
+            bar.Items.Add(fileTab);
             foreach (Widget widget in Widgets)
                 bar.Items.Add(widget.GetNativeImpl());
             DockPanel.SetDock(bar, Dock.Top);

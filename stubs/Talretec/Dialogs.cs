@@ -1,11 +1,13 @@
 // Stand-in for the Talretec UI framework: dialogs (Talretec.Controls.Views.Dialog,
 // Talretec.Office.Dlg). A dialog of the program shows the widgets of its layout file in a WPF
-// window; the framework's own dialogs are plain: they hold what the code sets, raise the events
-// it subscribes to, and ShowDialog answers as a user who presses OK.
+// window, and so do the framework's find, document-information, about and zoom dialogs; the
+// framework's other dialogs are plain: they hold what the code sets, raise the events it
+// subscribes to, and ShowDialog answers as a user who presses OK.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
 using System.Windows;
 using Talretec.Controls.Native;
 using Talretec.Controls.Widgets;
@@ -236,6 +238,34 @@ namespace Talretec.Office.Dlg
         }
 
         public TalretecParameterSet Set { get; set; }
+
+        /// <summary>Shows the items first to last of the set, read-only, in the layout's widgets named IDC_Item&lt;item&gt;:
+        /// an edit shows the text, a check whether the number is not 0, a list its entry tagged with the number, a
+        /// label the image at the address.</summary>
+        protected void ShowItems(int first, int last)
+        {
+            for (int item = first; item <= last; item++)
+            {
+                Widget widget = Find("IDC_Item" + item);
+                Edit edit = widget as Edit;
+                Combo combo = widget as Combo;
+                Label label = widget as Label;
+                string text = Set.GetString(item);
+                if (edit != null)
+                {
+                    edit.IsEditable = false;
+                    edit.Text = text;
+                }
+                if (widget is Check)
+                    ((Check)widget).IsChecked = Set.GetInt(item) != 0;
+                if (combo != null)
+                    combo.SelectedIndex = combo.ItemsSource.IndexOf(combo.ItemsSource.FirstOrDefault(data => (string)data.Tag == Set.GetInt(item).ToString()));
+                if (label != null && !string.IsNullOrEmpty(text))
+                    label.Image = new Talretec.Controls.Image(Engine, new System.Windows.Media.Imaging.BitmapImage(new Uri(text)));
+                if (widget is Check || combo != null)
+                    widget.IsEnabled = false;
+            }
+        }
     }
 
     /// <summary>Maps items of a dialog set to items of an engine set (type 1: string, others: number).</summary>
@@ -302,17 +332,20 @@ namespace Talretec.Office.Dlg
         private List<Map> maps = new List<Map>();
     }
 
-    /// <summary>The framework's document-information dialog: plain, it holds the set it is shown with.</summary>
+    /// <summary>The framework's document-information dialog, built from its layout: it shows the items the program
+    /// fills (paths 2 and 3, information 7-14, encryption 15, permissions 16-22) read-only; OK closes it.</summary>
     public class DocInfoDlg_Hpdf : ParameterSetDlg
     {
         public DocInfoDlg_Hpdf(Engine engine)
             : base(engine, "DocInfoDlg_Hpdf.xml")
         {
+            Caption = engine.StringManager.GetString("IDS_DocInfo", true);
         }
 
         public override bool? ShowDialog()
         {
-            return true;
+            ShowItems(2, 22);
+            return base.ShowDialog();
         }
     }
 
@@ -436,8 +469,9 @@ namespace Talretec.Office.Dlg
         }
     }
 
-    /// <summary>The framework's zoom dialog: plain. It shows the zoom it holds; for a fit kind it asks its
-    /// site for the scale that fits; ShowDialog answers as a user who presses OK.</summary>
+    /// <summary>The framework's zoom dialog, built from its layout: it offers the kinds (fit width, fit page, a
+    /// scale) and the scale, showing the zoom it holds; OK hands back the chosen kind and scale, a fit kind's
+    /// scale asked of its site.</summary>
     public class ZoomDlg_Hpdf : ParameterSetDlg
     {
         public const int PARAM_DLG_ZOOM_KIND = 1;
@@ -458,17 +492,40 @@ namespace Talretec.Office.Dlg
         public ZoomDlg_Hpdf(Engine engine)
             : base(engine, "ZoomDlg_Hpdf.xml")
         {
+            Caption = engine.StringManager.GetString("IDS_ZoomDlg", true);
+            zoomKind = Find("IDC_ZoomKind") as Radio;
+            zoomValue = Find("IDC_ZoomValue") as Edit;
         }
 
         public IZoomDlgSite DlgSite { get; set; }
 
+        /// <summary>Shows the kind the set holds (a custom scale as the last option) and the scale.</summary>
         public override bool? ShowDialog()
         {
             int kind = Set.GetInt(PARAM_DLG_ZOOM_KIND);
-            if (DlgSite != null && (kind == (int)ZoomType.ZT_FIT_WIDTH || kind == (int)ZoomType.ZT_FIT_HEIGHT))
-                Set.SetInt(PARAM_DLG_ZOOM_VALUE, 5, DlgSite.ComputeZoomFit(kind));
-            return true;
+            zoomKind.SelectedIndex = kind == (int)ZoomType.ZT_FIT_WIDTH || kind == (int)ZoomType.ZT_FIT_HEIGHT ? kind : kScaleOption;
+            zoomValue.Text = Set.GetInt(PARAM_DLG_ZOOM_VALUE).ToString();
+            return base.ShowDialog();
         }
+
+        /// <summary>Hands back the chosen kind (-1 for a scale) and its scale; a scale that is no number keeps the dialog open.</summary>
+        protected override void OnOK()
+        {
+            int kind = zoomKind.SelectedIndex == kScaleOption ? -1 : zoomKind.SelectedIndex;
+            int scale;
+            if (kind != -1 && DlgSite != null)
+                scale = DlgSite.ComputeZoomFit(kind);
+            else if (!int.TryParse(zoomValue.Text, out scale))
+                return;
+            Set.SetUInt(PARAM_DLG_ZOOM_KIND, 4, kind);
+            Set.SetInt(PARAM_DLG_ZOOM_VALUE, 5, scale);
+            base.OnOK();
+        }
+
+        private const int kScaleOption = 2;
+
+        private Radio zoomKind;
+        private Edit zoomValue;
     }
 
     /// <summary>The framework's find dialog (modeless), built from its layout: the text to find, match case,

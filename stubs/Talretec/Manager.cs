@@ -421,10 +421,11 @@ namespace Talretec.Controls.Manager
             Open(menu);
         }
 
-        /// <summary>Opens a menu of the widget's children at the pointer.</summary>
+        /// <summary>Opens a menu of the widget's children at the pointer; a click on an item closes it.</summary>
         public void Open(Widget menu)
         {
             opened = new System.Windows.Controls.ContextMenu();
+            opened.AddHandler(System.Windows.Controls.Primitives.ButtonBase.ClickEvent, new RoutedEventHandler(delegate (object sender, RoutedEventArgs e) { ((System.Windows.Controls.ContextMenu)sender).IsOpen = false; }));
             foreach (Widget item in menu.Children)
             {
                 FrameworkElement native = item.GetNativeImpl();

@@ -2,9 +2,9 @@
 // Talretec.Office.Dlg, Talretec.Frame.Dlg) and for the licence server's certification proxy
 // (TalretecOfficeModule). Online pages (help, homepage, purchase, feedback, Q&A) are opened in the browser
 // at the address the setting HPDF_ONLINE_URL names, by default http://localhost/hpdf (this machine); a
-// purchase made there is not known to the program, so the licence stays invalid. The framework's about,
-// settings, language, Q&A and document-authentication dialogs are plain: they answer as a user who
-// presses OK. The licence server always refuses.
+// purchase made there is not known to the program, so the licence stays invalid. The framework's about
+// dialog shows its layout; its settings, language, Q&A and document-authentication dialogs are plain:
+// they answer as a user who presses OK. The licence server always refuses.
 using System;
 using Talretec.Controls;
 using Talretec.Controls.Manager;
@@ -55,17 +55,20 @@ namespace Talretec.Office.Util
 
 namespace Talretec.Office.Dlg
 {
-    /// <summary>The framework's about dialog: it holds the set the program fills (logo, product and folder facts).</summary>
+    /// <summary>The framework's about dialog, built from its layout: it shows the items the program fills (logo 0,
+    /// product facts 1-4, folders 5-9) read-only; OK closes it.</summary>
     public class AboutDlg : ParameterSetDlg
     {
         public AboutDlg(Engine engine)
             : base(engine, "AboutDlg.xml")
         {
+            Caption = engine.StringManager.GetString("IDS_About", true);
         }
 
         public override bool? ShowDialog()
         {
-            return true;
+            ShowItems(0, 9);
+            return base.ShowDialog();
         }
     }
 

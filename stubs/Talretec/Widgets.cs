@@ -210,7 +210,8 @@ namespace Talretec.Controls.Widgets
         public bool IsChecked { get; set; }
     }
 
-    /// <summary>A command button: a click raises Commanding and runs the actor of its command.</summary>
+    /// <summary>A command button: a click raises Commanding and runs the actor of its command, or in menu style opens
+    /// its children as a menu.</summary>
     public class Button : MenuItemBase
     {
         public Button()
@@ -281,10 +282,10 @@ namespace Talretec.Controls.Widgets
             }
         }
 
-        /// <summary>A button with child widgets (a drop-down menu) shows them below itself.</summary>
+        /// <summary>A button with child widgets (a drop-down menu) shows them below itself; in menu style a click shows them.</summary>
         protected override FrameworkElement CreateNativeImpl()
         {
-            if (Children.Count == 0)
+            if (Children.Count == 0 || ButtonStyle == ButtonStyle.Menu)
                 return CreateButton();
             System.Windows.Controls.StackPanel panel = new System.Windows.Controls.StackPanel();
             panel.Children.Add(CreateButton());
@@ -299,7 +300,9 @@ namespace Talretec.Controls.Widgets
             button.Click += delegate
             {
                 OnCommanding();
-                if (!string.IsNullOrEmpty(Command))
+                if (ButtonStyle == ButtonStyle.Menu)
+                    Engine.ContextMenuManager.Open(this);
+                else if (!string.IsNullOrEmpty(Command))
                     Engine.ActorManager.Run(Command, this);
             };
             return button;
