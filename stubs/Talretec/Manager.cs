@@ -87,7 +87,7 @@ namespace Talretec.Controls.Manager
         private Dictionary<string, IActor> actors = new Dictionary<string, IActor>();
     }
 
-    /// <summary>Runs the updater of every widget that carries a command.</summary>
+    /// <summary>Runs the updater of every widget that carries a command (or carried one the program cleared).</summary>
     public class UpdaterManager
     {
         public UpdaterManager(Engine engine)
@@ -112,20 +112,21 @@ namespace Talretec.Controls.Manager
 
         public void Update(Widget widget, int flag)
         {
-            if (string.IsNullOrEmpty(widget.Command) || Factory == null)
+            string command = widget.UpdaterCommand;
+            if (string.IsNullOrEmpty(command) || Factory == null)
                 return;
 
             IUpdater updater;
-            if (!updaters.TryGetValue(widget.Command, out updater))
+            if (!updaters.TryGetValue(command, out updater))
             {
-                updater = Factory.Create(widget.Command);
-                updaters.Add(widget.Command, updater);
+                updater = Factory.Create(command);
+                updaters.Add(command, updater);
             }
             if (updater != null)
                 updater.Update(widget, flag);
 
             IAppDRMManager drm = engine.DRMManager;
-            if (drm != null && !drm.CheckEnable(engine.CommandManager.GetCommand(widget.Command), flag, engine.FrameManager.CurrentFrame))
+            if (drm != null && !drm.CheckEnable(engine.CommandManager.GetCommand(command), flag, engine.FrameManager.CurrentFrame))
                 widget.IsEnabled = false;
         }
 

@@ -46,6 +46,13 @@ namespace Talretec.Controls.Widgets
             set { Command = value == null ? null : value.Name; }
         }
 
+        /// <summary>The command whose updater updates the widget: its command, or the one it had while the program
+        /// has cleared it (a button whose updater makes it a menu).</summary>
+        internal string UpdaterCommand
+        {
+            get { return string.IsNullOrEmpty(Command) ? updaterCommand : (updaterCommand = Command); }
+        }
+
         /// <summary>The text shown on the widget (a string id of the layout is looked up in the string table).</summary>
         public string Caption
         {
@@ -190,6 +197,7 @@ namespace Talretec.Controls.Widgets
         public event EventHandler BindCommanding;
 
         private FrameworkElement native;
+        private string updaterCommand;
         private bool isEnabled;
         private string caption;
         private AttrType.Visibility visibility;

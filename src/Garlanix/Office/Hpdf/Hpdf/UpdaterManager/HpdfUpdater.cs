@@ -13,7 +13,7 @@ namespace Hpdf.Updater
 
         public virtual void Update(Widget widget, int flag)
         {
-            command = HpdfApp.CommandManager.GetCommand(widget.Command) as HpdfCommand;
+            command = widget.CommandRef as HpdfCommand;
             ActionId = command == null ? -1 : command.ActionId;
 
             if (command != null && command.UpdateFlag != -1 && flag != -1 && (command.UpdateFlag & flag) == 0)
