@@ -29,6 +29,8 @@ namespace Hpdf.Updater
             Button wButton = widget as Button;
             if (wButton != null)
             {
+                wButton.GetNativeImpl().MouseEnter -= new System.Windows.Input.MouseEventHandler(GotoPrevPageUpdater_MouseEnter);
+                wButton.GetNativeImpl().MouseLeave -= new System.Windows.Input.MouseEventHandler(GotoPrevPageUpdater_MouseLeave);
                 wButton.GetNativeImpl().MouseEnter += new System.Windows.Input.MouseEventHandler(GotoPrevPageUpdater_MouseEnter);
                 wButton.GetNativeImpl().MouseLeave += new System.Windows.Input.MouseEventHandler(GotoPrevPageUpdater_MouseLeave);
             }
@@ -69,6 +71,8 @@ namespace Hpdf.Updater
             Button wButton = widget as Button;
             if (wButton != null)
             {
+                wButton.GetNativeImpl().MouseEnter -= new System.Windows.Input.MouseEventHandler(GotoNextPageUpdater_MouseEnter);
+                wButton.GetNativeImpl().MouseLeave -= new System.Windows.Input.MouseEventHandler(GotoNextPageUpdater_MouseLeave);
                 wButton.GetNativeImpl().MouseEnter += new System.Windows.Input.MouseEventHandler(GotoNextPageUpdater_MouseEnter);
                 wButton.GetNativeImpl().MouseLeave += new System.Windows.Input.MouseEventHandler(GotoNextPageUpdater_MouseLeave);
             }
@@ -109,6 +113,8 @@ namespace Hpdf.Updater
             Button wButton = widget as Button;
             if (wButton != null)
             {
+                wButton.GetNativeImpl().MouseEnter -= new System.Windows.Input.MouseEventHandler(GotoFirstPageUpdater_MouseEnter);
+                wButton.GetNativeImpl().MouseLeave -= new System.Windows.Input.MouseEventHandler(GotoFirstPageUpdater_MouseLeave);
                 wButton.GetNativeImpl().MouseEnter += new System.Windows.Input.MouseEventHandler(GotoFirstPageUpdater_MouseEnter);
                 wButton.GetNativeImpl().MouseLeave += new System.Windows.Input.MouseEventHandler(GotoFirstPageUpdater_MouseLeave);
             }
@@ -149,6 +155,8 @@ namespace Hpdf.Updater
             Button wButton = widget as Button;
             if (wButton != null)
             {
+                wButton.GetNativeImpl().MouseEnter -= new System.Windows.Input.MouseEventHandler(GotoEndPageUpdater_MouseEnter);
+                wButton.GetNativeImpl().MouseLeave -= new System.Windows.Input.MouseEventHandler(GotoEndPageUpdater_MouseLeave);
                 wButton.GetNativeImpl().MouseEnter += new System.Windows.Input.MouseEventHandler(GotoEndPageUpdater_MouseEnter);
                 wButton.GetNativeImpl().MouseLeave += new System.Windows.Input.MouseEventHandler(GotoEndPageUpdater_MouseLeave);
             }
