@@ -184,6 +184,7 @@ internal	class	PDFThumbnailListUpdater	:	FentatoListOwnerDrawUpdater
 									{
 										if(item.Image	!=	null)
 										{
+											item.Image.Dispose();
 											item.Image						=	null;
 										}
 										item.Image									=	new	Image(	FentatoApp.ControlEngine,	imageSource);
@@ -192,6 +193,7 @@ internal	class	PDFThumbnailListUpdater	:	FentatoListOwnerDrawUpdater
 									}
 								else
 								{
+									item.Image.Dispose();
 									item.Image									=	Image.CreateNullImage(		FentatoApp.ControlEngine,	ImageWidth,	ImageHeight);
 									item.Image.Tag								=	new	OwnerDrawingInfo(OnGetGroupIndex(list.Id),	item);	//	==	Image에	RequestSource를	한번만	걸기	위함.
 									item.Image.IsValid							=	false;	//	가상화면	이벤트를	발생시키기	위해서.
@@ -325,6 +327,7 @@ internal	class	PDFThumbnailListUpdater	:	FentatoListOwnerDrawUpdater
 						{
 							if(info.Data.Image				!=	null)
 							{
+								info.Data.Image.Dispose();
 								info.Data.Image				=	null;
 							}
 							info.Data.Image					=	new	Image(	FentatoApp.ControlEngine,	imageSource);
@@ -332,12 +335,14 @@ internal	class	PDFThumbnailListUpdater	:	FentatoListOwnerDrawUpdater
 						}
 						else
 						{
+							info.Data.Image.Dispose();
 							info.Data.Image					=	Image.CreateNullImage(	FentatoApp.ControlEngine,	ImageWidth,	ImageHeight);
 							info.Data.Image.IsValid			=	false;	//	가상화면	이벤트를	발생시키기	위해서.
 						}
 					}
 					else
 					{
+						info.Data.Image.Dispose();
 						info.Data.Image						=	Image.CreateNullImage(	FentatoApp.ControlEngine,	ImageWidth,	ImageHeight);
 						info.Data.Image.IsValid				=	false;	//	가상화면	이벤트를	발생시키기	위해서.
 					}
@@ -428,7 +433,10 @@ internal	class	PDFThumbnailListUpdater	:	FentatoListOwnerDrawUpdater
 				BitmapEncoder enc		=	new BmpBitmapEncoder();
 				enc.Frames.Add(BitmapFrame.Create(bitmapsource));
 				enc.Save(outStream);
-				bitmap					=	new System.Drawing.Bitmap(outStream);
+				using (System.Drawing.Bitmap streamBitmap	=	new System.Drawing.Bitmap(outStream))
+				{
+					bitmap				=	new System.Drawing.Bitmap(streamBitmap);
+				}
 			    }
 			}
 		catch (Exception)

@@ -159,6 +159,7 @@ namespace Hpdf.Updater
                                         {
                                             if (data.Image != null)
                                             {
+                                                data.Image.Dispose();
                                                 data.Image = null;
                                             }
                                             data.Image = new Image(HpdfApp.ControlEngine, bs);
@@ -173,6 +174,7 @@ namespace Hpdf.Updater
                                 }
                                 else
                                 {
+                                    data.Image.Dispose();
                                     data.Image = Image.CreateNullImage(HpdfApp.ControlEngine, ImageWidth, ImageHeight);
                                     data.Image.Tag = new HpdfOwnerDrawingInfo(OnGetGroupIndex(list.Id), data);
                                     data.Image.IsValid = false;
@@ -309,6 +311,7 @@ namespace Hpdf.Updater
                             {
                                 if (info.Data.Image != null)
                                 {
+                                    info.Data.Image.Dispose();
                                     info.Data.Image = null;
                                 }
 
@@ -317,12 +320,14 @@ namespace Hpdf.Updater
                             }
                             else
                             {
+                                info.Data.Image.Dispose();
                                 info.Data.Image = Image.CreateNullImage(HpdfApp.ControlEngine, ImageWidth, ImageHeight);
                                 info.Data.Image.IsValid = false;
                             }
                         }
                         else
                         {
+                            info.Data.Image.Dispose();
                             info.Data.Image = Image.CreateNullImage(HpdfApp.ControlEngine, ImageWidth, ImageHeight);
                             info.Data.Image.IsValid = false;
                         }
@@ -424,7 +429,10 @@ namespace Hpdf.Updater
                     BitmapEncoder enc = new BmpBitmapEncoder();
                     enc.Frames.Add(BitmapFrame.Create(bitmapsource));
                     enc.Save(outStream);
-                    bitmap = new System.Drawing.Bitmap(outStream);
+                    using (System.Drawing.Bitmap streamBitmap = new System.Drawing.Bitmap(outStream))
+                    {
+                        bitmap = new System.Drawing.Bitmap(streamBitmap);
+                    }
                 }
             }
             catch (Exception e)
