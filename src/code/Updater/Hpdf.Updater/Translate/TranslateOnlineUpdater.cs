@@ -541,6 +541,9 @@ namespace Hpdf.Updater
                 if (linear == null)
                     return false;
 
+                if (linear.Children.Count == 0)
+                    return false;
+
                 Expander expander = linear.Children[0] as Expander;
                 if (expander == null)
                     return false;

@@ -169,7 +169,7 @@ namespace Hpdf.Updater
         /// <returns></returns>
         private bool HasEditAuth()
         {
-            if (!AppFrame.DocumentProxy.IsOpened())
+            if (AppFrame == null || !AppFrame.DocumentProxy.IsOpened())
             {
                 return false;
             }

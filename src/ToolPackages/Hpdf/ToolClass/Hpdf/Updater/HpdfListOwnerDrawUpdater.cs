@@ -223,7 +223,7 @@ namespace Hpdf.Updater
             bool isEnable = false;
             HpdfActionManager.GetInstance().UpdateAction(ActionId, ref isCheck, ref isEnable);
 
-            return isCheck;
+            return isEnable;
         }
     }
 }
