@@ -19,12 +19,14 @@ namespace Hpdf.Updater
             if (duration == -1)
             {
                 spin.IsDontCare = true;
-                return;
             }
-            double value = duration / 1000.0f;
+            else
+            {
+                double value = duration / 1000.0f;
 
-            spin.IsDontCare = false;
-            spin.Value = value;
+                spin.IsDontCare = false;
+                spin.Value = value;
+            }
             
             if (!curFrame.DocumentProxy.IsOpened() ||
                 !HpdfApp.Instance.CoreApp.GetTransitionManager().ExistTransitionModule())

@@ -442,7 +442,10 @@ namespace Hpdf.Updater
                         transitionID = 24;
                         attrCount1 = AddListItem(ref list, ref frame, transitionID);
 
-                        returnIndex += attrCount1;
+                        if (returnIndex >= 2)
+                        {
+                            returnIndex += attrCount1;
+                        }
                     }
 
                     break;
