@@ -105,6 +105,11 @@ namespace Hpdf.Workspace
                 return;
             }
 
+            if (Frame == null)
+            {
+                return;
+            }
+
             if (IsDocumentChanged())
             {
                 Reset();
@@ -125,7 +130,7 @@ namespace Hpdf.Workspace
                 if (SearchResultList.SelectedIndex == 0)
                 {
                     SearchUpButton.IsEnabled = false;
-                    SearchDownButton.IsEnabled = true;
+                    SearchDownButton.IsEnabled = SearchResultList.ItemsCount > 1;
                 }
                 else if (SearchResultList.SelectedIndex == SearchResultList.ItemsCount - 1)
                 {
@@ -282,6 +287,10 @@ namespace Hpdf.Workspace
             }
 
             Data item = SearchResultList.SelectedItem;
+            if (item == null || item.Tag == null)
+            {
+                return;
+            }
             IntPtr nItemData = (IntPtr)item.Tag;
             if (nItemData != IntPtr.Zero)
             {

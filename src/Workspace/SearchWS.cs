@@ -98,6 +98,7 @@ internal	class	SearchWS	:	WorkspaceItem
 				{
 						return;
 				}
+				if(Frame	==	null)	return;
 				
 				if(IsDocumentChanged())
 				{
@@ -243,6 +244,7 @@ internal	class	SearchWS	:	WorkspaceItem
 		if(Frame.IsSearching)	return;
 
 			Data data = SearchResultList.SelectedItem;
+			if (data == null || data.Tag == null) return;
 			IntPtr item = (IntPtr)data.Tag;
 			if (item != IntPtr.Zero)
 			{

@@ -165,6 +165,10 @@ namespace Hpdf.Workspace
                 return;
             }
 
+            if (Frame == null) {
+                return;
+            }
+
             if (IsDocumentChanged()) {
                 Reset();
                 InitPDFAttachment();

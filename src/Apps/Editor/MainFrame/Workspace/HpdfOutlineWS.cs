@@ -56,6 +56,10 @@ namespace Hpdf.Workspace
                 return;
             }
 
+            if (Frame == null) {
+                return;
+            }
+
             if (IsDocumentChanged()) {
                 InitPDFOutline();
             }
