@@ -223,7 +223,12 @@ namespace Hpdf.Workspace
             string strTrgPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), strFileName);
 
             if(SaveAttachment(strTrgPath)){                
-                System.Diagnostics.Process.Start(strTrgPath);
+                try {
+                    System.Diagnostics.Process.Start(strTrgPath);
+                }
+                catch (System.ComponentModel.Win32Exception) {
+                    return false;
+                }
                 return true;
             }else{
                 return false;
@@ -366,7 +371,7 @@ namespace Hpdf.Workspace
                 fileSizeD = fileSize / 1000000.0;
             }
 
-            szNum = fileSizeD.ToString("#.#");
+            szNum = fileSizeD.ToString("0.#");
             return szNum + " " + szType;
         }
     }
