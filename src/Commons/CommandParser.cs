@@ -369,6 +369,7 @@ namespace Talretec.Static
                     data[index++] = item.Data;
                 }
             }
+            Array.Resize(ref data, index);
             return data;
         }
 

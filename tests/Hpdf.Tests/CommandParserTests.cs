@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using Talretec.Static;
 using Xunit;
 
@@ -37,7 +36,7 @@ namespace Hpdf.Tests
             CommandParser parser = new CommandParser();
             parser.ExecuteParsing(new[] { "a.pdf", "/o_pn:prn", "C:\\b c.pdf" });
 
-            Assert.Equal(new[] { "a.pdf", "C:\\b c.pdf" }, parser.SourcePaths.Where(path => path != null));
+            Assert.Equal(new[] { "a.pdf", "C:\\b c.pdf" }, parser.SourcePaths);
         }
 
         [Theory]
