@@ -84,7 +84,10 @@ namespace Hpdf.Util
 
 					var image = Image.CreateFromHBitmap(HpdfApp.ControlEngine, hbmp);
 					image.Tag = path;
-					Cache.Add(path, image);
+					lock (Cache)
+					{
+						Cache.Add(path, image);
+					}
 
 					ActiveFrame.FrameWindow!.Dispatcher!.BeginInvoke(
 							new Action(() => { try { ActiveFrame.FrameWindow.Launcher.Update(-1); } catch (Exception) { } }),
@@ -97,7 +100,11 @@ namespace Hpdf.Util
 				string path = kv.Key;
 				if (!argument.Exists(recentItem => recentItem.PathName == path))
 				{
-					Cache.Remove(path);
+					lock (Cache)
+					{
+						Cache.Remove(path);
+					}
+					kv.Value.Dispose();
 				}
 			}
 		}
@@ -147,7 +154,10 @@ namespace Hpdf.Util
 			Image? result = null;
 			try
 			{
-				Cache.TryGetValue(path, out result);
+				lock (Cache)
+				{
+					Cache.TryGetValue(path, out result);
+				}
 			}
 			catch (Exception) { }
 			return result;
