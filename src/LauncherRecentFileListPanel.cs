@@ -694,7 +694,10 @@ namespace Hpdf.Dialogs
 
 			var fileList = launcherRecentFileList.GetImpl().GetRecentFileList();
 			foreach(var info in fileList)
+			{
+				info.PropertyChanged -= LauncherRecentFileListPanel_PropertyChanged;
 				info.PropertyChanged += LauncherRecentFileListPanel_PropertyChanged;
+			}
 
 
 			for(int i = 0; i < dataList.Count; i++)

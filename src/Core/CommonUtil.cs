@@ -10,10 +10,10 @@ namespace Talretec.Static
     {
         public static bool IsRequiredReboot()
         {
-            RegistryKey openKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, System.Environment.Is64BitOperatingSystem ? RegistryView.Registry64 : RegistryView.Registry32);
+            using RegistryKey openKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, System.Environment.Is64BitOperatingSystem ? RegistryView.Registry64 : RegistryView.Registry32);
             if (openKey != null)
             {
-                RegistryKey regKey = openKey.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\RunOnce", false);
+                using RegistryKey regKey = openKey.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\RunOnce", false);
                 if (regKey != null && regKey.GetValue("rraReboot110") != null)
                 {
                     // 재부팅 메세지 처리.

@@ -418,6 +418,11 @@ namespace Hpdf.Actor
 				return false;
 			}			
 
+			if (frame.FrameProxy.GetTranslateManager() == null)
+			{
+				return false;
+			}
+
 			frame.FrameProxy.GetTranslateManager().RefreshPaidRemainAmount();
 
 			HpdfApp.Framework.Update(Talretec.Controls.UpdateFlag.UT_ENABLE_ALL);

@@ -21,7 +21,8 @@ namespace Hpdf
         public static void Start(List<string> paths)
         {
             string arguments = string.Join(" ", paths.Select(path => "\"" + path + "\""));
-            Process.Start(Process.GetCurrentProcess().MainModule.FileName, arguments);
+            using (Process current = Process.GetCurrentProcess())
+                Process.Start(current.MainModule.FileName, arguments)?.Dispose();
         }
     }
 }
