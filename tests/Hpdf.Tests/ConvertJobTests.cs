@@ -20,6 +20,22 @@ namespace Hpdf.Tests
             Assert.Equal("1-3,5,7-8", HpdfRangeUtil.PageIndexesToRange(new List<int> { 0, 1, 2, 4, 6, 7 }));
         }
 
+        // Images are written into a folder named after the output file, numbered when that name is taken.
+        [Fact]
+        public void ImageOutputFolder_KeepsTheWholeNameAndIsNumberedWhenTaken()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "hpdf-tests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(folder, "report.png"));
+            try
+            {
+                Assert.Equal(Path.Combine(folder, "report.png (1)"), HpdfPathUtil.GetAutoPathNotExist(Path.Combine(folder, "report.png"), true, " ({0})"));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
         [Fact]
         public void HwpConversion_NeedsBothTheConverterAndHwpBesideTheProgram()
         {
