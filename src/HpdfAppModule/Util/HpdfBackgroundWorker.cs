@@ -104,6 +104,7 @@ namespace Hpdf.Util
 
             Worker = new BackgroundWorker();
             Worker.WorkerSupportsCancellation = true;
+            Worker.WorkerReportsProgress = true;
             Worker.DoWork += new DoWorkEventHandler(Worker_DoWork);
             Worker.ProgressChanged += new ProgressChangedEventHandler(Worker_ProgressChanged);
             Worker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(Worker_RunWorkerCompleted);
@@ -166,19 +167,24 @@ namespace Hpdf.Util
                 Frame.ProxyLocker.WaitOne();
             }
 
-            OnDoWork(e);
-
-            if (DoWork != null)
+            try
             {
-                DoWork(sender, e);
-            }
+                OnDoWork(e);
 
-            if (worker.CancellationPending)
+                if (DoWork != null)
+                {
+                    DoWork(sender, e);
+                }
+
+                if (worker.CancellationPending)
+                {
+                    e.Cancel = true;
+                }
+            }
+            finally
             {
-                e.Cancel = true;
+                Frame.IsWorkerRunning = false;
             }
-
-            Frame.IsWorkerRunning = false;
         }
 
         private void Worker_ProgressChanged(object sender, ProgressChangedEventArgs e)

@@ -107,30 +107,33 @@ namespace Hpdf.Dialogs {
             if (!Frame.ProxyLocker.WaitOne(0))
 			    Frame.ProxyLocker.WaitOne();
 			
-			if(string.IsNullOrEmpty(SaveLocation))
-                throw new Exception();
-
-            string to_filepath = SaveLocation;
-            if (!HpdfPathUtil.IsPdfFormat(SaveLocation)) {
-                string temp_path = HpdfPathUtil.GetTempFilePath();
-                if (string.IsNullOrEmpty(temp_path))
+            try {
+			    if(string.IsNullOrEmpty(SaveLocation))
                     throw new Exception();
 
-                to_filepath = temp_path;
+                string to_filepath = SaveLocation;
+                if (!HpdfPathUtil.IsPdfFormat(SaveLocation)) {
+                    string temp_path = HpdfPathUtil.GetTempFilePath();
+                    if (string.IsNullOrEmpty(temp_path))
+                        throw new Exception();
+
+                    to_filepath = temp_path;
+                }
+
+                Frame.MarkerProxy.ExportToPdfFromSelectedArea(to_filepath);
+
+                if (!HpdfPathUtil.IsPdfFormat(SaveLocation)) {
+                    PdfToX.ConversionResultStatus pdf_to_x_result = (PdfToX.ConversionResultStatus)ConvertPdfToX(to_filepath, SaveLocation, Frame.DocumentProxy.GetPassword());
+                    if (pdf_to_x_result != PdfToX.ConversionResultStatus.TALRETEC_PDFSDK_CRS_SUCCESS)
+                        throw new PdfToXException(pdf_to_x_result);
+                }
+
+                if (Worker.CancellationPending)
+                    e.Cancel = true;
             }
-
-            Frame.MarkerProxy.ExportToPdfFromSelectedArea(to_filepath);
-
-            if (!HpdfPathUtil.IsPdfFormat(SaveLocation)) {
-                PdfToX.ConversionResultStatus pdf_to_x_result = (PdfToX.ConversionResultStatus)ConvertPdfToX(to_filepath, SaveLocation, Frame.DocumentProxy.GetPassword());
-                if (pdf_to_x_result != PdfToX.ConversionResultStatus.TALRETEC_PDFSDK_CRS_SUCCESS)
-                    throw new PdfToXException(pdf_to_x_result);
+            finally {
+                Frame.IsWorkerRunning = false;
             }
-
-            if (Worker.CancellationPending)
-                e.Cancel = true;
-
-            Frame.IsWorkerRunning = false;
         }
 
         private void Worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e) {

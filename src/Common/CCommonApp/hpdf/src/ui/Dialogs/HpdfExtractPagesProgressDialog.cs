@@ -115,11 +115,14 @@ namespace Hpdf.Dialogs {
             if (!Frame.ProxyLocker.WaitOne(0))
 			    Frame.ProxyLocker.WaitOne();
 			
-            Frame.MarkerProxy.ExtractPages(OutPath, SourceProperties.Range);
-            if (Worker.CancellationPending)
-                e.Cancel = true;
-
-            Frame.IsWorkerRunning = false;
+            try {
+                Frame.MarkerProxy.ExtractPages(OutPath, SourceProperties.Range);
+                if (Worker.CancellationPending)
+                    e.Cancel = true;
+            }
+            finally {
+                Frame.IsWorkerRunning = false;
+            }
         }
 
         private void Worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e) {
