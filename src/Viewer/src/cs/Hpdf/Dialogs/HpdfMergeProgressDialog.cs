@@ -200,28 +200,37 @@ namespace Hpdf.Dialogs
                 this.Frame.ProxyLocker.WaitOne();
             }
 
-            foreach (HpdfProperties properties in this.SourcePropertiesList)
+            try
             {
-                if (null != properties)
+                foreach (HpdfProperties properties in this.SourcePropertiesList)
                 {
-                    try
+                    if (null != properties)
                     {
-                        this.Frame.MergerProxy.AddSource(properties.LocalPath, properties.Password, properties.Range);
-                    }
-                    catch (Exception)
-                    {
+                        try
+                        {
+                            this.Frame.MergerProxy.AddSource(properties.LocalPath, properties.Password, properties.Range);
+                        }
+                        catch (Exception)
+                        {
+                            // The merge stops: the cancelled merger writes nothing and forgets the sources added so far.
+                            this.Frame.MergerProxy.Cancel();
+                            this.Frame.MergerProxy.MergeTo(this.OutPath);
+                            throw;
+                        }
                     }
                 }
+
+                this.Frame.MergerProxy.MergeTo(this.OutPath);
+
+                if (this.Worker.CancellationPending)
+                {
+                    e.Cancel = true;
+                }
             }
-
-            this.Frame.MergerProxy.MergeTo(this.OutPath);
-
-            if (this.Worker.CancellationPending)
+            finally
             {
-                e.Cancel = true;
+                this.Frame.IsWorkerRunning = false;
             }
-
-            this.Frame.IsWorkerRunning = false;
         }
 
         /// <summary>
