@@ -120,16 +120,19 @@ namespace Hpdf.Dialogs {
                     to_filepath = temp_path;
                 }
 
+                if (Worker.CancellationPending) {
+                    e.Cancel = true;
+                    return;
+                }
+
                 Frame.MarkerProxy.ExportToPdfFromSelectedArea(to_filepath);
 
                 if (!HpdfPathUtil.IsPdfFormat(SaveLocation)) {
                     PdfToX.ConversionResultStatus pdf_to_x_result = (PdfToX.ConversionResultStatus)ConvertPdfToX(to_filepath, SaveLocation, Frame.DocumentProxy.GetPassword());
+                    File.Delete(to_filepath);
                     if (pdf_to_x_result != PdfToX.ConversionResultStatus.TALRETEC_PDFSDK_CRS_SUCCESS)
                         throw new PdfToXException(pdf_to_x_result);
                 }
-
-                if (Worker.CancellationPending)
-                    e.Cancel = true;
             }
             finally {
                 Frame.IsWorkerRunning = false;
