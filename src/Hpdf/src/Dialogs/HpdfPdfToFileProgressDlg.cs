@@ -182,7 +182,7 @@ namespace Hpdf.Dialogs
             if (label != null)
             {
                 label.Foreground = Brushes.Blue;
-                System.Windows.Input.Mouse.OverrideCursor = System.Windows.Input.Cursors.Arrow;
+                System.Windows.Input.Mouse.OverrideCursor = null;
             }
         }
 
@@ -253,6 +253,9 @@ namespace Hpdf.Dialogs
             {
                 if (properties == null)
                     continue;
+
+                if (Worker.CancellationPending == true)
+                    break;
 
                 CurrentProperties = properties;
 

@@ -84,7 +84,10 @@ namespace Hpdf.Dialogs
                 savePathOpenButton.Commanding -= SavePathOpenButton_Commanding;
 
             if (resultList != null)
+            {
+                resultList.ExecuteContextMenu -= ResultList_ExecuteContextMenu;
                 resultList.Commanding -= ResultList_Commanding;
+            }
 
             if (CancelButton != null)
                 CancelButton.Commanding -= CancelButton_Commanding;
@@ -288,21 +291,19 @@ namespace Hpdf.Dialogs
                 Frame.ProxyLocker.WaitOne();
             }
 
-            string source_file = string.Empty;
-            string out_file = string.Empty;
-            string page_range = string.Empty;
-            string format = string.Empty;
-
             foreach (HpdfProperties properties in SourcePropertiesList)
             {
+                if (Worker.CancellationPending == true)
+                    break;
+
                 if (properties != null)
                 {
                     CurrentProperties = properties;
 
-                    source_file = properties.LocalPath;
-                    out_file = GetOutPath(properties);
-                    page_range = properties.Range;
-                    format = properties.PdfToXProp.Format.ToString();
+                    string source_file = properties.LocalPath;
+                    string out_file = GetOutPath(properties);
+                    string page_range = properties.Range;
+                    string format = properties.PdfToXProp.Format.ToString();
 
                     string outFileName = Path.GetFileName(out_file);
 

@@ -279,8 +279,8 @@ namespace Hpdf.Dialogs
 				//아이템 더블클릭시 오픈
 				resultList.ItemDoubleClick += resultList_ItemDoubleClick;
 
-				successIconImage = HpdfApp.ImageManager.GetImage("convert_success.png");
-				failureIconImage = HpdfApp.ImageManager.GetImage("convert_fail.png");
+				SuccessIconImage = HpdfApp.ImageManager.GetImage("convert_success.png");
+				FailureIconImage = HpdfApp.ImageManager.GetImage("convert_fail.png");
 				failureColor = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromRgb(195, 85, 85));
 			}
 
@@ -329,7 +329,7 @@ namespace Hpdf.Dialogs
 			if (lbl != null)
 			{
 				lbl.Foreground = System.Windows.Media.Brushes.Blue;
-				Mouse.OverrideCursor = Cursors.Arrow;
+				Mouse.OverrideCursor = null;
 			}
 		}
 
@@ -401,6 +401,11 @@ namespace Hpdf.Dialogs
 
 			for (int i = 0; i < PdfSources.Rows.Count; i++)
 			{
+				if (convertWorker.CancellationPending == true)
+				{
+					break;
+				}
+
 				//원본 PDF 전체경로
 				string pdfFullPath = PdfSources.Rows[i][(int)PdfSourceColumn.PdfPath] as string;
 
