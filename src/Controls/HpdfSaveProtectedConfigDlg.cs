@@ -212,7 +212,7 @@ namespace Hpdf.Dialogs
             PasswordBox passwordBox = sender as PasswordBox;
             if (passwordBox != null)
             {
-                if (string.IsNullOrEmpty(passwordBox.Password))
+                if (passwordBox.Password == DummyPassword)
                     passwordBox.Clear();
             }
         }

@@ -17,6 +17,7 @@ namespace Hpdf
                 return;
 
             disposed = true;
+            base.Dispose(disposing);
         }
 
         public void StopWorker()

@@ -48,7 +48,7 @@ namespace Hpdf.Dialogs
 			}
 
 			if (!IsCacheable)
-				base.Dispose(true);
+				Dispose(true);
 		}
 
 

@@ -88,8 +88,10 @@ namespace Hpdf.Dialogs {
             }
 
             string out_path = HpdfPathUtil.GetTempFilePath();
-            if (string.IsNullOrEmpty(out_path))
+            if (string.IsNullOrEmpty(out_path)) {
                 Close();
+                return;
+            }
 
             Hide();
             using (HpdfExtractPagesProgressDialog hpdfExtractPagesProgressDialog = new HpdfExtractPagesProgressDialog(Engine)) {
