@@ -95,7 +95,7 @@ namespace Hpdf.Actor
                     }
                 }
 
-                if(i > MaxTryCount)
+                if(i >= MaxTryCount)
                 {
                     return false;
                 }
