@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Hpdf.Define;
 using Talretec.Controls;
 using Talretec.Controls.Manager;
 
@@ -16,17 +17,17 @@ namespace Hpdf
             if (menuMap == null)
                 return;
             
-            menuMap.Add(0, "IDC_DocumentViewInsidePageMenu");
-            menuMap.Add(1, "IDC_DocumentViewOutsidePageMenu");
-            menuMap.Add(2, "IDC_HandToolInsidePageMenu");
-            menuMap.Add(3, "IDC_HandToolOutsidePageMenu");
-            menuMap.Add(4, "IDC_SelectImageMenu");
-            menuMap.Add(5, "IDC_BlockTextMenu");
-            menuMap.Add(6, "IDC_HyperlinkMenu");
-            menuMap.Add(7, "IDC_SelectAnnotMenu");
-            menuMap.Add(8, "IDC_ThumbnailMenu");
-            menuMap.Add(9, "IDC_PresentationViewMenu");
-            menuMap.Add(10, "IDR_MENU_VIEWOPTION");
+            menuMap.Add((int)ContextMenuType.HPDFCTX_MENU_DOCUMENT_VIEW_INSIDE_PAGE, "IDC_DocumentViewInsidePageMenu");
+            menuMap.Add((int)ContextMenuType.HPDFCTX_MENU_DOCUMENT_VIEW_OUTSIDE_PAGE, "IDC_DocumentViewOutsidePageMenu");
+            menuMap.Add((int)ContextMenuType.HPDFCTX_MENU_HAND_TOOL_INSIDE_PAGE, "IDC_HandToolInsidePageMenu");
+            menuMap.Add((int)ContextMenuType.HPDFCTX_MENU_HAND_TOOL_OUTSIDE_PAGE, "IDC_HandToolOutsidePageMenu");
+            menuMap.Add((int)ContextMenuType.HPDFCTX_MENU_SELECT_IMAGE, "IDC_SelectImageMenu");
+            menuMap.Add((int)ContextMenuType.HPDFCTX_MENU_BLOCK_TEXT, "IDC_BlockTextMenu");
+            menuMap.Add((int)ContextMenuType.HPDFCTX_MENU_HYPERLINK, "IDC_HyperlinkMenu");
+            menuMap.Add((int)ContextMenuType.HPDFCTX_MENU_SELECT_ANNOT, "IDC_SelectAnnotMenu");
+            menuMap.Add((int)ContextMenuType.HPDFCTX_MENU_THUMBNAIL_VIEW, "IDC_ThumbnailMenu");
+            menuMap.Add((int)ContextMenuType.HPDFCTX_MENU_PRESENTATION_VIEW, "IDC_PresentationViewMenu");
+            menuMap.Add((int)ContextMenuType.HPDFCTX_MENU_VIEWOPTION, "IDR_MENU_VIEWOPTION");
         }
     }
 }

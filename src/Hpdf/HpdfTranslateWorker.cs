@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using Hpdf.Controls;
 
 namespace Hpdf
 {
@@ -31,7 +32,7 @@ namespace Hpdf
                 return;
             
             //현재 execute되고 있는 작업 취소
-            if (mgr.GetTranslateState() == 3)
+            if (mgr.GetTranslateState() == (int)TranslateState.TranslateInProgress)
             {
                 mgr.OnTranslateStop();
 
