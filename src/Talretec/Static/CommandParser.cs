@@ -196,13 +196,11 @@ namespace Talretec.Static
 
                 if (arg[0] == '/' || arg[0] == '-')
                 {
-                    var pageArg = arg.Substring(1);
-                    ParseCommandLineParam(pageArg);
+                    ParseCommandLineParam(arg.Substring(1));
                 }
                 else
                 {
-                    var pageArg = arg.Substring(0);
-                    ParseCommandLineParamOld(argOrder++, pageArg);
+                    ParseCommandLineParamOld(argOrder++, arg.Substring(0));
                 }
             }
         }
