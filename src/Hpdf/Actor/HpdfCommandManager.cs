@@ -7,6 +7,7 @@ using IFrameContentControl = Talretec.Controls.IContentControl;
 using IServerAPIData = Talretec.Controls.IServerAPIData;
 using IPersistData = Talretec.Controls.IPersistData;
 using ActorManager = Talretec.Controls.Manager.ActorManager;
+using Hpdf.Define;
 
 namespace Hpdf.Actor
 {
@@ -18,87 +19,87 @@ namespace Hpdf.Actor
             Set("TalretecSpaceTitlebarButton");
 
             // File
-            Set("LauncherRecentFileListPanel", 55302);
-            Set("LauncherNetfficeOpen", 55303);
-            Set("LauncherNetfficeSave", 55304);
+            Set("LauncherRecentFileListPanel", (int)HpdfActionID.HPDFAID_LAUNCHER_RECENT_FILE_LIST);
+            Set("LauncherNetfficeOpen", (int)HpdfActionID.HPDFAID_LAUNCHER_NETFFICE_OPEN);
+            Set("LauncherNetfficeSave", (int)HpdfActionID.HPDFAID_LAUNCHER_NETFFICE_SAVE);
             Set("DeleteNonFile", -1);
-            Set("IsStartLauncher", 53517);
-            Set("OpenDlg", 53505);
-            Set("Save", 53506);
-            Set("SaveAsDlg", 53507);
-            Set("DocInfoDlg", 53510, 0, "DocInfoDlg_Hpdf");
-            Set("PrintDlg", 53511, 3, "PrintDlg_Hpdf");
-            Set("CloseDocument", 53512);
-            Set("Exit", 53513);
-            Set("DocPasswordDlg", 53509, 0, "HpdfDocPasswordDlg");
-            Set("SaveProtectedConfigDlg", 53508, 16399, "HpdfSaveProtectedConfigDlg");
-            Set("PrintSelectedDlg", 53511, 3, "PrintDlg_Hpdf");
+            Set("IsStartLauncher", (int)HpdfActionID.HPDFAID_FILE_IS_START_LAUNCHER);
+            Set("OpenDlg", (int)HpdfActionID.HPDFAID_FILE_OPEN);
+            Set("Save", (int)HpdfActionID.HPDFAID_FILE_SAVE);
+            Set("SaveAsDlg", (int)HpdfActionID.HPDFAID_FILE_SAVEAS);
+            Set("DocInfoDlg", (int)HpdfActionID.HPDFAID_FILE_DOCUMENT_INFO, 0, "DocInfoDlg_Hpdf");
+            Set("PrintDlg", (int)HpdfActionID.HPDFAID_FILE_PRINT, (int)HpdfSetId.HPDFSETID.HPDFSETID_PRINT, "PrintDlg_Hpdf");
+            Set("CloseDocument", (int)HpdfActionID.HPDFAID_FILE_CLOSE);
+            Set("Exit", (int)HpdfActionID.HPDFAID_FILE_QUIT);
+            Set("DocPasswordDlg", (int)HpdfActionID.HPDFAID_FILE_DOCUMENT_PASSWORD, 0, "HpdfDocPasswordDlg");
+            Set("SaveProtectedConfigDlg", (int)HpdfActionID.HPDFAID_FILE_SAVE_PROTECTED_CONFIG_DLG, 16399, "HpdfSaveProtectedConfigDlg");
+            Set("PrintSelectedDlg", (int)HpdfActionID.HPDFAID_FILE_PRINT, (int)HpdfSetId.HPDFSETID.HPDFSETID_PRINT, "PrintDlg_Hpdf");
 
             // View
             // Scroll
-            Set("ScrollPrev", 54034);
-            Set("ScrollNext", 54035);
-            Set("ScrollDown", 54036);
-            Set("ScrollUp", 54037);
-            Set("ScrollRight", 54038);
-            Set("ScrollLeft", 54039);
+            Set("ScrollPrev", (int)HpdfActionID.HPDFAID_VIEW_SCROLL_PREV);
+            Set("ScrollNext", (int)HpdfActionID.HPDFAID_VIEW_SCROLL_NEXT);
+            Set("ScrollDown", (int)HpdfActionID.HPDFAID_VIEW_SCROLL_DOWN);
+            Set("ScrollUp", (int)HpdfActionID.HPDFAID_VIEW_SCROLL_UP);
+            Set("ScrollRight", (int)HpdfActionID.HPDFAID_VIEW_SCROLL_RIGHT);
+            Set("ScrollLeft", (int)HpdfActionID.HPDFAID_VIEW_SCROLL_LEFT);
             // Frame
-            Set("GotoFirstPage", 53767);
-            Set("GotoEndPage", 53768);
-            Set("GotoNextPage", 53765);
-            Set("GotoPrevPage", 53766);
+            Set("GotoFirstPage", (int)HpdfActionID.HPDFAID_EDIT_GOTO_FIRST_PAGE);
+            Set("GotoEndPage", (int)HpdfActionID.HPDFAID_EDIT_GOTO_END_PAGE);
+            Set("GotoNextPage", (int)HpdfActionID.HPDFAID_EDIT_GOTO_NEXT_PAGE);
+            Set("GotoPrevPage", (int)HpdfActionID.HPDFAID_EDIT_GOTO_PREV_PAGE);
             // Rotate
             Set("Rotate");
-            Set("RotateLeft", 54040);
-            Set("RotateRight", 54041);
+            Set("RotateLeft", (int)HpdfActionID.HPDFAID_VIEW_ROTATE_LEFT);
+            Set("RotateRight", (int)HpdfActionID.HPDFAID_VIEW_ROTATE_RIGHT);
             // Zoom
-            Set("ZoomDlg", 54028, 4, "ZoomDlg_Hpdf");
-            Set("ZoomDec", 54029);
-            Set("ZoomInc", 54030);
-            Set("Zoom100", 54031);
-            Set("ZoomFit", 54032);
-            Set("ZoomWidth", 54033);
+            Set("ZoomDlg", (int)HpdfActionID.HPDFAID_VIEW_ZOOM, (int)HpdfSetId.HPDFSETID.HPDFSETID_VIEW_ZOOM, "ZoomDlg_Hpdf");
+            Set("ZoomDec", (int)HpdfActionID.HPDFAID_VIEW_ZOOM_DEC);
+            Set("ZoomInc", (int)HpdfActionID.HPDFAID_VIEW_ZOOM_INC);
+            Set("Zoom100", (int)HpdfActionID.HPDFAID_VIEW_ZOOM_100);
+            Set("ZoomFit", (int)HpdfActionID.HPDFAID_VIEW_ZOOM_FIT_PAGE);
+            Set("ZoomWidth", (int)HpdfActionID.HPDFAID_VIEW_ZOOM_FIT_WIDTH);
             // Layout
-            Set("ViewLayoutOnePageView", 54042);
-            Set("ViewLayoutOnePageScrolling", 54042);
-            Set("ViewLayoutTwoPageView", 54042);
-            Set("ViewLayoutTwoPageScrolling", 54042);
+            Set("ViewLayoutOnePageView", (int)HpdfActionID.HPDFAID_VIEW_VIEW_LAYOUT);
+            Set("ViewLayoutOnePageScrolling", (int)HpdfActionID.HPDFAID_VIEW_VIEW_LAYOUT);
+            Set("ViewLayoutTwoPageView", (int)HpdfActionID.HPDFAID_VIEW_VIEW_LAYOUT);
+            Set("ViewLayoutTwoPageScrolling", (int)HpdfActionID.HPDFAID_VIEW_VIEW_LAYOUT);
             // Annotation
-            Set("ToggleAnnotation", 54027);
+            Set("ToggleAnnotation", (int)HpdfActionID.HPDFAID_VIEW_TOGGLE_ANNOTATION);
 
             // Edit
-            Set("Copy", 53761);
-            Set("SelectAll", 53762);
-            Set("FindDlg", 53763, 5, "FindDlg_Hpdf");
-            Set("OpenLink", 53769);
-            Set("CopyLink", 53770);
+            Set("Copy", (int)HpdfActionID.HPDFAID_EDIT_COPY);
+            Set("SelectAll", (int)HpdfActionID.HPDFAID_EDIT_SELECTALL);
+            Set("FindDlg", (int)HpdfActionID.HPDFAID_EDIT_FIND, (int)HpdfSetId.HPDFSETID.HPDFSETID_FINDREPLACE, "FindDlg_Hpdf");
+            Set("OpenLink", (int)HpdfActionID.HPDFAID_EDIT_OPEN_LINK);
+            Set("CopyLink", (int)HpdfActionID.HPDFAID_EDIT_COPY_LINK);
 
             // Annotation
-            Set("ExitAnnotToolMode", 55809);
-            Set("CreateAnnotLine", 55810);
-            Set("CreateAnnotArrow", 55811);
-            Set("CreateAnnotRectangle", 55812);
-            Set("CreateAnnotCircle", 55813);
-            Set("CreateAnnotInk", 55814);
-            Set("CreateAnnotText", 55815);
-            Set("EditAnnotText", 55816, 14, "HpdfEditAnnotTextDialog");
-            Set("RemoveAnnot", 55817);
-            Set("AnnotUndo", 55818);
-            Set("AnnotRedo", 55819);
+            Set("ExitAnnotToolMode", (int)HpdfActionID.HPDFAID_EXIT_ANNOTATION_TOOL_MODE);
+            Set("CreateAnnotLine", (int)HpdfActionID.HPDFAID_ANNOTATION_CREATE_LINE);
+            Set("CreateAnnotArrow", (int)HpdfActionID.HPDFAID_ANNOTATION_CREATE_ARROW);
+            Set("CreateAnnotRectangle", (int)HpdfActionID.HPDFAID_ANNOTATION_CREATE_RECTANGLE);
+            Set("CreateAnnotCircle", (int)HpdfActionID.HPDFAID_ANNOTATION_CREATE_CIRCLE);
+            Set("CreateAnnotInk", (int)HpdfActionID.HPDFAID_ANNOTATION_CREATE_INK);
+            Set("CreateAnnotText", (int)HpdfActionID.HPDFAID_ANNOTATION_CREATE_TEXT);
+            Set("EditAnnotText", (int)HpdfActionID.HPDFAID_ANNOTATION_EDIT_TEXT, (int)HpdfSetId.HPDFSETID.HPDFSETID_ANNOTATION_PROPERTY, "HpdfEditAnnotTextDialog");
+            Set("RemoveAnnot", (int)HpdfActionID.HPDFAID_ANNOTATION_REMOVE);
+            Set("AnnotUndo", (int)HpdfActionID.HPDFAID_ANNOTATION_UNDO);
+            Set("AnnotRedo", (int)HpdfActionID.HPDFAID_ANNOTATION_REDO);
             // FullScreenMode
-            Set("StartFullScreenMode", 54021);
-            Set("EndFullScreenMode", 54022);
-            Set("GotoPrevPageFullScreenMode", 54023);
-            Set("GotoNextPageFullScreenMode", 54024);
-            Set("GotoFirstPageFullScreenMode", 54025);
-            Set("GotoEndPageFullScreenMode", 54026);
+            Set("StartFullScreenMode", (int)HpdfActionID.HPDFAID_VIEW_FULLSCREEN_MODE_START);
+            Set("EndFullScreenMode", (int)HpdfActionID.HPDFAID_VIEW_FULLSCREEN_MODE_END);
+            Set("GotoPrevPageFullScreenMode", (int)HpdfActionID.HPDFAID_VIEW_GOTO_PREV_PAGE_FULLSCREEN_MODE);
+            Set("GotoNextPageFullScreenMode", (int)HpdfActionID.HPDFAID_VIEW_GOTO_NEXT_PAGE_FULLSCREEN_MODE);
+            Set("GotoFirstPageFullScreenMode", (int)HpdfActionID.HPDFAID_VIEW_GOTO_FIRST_PAGE_FULLSCREEN_MODE);
+            Set("GotoEndPageFullScreenMode", (int)HpdfActionID.HPDFAID_VIEW_GOTO_END_PAGE_FULLSCREEN_MODE);
             // Slide
-            Set("ShowFirstPage", 54785, 12);
-            Set("ShowCurrentPage", 54785, 12);
-            Set("TransitionList", 54786, 12);
-            Set("TransitionSpeedSpin", 54787, 12);
-            Set("TransitionMonitor", 54788, 12);
-            Set("TransitionOptionList", 55044, 12);
+            Set("ShowFirstPage", (int)HpdfActionID.HPDFAID_PRESENTATION_START, (int)HpdfSetId.HPDFSETID.HPDFSETID_PRESENTATION_ITEM);
+            Set("ShowCurrentPage", (int)HpdfActionID.HPDFAID_PRESENTATION_START, (int)HpdfSetId.HPDFSETID.HPDFSETID_PRESENTATION_ITEM);
+            Set("TransitionList", (int)HpdfActionID.HPDFAID_PRESENTATION_TRANSITION_TYPE, (int)HpdfSetId.HPDFSETID.HPDFSETID_PRESENTATION_ITEM);
+            Set("TransitionSpeedSpin", (int)HpdfActionID.HPDFAID_PRESENTATION_TRANSITION_DURATION, (int)HpdfSetId.HPDFSETID.HPDFSETID_PRESENTATION_ITEM);
+            Set("TransitionMonitor", (int)HpdfActionID.HPDFAID_PRESENTATION_TRANSITION_MONITOR, (int)HpdfSetId.HPDFSETID.HPDFSETID_PRESENTATION_ITEM);
+            Set("TransitionOptionList", (int)HpdfActionID.HPDFAID_PRESENTATION_TRANSITION_OPTION, (int)HpdfSetId.HPDFSETID.HPDFSETID_PRESENTATION_ITEM);
             Set("TransitionOptionListLinear");
             Set("TransitionOptionColorButtonLinear");
             Set("TransitionOptionClockLinear");
@@ -107,93 +108,93 @@ namespace Hpdf.Actor
             Set("TransitionOptionCounterClockwiseList");
             Set("TransitionFillColorList");
             // Tools
-            Set("SelectTool", 54017);
-            Set("HandTool", 54018);
-            Set("SnapShotTool", 54019);
-            Set("ExportSelectedAreaTool", 54020);
+            Set("SelectTool", (int)HpdfActionID.HPDFAID_VIEW_TOOL_SELECT);
+            Set("HandTool", (int)HpdfActionID.HPDFAID_VIEW_TOOL_HAND);
+            Set("SnapShotTool", (int)HpdfActionID.HPDFAID_VIEW_TOOL_SNAPSHOT);
+            Set("ExportSelectedAreaTool", (int)HpdfActionID.HPDFAID_VIEW_TOOL_EXPORT_SELECTED_AREA);
             // Search
-            Set("DictionaryExecuteDlg", 55041);
-            Set("SmartDictionarySetupDlg", 55042);
-            Set("SmartDictionarySearchesForSelectText", 55043);
+            Set("DictionaryExecuteDlg", (int)HpdfActionID.HPDFAID_DICTIONARY_EXECUTE_DLG);
+            Set("SmartDictionarySetupDlg", (int)HpdfActionID.HPDFAID_SMART_DICTIONARY_SETUP_DLG);
+            Set("SmartDictionarySearchesForSelectText", (int)HpdfActionID.HPDFAID_SMART_DICTIONARY_SEARCHES_FOR_SELECT_TEXT);
             // Tools
-            Set("ExtractPages", 55554);
-            Set("ExtractPagesDlg", 55555, 0, "HpdfExtractPagesDialog");
-            Set("MergePdf", 55556);
-            Set("MergePdfDlg", 55557, 0, "HpdfMergeDialog");
-            Set("MergePdfDlgAddFile", 55558);
-            Set("PdfToFile", 55559);
-            Set("PdfToFileDlg", 55561, 10, "HpdfPdfToFileDlg");
-            Set("PdfToFileDlgAdd", 55562);
-            Set("PdfToHwpDlg", 55563, 10, "HpdfPdfToFileDlg");
-            Set("PdfToDocxDlg", 55564, 10, "HpdfPdfToFileDlg");
-            Set("PdfToPptxDlg", 55565, 10, "HpdfPdfToFileDlg");
-            Set("PdfToXlsxDlg", 55566, 10, "HpdfPdfToFileDlg");
-            Set("PdfToImageDlg", 55567, 10, "HpdfPdfToFileDlg");
-            Set("PdfCurPageToFileDlg", 55568, 10, "HpdfPdfToFileDlg");
-            Set("PdfCurPageToImageDlg", 55569, 10, "HpdfPdfToFileDlg");
-            Set("PdfSelPageToFileDlg", 55570, 10, "HpdfPdfToFileDlg");
-            Set("PdfSelPageToImageDlg", 55571, 10, "HpdfPdfToFileDlg");
-            Set("SaveImageAsDlg", 55553);
+            Set("ExtractPages", (int)HpdfActionID.HPDFAID_TOOLS_EXTRACT_PAGES);
+            Set("ExtractPagesDlg", (int)HpdfActionID.HPDFAID_TOOLS_EXTRACT_PAGES_DLG, 0, "HpdfExtractPagesDialog");
+            Set("MergePdf", (int)HpdfActionID.HPDFAID_TOOLS_MERGE_PDF);
+            Set("MergePdfDlg", (int)HpdfActionID.HPDFAID_TOOLS_MERGE_PDF_DLG, 0, "HpdfMergeDialog");
+            Set("MergePdfDlgAddFile", (int)HpdfActionID.HPDFAID_TOOLS_MERGE_PDF_DLG_ADD_FILE);
+            Set("PdfToFile", (int)HpdfActionID.HPDFAID_TOOLS_PDF_TO_FILE);
+            Set("PdfToFileDlg", (int)HpdfActionID.HPDFAID_TOOLS_PDF_TO_FILE_DLG, (int)HpdfSetId.HPDFSETID.HPDFSETID_PDF_TO_OFFICE, "HpdfPdfToFileDlg");
+            Set("PdfToFileDlgAdd", (int)HpdfActionID.HPDFAID_TOOLS_PDF_TO_FILE_DLG_ADD);
+            Set("PdfToHwpDlg", (int)HpdfActionID.HPDFAID_TOOLS_PDF_TO_HWP_DLG, (int)HpdfSetId.HPDFSETID.HPDFSETID_PDF_TO_OFFICE, "HpdfPdfToFileDlg");
+            Set("PdfToDocxDlg", (int)HpdfActionID.HPDFAID_TOOLS_PDF_TO_DOCX_DLG, (int)HpdfSetId.HPDFSETID.HPDFSETID_PDF_TO_OFFICE, "HpdfPdfToFileDlg");
+            Set("PdfToPptxDlg", (int)HpdfActionID.HPDFAID_TOOLS_PDF_TO_PPTX_DLG, (int)HpdfSetId.HPDFSETID.HPDFSETID_PDF_TO_OFFICE, "HpdfPdfToFileDlg");
+            Set("PdfToXlsxDlg", (int)HpdfActionID.HPDFAID_TOOLS_PDF_TO_XLSX_DLG, (int)HpdfSetId.HPDFSETID.HPDFSETID_PDF_TO_OFFICE, "HpdfPdfToFileDlg");
+            Set("PdfToImageDlg", (int)HpdfActionID.HPDFAID_TOOLS_PDF_TO_IMAGE_DLG, (int)HpdfSetId.HPDFSETID.HPDFSETID_PDF_TO_OFFICE, "HpdfPdfToFileDlg");
+            Set("PdfCurPageToFileDlg", (int)HpdfActionID.HPDFAID_TOOLS_PDF_CUR_PAGE_TO_FILE_DLG, (int)HpdfSetId.HPDFSETID.HPDFSETID_PDF_TO_OFFICE, "HpdfPdfToFileDlg");
+            Set("PdfCurPageToImageDlg", (int)HpdfActionID.HPDFAID_TOOLS_PDF_CUR_PAGE_TO_IMAGE_DLG, (int)HpdfSetId.HPDFSETID.HPDFSETID_PDF_TO_OFFICE, "HpdfPdfToFileDlg");
+            Set("PdfSelPageToFileDlg", (int)HpdfActionID.HPDFAID_TOOLS_PDF_SEL_PAGE_TO_FILE_DLG, (int)HpdfSetId.HPDFSETID.HPDFSETID_PDF_TO_OFFICE, "HpdfPdfToFileDlg");
+            Set("PdfSelPageToImageDlg", (int)HpdfActionID.HPDFAID_TOOLS_PDF_SEL_PAGE_TO_IMAGE_DLG, (int)HpdfSetId.HPDFSETID.HPDFSETID_PDF_TO_OFFICE, "HpdfPdfToFileDlg");
+            Set("SaveImageAsDlg", (int)HpdfActionID.HPDFAID_TOOLS_SAVE_IMAGE_AS);
 
             // DocLoc
-            Set("DocAuthBlockchain", 55572);
-            Set("DocAuthRegisterDlg", 55573, 16399, "DocAuthRegisterDlg");
-            Set("DocAuthUpdateDlg", 55574, 16399, "DocAuthUpdateDlg");
-            Set("DocAuthHistoryDlg", 55575, 16399, "DocAuthHistoryDlg");
+            Set("DocAuthBlockchain", (int)HpdfActionID.HPDFAID_TOOLS_DOC_AUTH);
+            Set("DocAuthRegisterDlg", (int)HpdfActionID.HPDFAID_TOOLS_DOC_AUTH_REGISTER_DLG, 16399, "DocAuthRegisterDlg");
+            Set("DocAuthUpdateDlg", (int)HpdfActionID.HPDFAID_TOOLS_DOC_AUTH_UPDATE_DLG, 16399, "DocAuthUpdateDlg");
+            Set("DocAuthHistoryDlg", (int)HpdfActionID.HPDFAID_TOOLS_DOC_AUTH_HISTORY_DLG, 16399, "DocAuthHistoryDlg");
 
             // statusbar
-            Set("CurrentPageEdit", 53518);
+            Set("CurrentPageEdit", (int)HpdfActionID.HPDFAID_STATUSBAR_CURRENT_PAGE);
             Set("TotalPageButton");
-            Set("StatusBarZoomSlider", 53519);
-            Set("StatusBarZoomDlg", 53520);
+            Set("StatusBarZoomSlider", (int)HpdfActionID.HPDFAID_STATUSBAR_ZOOM_SLIDER);
+            Set("StatusBarZoomDlg", (int)HpdfActionID.HPDFAID_STATUSBAR_ZOOM_DLG);
 
             // Thumbnail, OutlineTree, SearchResultList
-            Set("HpdfThumbnailList", 54530, 9, null, 24);
-            Set("PDFOutlineTree", 54529);
-            Set("SearchResultList", 54533);
+            Set("HpdfThumbnailList", (int)HpdfActionID.HPDFAID_WORK_PDF_THUMBNAIL, (int)HpdfSetId.HPDFSETID.HPDFSETID_UIINDEX, null, 24);
+            Set("PDFOutlineTree", (int)HpdfActionID.HPDFAID_WORK_PDF_OUTLINE);
+            Set("SearchResultList", (int)HpdfActionID.HPDFAID_WORK_SEARCH_LIST);
 
             // Attachment
-            Set("AttatchmentOpenFile", 54535);
-            Set("AttatchmentSaveFile", 54536);
+            Set("AttatchmentOpenFile", (int)HpdfActionID.HPDFAID_WORK_ATTACHMENT_OEPN_FILE);
+            Set("AttatchmentSaveFile", (int)HpdfActionID.HPDFAID_WORK_ATTACHMENT_SAVE_FILE);
 
             // Security
-            Set("OleSecurityViewerAllow", 54043);
-            Set("OleSecurityViewerDeny", 54044);
+            Set("OleSecurityViewerAllow", (int)HpdfActionID.HPDFAID_VIEW_OLE_SECURITY_VIEWER_ALLOW);
+            Set("OleSecurityViewerDeny", (int)HpdfActionID.HPDFAID_VIEW_OLE_SECURITY_VIEWER_DENY);
 
             // annot property
-            Set("AnnotPropertyWorkspace", 54537, 0, null, 11);
+            Set("AnnotPropertyWorkspace", (int)HpdfActionID.HPDFAID_WORK_ANNOT_PROPERTY, 0, null, 11);
             Set("AnnotPropertyTab", -1, 0, null, 3);
-            Set("FillZoneHeaderColor", 54539, 32772, null, 11);
-            Set("NoFillColor", 54540, 32772, null, 11);
-            Set("FillColorList", 54541, 32772, null, 11);
-            Set("StrokeZoneHeaderColor", 54542, 32772, null, 11);
-            Set("StrokeColorList", 54543, 32772, null, 11);
-            Set("StrokeTab", 54544, 40962, null, 11);
-            Set("ShapeTransparency", 54545, 40961, null, 11);
-            Set("BorderStyle", 54546, 40963, null, 11);
-            Set("StrokeWidth", 54547, 40961, null, 11);
-            Set("LineEndingStyle", 54548, 40967, null, 11);
-            Set("LineStartEnding", 54549, 40967, null, 11);
-            Set("LineEndEnding", 54550, 40969, null, 11);
-            Set("AnnotOwner", 54551, 520, null, 11);
-            Set("AnnotSubject", 54552, 521, null, 11);
+            Set("FillZoneHeaderColor", (int)HpdfActionID.HPDFAID_WORK_ANNOT_FILL_COLOR, 32772, null, 11);
+            Set("NoFillColor", (int)HpdfActionID.HPDFAID_WORK_ANNOT_NO_FILL_COLOR, 32772, null, 11);
+            Set("FillColorList", (int)HpdfActionID.HPDFAID_WORK_ANNOT_FILL_COLOR_LIST, 32772, null, 11);
+            Set("StrokeZoneHeaderColor", (int)HpdfActionID.HPDFAID_WORK_ANNOT_STROKE_COLOR, 32772, null, 11);
+            Set("StrokeColorList", (int)HpdfActionID.HPDFAID_WORK_ANNOT_STROKE_COLOR_LIST, 32772, null, 11);
+            Set("StrokeTab", (int)HpdfActionID.HPDFAID_WORK_ANNOT_STROKE_TAB, 40962, null, 11);
+            Set("ShapeTransparency", (int)HpdfActionID.HPDFAID_WORK_ANNOT_SHAPE_TRANSPARENCY, 40961, null, 11);
+            Set("BorderStyle", (int)HpdfActionID.HPDFAID_WORK_ANNOT_BORDER_STYLE, 40963, null, 11);
+            Set("StrokeWidth", (int)HpdfActionID.HPDFAID_WORK_ANNOT_STROKE_WIDTH, 40961, null, 11);
+            Set("LineEndingStyle", (int)HpdfActionID.HPDFAID_WORK_ANNOT_LINE_ENDING_STYLE, 40967, null, 11);
+            Set("LineStartEnding", (int)HpdfActionID.HPDFAID_WORK_ANNOT_LINE_START_ENDING, 40967, null, 11);
+            Set("LineEndEnding", (int)HpdfActionID.HPDFAID_WORK_ANNOT_LINE_END_ENDING, 40969, null, 11);
+            Set("AnnotOwner", (int)HpdfActionID.HPDFAID_WORK_ANNOT_OWNER, 520, null, 11);
+            Set("AnnotSubject", (int)HpdfActionID.HPDFAID_WORK_ANNOT_SUBJECT, 521, null, 11);
         }
 
         public void InitDelayCommands()
         {
             // File
-            Set("UserConfigDlg", 53514);   // 옵션 설정
-            Set("LanguageDlg", 53516);   // 언어 설정
-            Set("RecentFileList", 53505);
-            Set("SaveNetfficeDlg", 55298);
-            Set("LoadNetfficeDlg", 55299);
-            Set("LogInNetffice", 55300);
-            Set("NetfficeAccountDlg", 55301);
+            Set("UserConfigDlg", (int)HpdfActionID.HPDFAID_FILE_USER_CONFIG_DLG);   // 옵션 설정
+            Set("LanguageDlg", (int)HpdfActionID.HPDFAID_FILE_LANGUAGE_DLG);   // 언어 설정
+            Set("RecentFileList", (int)HpdfActionID.HPDFAID_FILE_OPEN);
+            Set("SaveNetfficeDlg", (int)HpdfActionID.HPDFAID_SERVICE_NETFFICE_SAVE);
+            Set("LoadNetfficeDlg", (int)HpdfActionID.HPDFAID_SERVICE_NETFFICE_LOAD);
+            Set("LogInNetffice", (int)HpdfActionID.HPDFAID_SERVICE_NETFFICE_LOGIN);
+            Set("NetfficeAccountDlg", (int)HpdfActionID.HPDFAID_SERVICE_NETFFICE_ACCOUNT);
             Set("MellevanConnectDlg");
 
             // translate
-            Set("TranslateText", 54554, 0, null, 524288);
-            Set("SelectTranslationLanguage", 54554, 0, null, 524288);
+            Set("TranslateText", (int)HpdfActionID.HPDFAID_WORK_TRANSLATE_TEXT, 0, null, 524288);
+            Set("SelectTranslationLanguage", (int)HpdfActionID.HPDFAID_WORK_TRANSLATE_TEXT, 0, null, 524288);
             Set("TranslateWSDocLangChange", -1, 0, null, 524296);
             Set("TranslateWSTranslateLangChange", -1, 0, null, 524296);
             Set("TranslateWSStart", -1, 0, null, 524811);
@@ -202,7 +203,7 @@ namespace Hpdf.Actor
             Set("TranslateWSHelp", -1, 0, null, 524296);
             Set("TranslateWSRemain", -1, 0, null, 524296);
             Set("TranslateWSPaidRemain", -1, 0, null, 524296);
-            Set("TranslateWSCopy", 54555, 13, null, 524296);
+            Set("TranslateWSCopy", (int)HpdfActionID.HPDFAID_WORK_TRANSLATE_COPY, (int)HpdfSetId.HPDFSETID.HPDFSETID_TRANSLATE, null, 524296);
             Set("TranslateButton", -1, 0, null, 524299);
             Set("TranslateLogIn", -1, 0, null, 524296);
             Set("TranslateUserAccount", -1, 0, null, 524296);
@@ -216,7 +217,7 @@ namespace Hpdf.Actor
             Set("TranslateWSPreviousHistory", -1, 0, null, 524296);
 
             // Help
-            Set("AboutDlg", 54273, 7, "AboutDlg");
+            Set("AboutDlg", (int)HpdfActionID.HPDFAID_HELP_ABOUT_DLG, (int)HpdfSetId.HPDFSETID.HPDFSETID_HELP, "AboutDlg");
             Set("HelpDlg");
             Set("BuyProduct");
             Set("Online");
