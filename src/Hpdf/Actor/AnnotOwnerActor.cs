@@ -3,6 +3,7 @@ using Talretec.Controls.Widgets;
 using HpdfAppModule;
 using TalretecParameterSetModule;
 using TalretecCoreModule;
+using Hpdf.Define;
 
 using Talretec.Controls.Extensions;
 using Talretec.Controls.Commands;
@@ -37,9 +38,9 @@ namespace Hpdf.Actor
                 if (ctrl != null)
                 {
                     TalretecParameterSet pset = new TalretecParameterSet(520);
-                    pset.SetString(520, ctrl.Text);
+                    pset.SetString((int)HpdfSetId.HPDFSETID_ANNOTATION_PROPERTY.HPDFITID_ANNOTATION_PROPERTY_OWNER, ctrl.Text);
 
-                    bool result = frame.ExecuteSetAction(54551, pset);
+                    bool result = frame.ExecuteSetAction((int)HpdfActionID.HPDFAID_WORK_ANNOT_OWNER, pset);
                     pset.Dispose();
                     pset = null;
 

@@ -2,6 +2,7 @@ using Talretec.Controls;
 using Talretec.Controls.Widgets;
 using HpdfAppModule;
 using TalretecParameterSetModule;
+using Hpdf.Define;
 
 namespace Hpdf.Actor
 {
@@ -33,8 +34,8 @@ namespace Hpdf.Actor
                 if (null != ctrl)
                 {
                     TalretecParameterSet para = new TalretecParameterSet(521);
-                    para.SetString(521, ctrl.Text);
-                    bool ret = frame.ExecuteSetAction(54552, para);
+                    para.SetString((int)HpdfSetId.HPDFSETID_ANNOTATION_PROPERTY.HPDFITID_ANNOTATION_PROPERTY_SUBJECT, ctrl.Text);
+                    bool ret = frame.ExecuteSetAction((int)HpdfActionID.HPDFAID_WORK_ANNOT_SUBJECT, para);
                     para.Dispose();
                     para = null;
 

@@ -2,6 +2,7 @@ using Talretec.Controls;
 using Talretec.Controls.Widgets;
 using TalretecParameterSetModule;
 using HpdfAppModule;
+using Hpdf.Define;
 
 
 namespace Hpdf.Actor
@@ -40,9 +41,9 @@ namespace Hpdf.Actor
                     }
 
                     TalretecParameterSet pset = new TalretecParameterSet(516);
-                    pset.SetInt(516, 5, value);
+                    pset.SetInt((int)HpdfSetId.HPDFSETID_ANNOTATION_PROPERTY.HPDFITID_ANNOTATION_PROPERTY_BORDER_STYLE, 5, value);
 
-                    bool result = frame.ExecuteSetAction(54546, pset);
+                    bool result = frame.ExecuteSetAction((int)HpdfActionID.HPDFAID_WORK_ANNOT_BORDER_STYLE, pset);
                     pset.Dispose();
                     pset = null;
 

@@ -3,6 +3,7 @@ using Talretec.Controls;
 using Talretec.Controls.Views;
 using Talretec.Office.Dlg;
 using TalretecParameterSetModule;
+using Hpdf.Define;
 
 namespace Hpdf.Actor
 {
@@ -40,17 +41,17 @@ namespace Hpdf.Actor
             ParameterSetConverter converter = new ParameterSetConverter(0, SetId);
             converter.Add(
                 0, 1,
-                512, 1,
+                (int)HpdfSetId.HPDFSETID_FINDREPLACE.HPDFITID_FINDREPLACE_FIND_TEXT, 1,
                 false, 
                 Talretec.Office.Dlg.ParameterSetConverter.ConvertDir.toEngineSetOnly);
             converter.Add(
                 1, 6,
-                513, 6,
+                (int)HpdfSetId.HPDFSETID_FINDREPLACE.HPDFITID_FINDREPLACE_OPTION, 6,
                 false,
                 Talretec.Office.Dlg.ParameterSetConverter.ConvertDir.toEngineSetOnly);
             converter.Add(
                 3, 6,
-                514, 6,
+                (int)HpdfSetId.HPDFSETID_FINDREPLACE.HPDFITID_FINDREPLACE_DIRECTION, 6,
                 false,
                 Talretec.Office.Dlg.ParameterSetConverter.ConvertDir.toEngineSetOnly);
 
@@ -71,19 +72,19 @@ namespace Hpdf.Actor
                 return;
             }
 
-            using (TalretecParameterSet set = new TalretecParameterSet(5))
+            using (TalretecParameterSet set = new TalretecParameterSet((int)HpdfSetId.HPDFSETID.HPDFSETID_FINDREPLACE))
             {
-                set.SetString(512, dlg.findString.Text);
+                set.SetString((int)HpdfSetId.HPDFSETID_FINDREPLACE.HPDFITID_FINDREPLACE_FIND_TEXT, dlg.findString.Text);
 
-                set.SetInt(513, 
+                set.SetInt((int)HpdfSetId.HPDFSETID_FINDREPLACE.HPDFITID_FINDREPLACE_OPTION, 
                            5,
                            dlg.matchCase.IsChecked == true?1:0);
 
-                set.SetInt(514,
+                set.SetInt((int)HpdfSetId.HPDFSETID_FINDREPLACE.HPDFITID_FINDREPLACE_DIRECTION,
                            5,
                            dlg.findDirectionUp.IsChecked == true ? 1 : 0);
 
-                bool ret = frame.ExecuteSetAction(53763, set);
+                bool ret = frame.ExecuteSetAction((int)HpdfActionID.HPDFAID_EDIT_FIND, set);
                 if (false == ret)
                 {
                     HpdfApp.Framework.WarningMessage(HpdfApp.StringManager.GetString("IDS_FNR_NOTFOUND"));

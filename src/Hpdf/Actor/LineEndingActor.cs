@@ -52,18 +52,18 @@ namespace Hpdf.Actor
                 if (parameterType == ParameterType.LineStartEnding)
                 {
                     TalretecParameterSet pset = new TalretecParameterSet(518);
-                    pset.SetInt(518, 5, value);
+                    pset.SetInt((int)HpdfSetId.HPDFSETID_ANNOTATION_PROPERTY.HPDFITID_ANNOTATION_PROPERTY_LINE_START_ENDING, 5, value);
 
-                    result = frame.ExecuteSetAction(54549, pset);
+                    result = frame.ExecuteSetAction((int)HpdfActionID.HPDFAID_WORK_ANNOT_LINE_START_ENDING, pset);
                     pset.Dispose();
                     pset = null;
                 }
                 else if (parameterType == ParameterType.LineEndEnding)
                 {
                     TalretecParameterSet pset = new TalretecParameterSet(519);
-                    pset.SetInt(519, 5, value);
+                    pset.SetInt((int)HpdfSetId.HPDFSETID_ANNOTATION_PROPERTY.HPDFITID_ANNOTATION_PROPERTY_LINE_END_ENDING, 5, value);
 
-                    result = frame.ExecuteSetAction(54550, pset);
+                    result = frame.ExecuteSetAction((int)HpdfActionID.HPDFAID_WORK_ANNOT_LINE_END_ENDING, pset);
                     pset.Dispose();
                     pset = null;
                 }

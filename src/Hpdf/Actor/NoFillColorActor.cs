@@ -4,6 +4,7 @@ namespace Hpdf.Actor
     using Talretec.Controls.Widgets;
     using TalretecParameterSetModule;
     using HpdfAppModule;
+    using Hpdf.Define;
 
 
     internal class NoFillColorActor : HpdfFrameActor
@@ -38,7 +39,7 @@ namespace Hpdf.Actor
             TalretecParameterSet pset = new TalretecParameterSet(513);
             pset.SetInt(513, 4, 0);
 
-            bool result = frame.ExecuteSetAction(54540, pset);
+            bool result = frame.ExecuteSetAction((int)HpdfActionID.HPDFAID_WORK_ANNOT_NO_FILL_COLOR, pset);
             pset.Dispose();
             pset = null;
 

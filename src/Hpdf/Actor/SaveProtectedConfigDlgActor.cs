@@ -4,6 +4,7 @@ using System.Text;
 
 using Talretec.Controls;
 using TalretecParameterSetModule;
+using Hpdf.Define;
 
 using Hpdf.Dialogs;
 using Talretec.Controls.Views;
@@ -45,18 +46,18 @@ namespace Hpdf.Actor
 
             string userPassword = HpdfSaveProtectedConfigDlg.Config.UserPassword;
             string ownerPassword = HpdfSaveProtectedConfigDlg.Config.OwnerPassword;
-            int autMode = 2;
+            int autMode = (int)AuthenticationModeType.TALRETEC_PDFSDK_AMT_OWNER;
             int permit = HpdfSaveProtectedConfigDlg.Config.Permission;
             int safeLevel = HpdfSaveProtectedConfigDlg.Config.SecurityLevel;
 
-            set.SetString(514, HpdfSaveProtectedConfigDlg.Config.CurrentPassword);
-            set.SetInt(515, 5, string.IsNullOrEmpty(userPassword) ? 0 : 1);
-            set.SetString(516, userPassword);
-            set.SetInt(517, 5, string.IsNullOrEmpty(ownerPassword) ? 0 : 1);
-            set.SetString(518, ownerPassword);
-            set.SetInt(519, 5, (int)autMode);
-            set.SetInt(525, 5, (int)safeLevel);
-            set.SetInt(520, 5, (int)permit);
+            set.SetString((int)HpdfSetId.HPDFSETID_SECURITY.HPDFITID_SECURITY_CURRENT_PASSWORD, HpdfSaveProtectedConfigDlg.Config.CurrentPassword);
+            set.SetInt((int)HpdfSetId.HPDFSETID_SECURITY.HPDFITID_SECURITY_USER_PASSWORD_ENABLED, 5, string.IsNullOrEmpty(userPassword) ? 0 : 1);
+            set.SetString((int)HpdfSetId.HPDFSETID_SECURITY.HPDFITID_SECURITY_USER_PASSWORD, userPassword);
+            set.SetInt((int)HpdfSetId.HPDFSETID_SECURITY.HPDFITID_SECURITY_OWNER_PASSWORD_ENABLED, 5, string.IsNullOrEmpty(ownerPassword) ? 0 : 1);
+            set.SetString((int)HpdfSetId.HPDFSETID_SECURITY.HPDFITID_SECURITY_OWNER_PASSWORD, ownerPassword);
+            set.SetInt((int)HpdfSetId.HPDFSETID_SECURITY.HPDFITID_SECURITY_AUTHENTIFICATION, 5, (int)autMode);
+            set.SetInt((int)HpdfSetId.HPDFSETID_SECURITY.HPDFITID_SECURITY_SECURITY_LEVEL, 5, (int)safeLevel);
+            set.SetInt((int)HpdfSetId.HPDFSETID_SECURITY.HPDFITID_SECURITY_PERMISSION, 5, (int)permit);
             return true;
         }
 
@@ -69,7 +70,7 @@ namespace Hpdf.Actor
                 bool loaded = false;
                 int securityLevel = 0;
                 int permissibles = 0;
-                int mode = 1;
+                int mode = (int)AuthenticationModeType.TALRETEC_PDFSDK_AMT_USER;
                 bool openPw = false;
                 bool securityPw = false; ;
                 string password = Frame.DocumentProxy.GetPassword();
@@ -119,7 +120,7 @@ namespace Hpdf.Actor
                     if (!loaded)
                         throw new Exception();
 
-                    if (mode != 1)
+                    if (mode != (int)AuthenticationModeType.TALRETEC_PDFSDK_AMT_USER)
                         break;
 
                     if (i > 1)
@@ -139,16 +140,16 @@ namespace Hpdf.Actor
                 if (i > MaxTryCount)
                     return false;
 
-                if (mode != 1)
+                if (mode != (int)AuthenticationModeType.TALRETEC_PDFSDK_AMT_USER)
                 {
-                    set.SetString(514, password);
-                    set.SetString(516, string.Empty);
-                    set.SetString(518, string.Empty);
-                    set.SetInt(519, 5, (int)mode);
-                    set.SetInt(525, 5, (int)securityLevel);
-                    set.SetInt(520, 5, (int)permissibles);
-                    set.SetInt(515, 5, openPw ? 1 : 0);
-                    set.SetInt(517, 5, securityPw ? 1 : 0);
+                    set.SetString((int)HpdfSetId.HPDFSETID_SECURITY.HPDFITID_SECURITY_CURRENT_PASSWORD, password);
+                    set.SetString((int)HpdfSetId.HPDFSETID_SECURITY.HPDFITID_SECURITY_USER_PASSWORD, string.Empty);
+                    set.SetString((int)HpdfSetId.HPDFSETID_SECURITY.HPDFITID_SECURITY_OWNER_PASSWORD, string.Empty);
+                    set.SetInt((int)HpdfSetId.HPDFSETID_SECURITY.HPDFITID_SECURITY_AUTHENTIFICATION, 5, (int)mode);
+                    set.SetInt((int)HpdfSetId.HPDFSETID_SECURITY.HPDFITID_SECURITY_SECURITY_LEVEL, 5, (int)securityLevel);
+                    set.SetInt((int)HpdfSetId.HPDFSETID_SECURITY.HPDFITID_SECURITY_PERMISSION, 5, (int)permissibles);
+                    set.SetInt((int)HpdfSetId.HPDFSETID_SECURITY.HPDFITID_SECURITY_USER_PASSWORD_ENABLED, 5, openPw ? 1 : 0);
+                    set.SetInt((int)HpdfSetId.HPDFSETID_SECURITY.HPDFITID_SECURITY_OWNER_PASSWORD_ENABLED, 5, securityPw ? 1 : 0);
                     result = true;
                 }
                                       

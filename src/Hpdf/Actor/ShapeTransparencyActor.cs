@@ -3,6 +3,7 @@ using Talretec.Controls.Widgets;
 using TalretecCoreModule;
 using TalretecParameterSetModule;
 using HpdfAppModule;
+using Hpdf.Define;
 
 namespace Hpdf.Actor
 {
@@ -34,8 +35,8 @@ namespace Hpdf.Actor
                 if (ctrl != null)
                 {
                     TalretecParameterSet param = new TalretecParameterSet(515);
-                    param.SetInt(515, 5, ConvertColorPercentToDecimal(ctrl.Value));
-                    bool result = frame.ExecuteSetAction(54545, param);
+                    param.SetInt((int)HpdfSetId.HPDFSETID_ANNOTATION_PROPERTY.HPDFITID_ANNOTATION_PROPERTY_TRANSPARENCY, 5, ConvertColorPercentToDecimal(ctrl.Value));
+                    bool result = frame.ExecuteSetAction((int)HpdfActionID.HPDFAID_WORK_ANNOT_SHAPE_TRANSPARENCY, param);
                     param.Dispose();
                     param = null;
 

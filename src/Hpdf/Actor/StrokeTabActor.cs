@@ -3,6 +3,7 @@ using Talretec.Controls.Commands;
 using Talretec.Controls.Widgets;
 using TalretecParameterSetModule;
 using HpdfAppModule;
+using Hpdf.Define;
 
 namespace Hpdf.Actor
 {
@@ -39,8 +40,8 @@ namespace Hpdf.Actor
             if (index == 0 || index == 1)
             {
                 TalretecParameterSet pset = new TalretecParameterSet(514);
-                pset.SetInt(514, 4, index);
-                bool result = frame.ExecuteSetAction(54544, pset);
+                pset.SetInt((int)HpdfSetId.HPDFSETID_ANNOTATION_PROPERTY.HPDFITID_ANNOTATION_PROPERTY_STROKEMODE, 4, index);
+                bool result = frame.ExecuteSetAction((int)HpdfActionID.HPDFAID_WORK_ANNOT_STROKE_TAB, pset);
                 pset.Dispose();
                 pset = null;
 

@@ -2,6 +2,7 @@ using Talretec.Controls;
 using Talretec.Controls.Widgets;
 using TalretecParameterSetModule;
 using HpdfAppModule;
+using Hpdf.Define;
 
 namespace Hpdf.Actor
 {
@@ -42,9 +43,9 @@ namespace Hpdf.Actor
                     }
 
                     TalretecParameterSet pset = new TalretecParameterSet(517);
-                    pset.SetFloat(517, 10, value);
+                    pset.SetFloat((int)HpdfSetId.HPDFSETID_ANNOTATION_PROPERTY.HPDFITID_ANNOTATION_PROPERTY_STROKE_WIDTH, 10, value);
 
-                    bool result = frame.ExecuteSetAction(54547, pset);
+                    bool result = frame.ExecuteSetAction((int)HpdfActionID.HPDFAID_WORK_ANNOT_STROKE_WIDTH, pset);
                     pset.Dispose();
                     pset = null;
 
