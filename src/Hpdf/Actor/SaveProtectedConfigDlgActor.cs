@@ -55,9 +55,9 @@ namespace Hpdf.Actor
             set.SetString((int)HpdfSetId.HPDFSETID_SECURITY.HPDFITID_SECURITY_USER_PASSWORD, userPassword);
             set.SetInt((int)HpdfSetId.HPDFSETID_SECURITY.HPDFITID_SECURITY_OWNER_PASSWORD_ENABLED, 5, string.IsNullOrEmpty(ownerPassword) ? 0 : 1);
             set.SetString((int)HpdfSetId.HPDFSETID_SECURITY.HPDFITID_SECURITY_OWNER_PASSWORD, ownerPassword);
-            set.SetInt((int)HpdfSetId.HPDFSETID_SECURITY.HPDFITID_SECURITY_AUTHENTIFICATION, 5, (int)autMode);
-            set.SetInt((int)HpdfSetId.HPDFSETID_SECURITY.HPDFITID_SECURITY_SECURITY_LEVEL, 5, (int)safeLevel);
-            set.SetInt((int)HpdfSetId.HPDFSETID_SECURITY.HPDFITID_SECURITY_PERMISSION, 5, (int)permit);
+            set.SetInt((int)HpdfSetId.HPDFSETID_SECURITY.HPDFITID_SECURITY_AUTHENTIFICATION, 5, autMode);
+            set.SetInt((int)HpdfSetId.HPDFSETID_SECURITY.HPDFITID_SECURITY_SECURITY_LEVEL, 5, safeLevel);
+            set.SetInt((int)HpdfSetId.HPDFSETID_SECURITY.HPDFITID_SECURITY_PERMISSION, 5, permit);
             return true;
         }
 
@@ -145,9 +145,9 @@ namespace Hpdf.Actor
                     set.SetString((int)HpdfSetId.HPDFSETID_SECURITY.HPDFITID_SECURITY_CURRENT_PASSWORD, password);
                     set.SetString((int)HpdfSetId.HPDFSETID_SECURITY.HPDFITID_SECURITY_USER_PASSWORD, string.Empty);
                     set.SetString((int)HpdfSetId.HPDFSETID_SECURITY.HPDFITID_SECURITY_OWNER_PASSWORD, string.Empty);
-                    set.SetInt((int)HpdfSetId.HPDFSETID_SECURITY.HPDFITID_SECURITY_AUTHENTIFICATION, 5, (int)mode);
-                    set.SetInt((int)HpdfSetId.HPDFSETID_SECURITY.HPDFITID_SECURITY_SECURITY_LEVEL, 5, (int)securityLevel);
-                    set.SetInt((int)HpdfSetId.HPDFSETID_SECURITY.HPDFITID_SECURITY_PERMISSION, 5, (int)permissibles);
+                    set.SetInt((int)HpdfSetId.HPDFSETID_SECURITY.HPDFITID_SECURITY_AUTHENTIFICATION, 5, mode);
+                    set.SetInt((int)HpdfSetId.HPDFSETID_SECURITY.HPDFITID_SECURITY_SECURITY_LEVEL, 5, securityLevel);
+                    set.SetInt((int)HpdfSetId.HPDFSETID_SECURITY.HPDFITID_SECURITY_PERMISSION, 5, permissibles);
                     set.SetInt((int)HpdfSetId.HPDFSETID_SECURITY.HPDFITID_SECURITY_USER_PASSWORD_ENABLED, 5, openPw ? 1 : 0);
                     set.SetInt((int)HpdfSetId.HPDFSETID_SECURITY.HPDFITID_SECURITY_OWNER_PASSWORD_ENABLED, 5, securityPw ? 1 : 0);
                     result = true;
