@@ -47,15 +47,15 @@ namespace Hpdf.Actor
 
 			//번역target lang combo text를 번역source lang combo로  선택된 아이템을 번역source lange로 바꿈
 			
-			string docLangcombo = docLangCombo.Text;
-			string translateLangCombo = TranslateLanguageBaseActor.translateLangCombo.Text;
+			string docLangText = docLangCombo.Text;
+			string translateLangText = TranslateLanguageBaseActor.translateLangCombo.Text;
 
-			if (string.IsNullOrEmpty(docLangcombo) || string.IsNullOrEmpty(translateLangCombo))
+			if (string.IsNullOrEmpty(docLangText) || string.IsNullOrEmpty(translateLangText))
 			{
 				return false;
 			}
 
-			var index = docLangCombo.FindString(translateLangCombo);
+			var index = docLangCombo.FindString(translateLangText);
 			docLangCombo.SelectedIndex = index;
 			manager.SetDocumentLanguageCode(index);
 
@@ -67,7 +67,7 @@ namespace Hpdf.Actor
 				TranslateLanguageBaseActor.translateLangCombo.AddItem(new Talretec.Controls.Data(item, null, null));
 			}
 
-			var foundIndex = TranslateLanguageBaseActor.translateLangCombo.FindString(docLangcombo);
+			var foundIndex = TranslateLanguageBaseActor.translateLangCombo.FindString(docLangText);
 			if (foundIndex != -1)
 			{
 				TranslateLanguageBaseActor.translateLangCombo.SelectedIndex = foundIndex;
