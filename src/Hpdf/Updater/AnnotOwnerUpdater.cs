@@ -1,3 +1,5 @@
+using Hpdf.Define;
+
 namespace Hpdf.Updater
 {
     class AnnotOwnerUpdater : HpdfUpdater
@@ -30,7 +32,7 @@ namespace Hpdf.Updater
             {
                 return;
             }
-            edit.IsEnabled = uiHelper.IsAvailableProperty(8);
+            edit.IsEnabled = uiHelper.IsAvailableProperty((int)AvailablePropertyCategory.OwnerProperty);
             edit.Text = GetOwner();
         }
     }

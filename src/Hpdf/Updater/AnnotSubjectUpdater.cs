@@ -1,3 +1,5 @@
+using Hpdf.Define;
+
 namespace Hpdf.Updater
 {
     class AnnotSubjectUpdater : HpdfUpdater
@@ -30,7 +32,7 @@ namespace Hpdf.Updater
             {
                 return;
             }
-            edit.IsEnabled = uiHelper.IsAvailableProperty(9);
+            edit.IsEnabled = uiHelper.IsAvailableProperty((int)AvailablePropertyCategory.SubjectProperty);
             edit.Text = GetSubject();
         }
     }

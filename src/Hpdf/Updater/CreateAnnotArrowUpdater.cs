@@ -3,6 +3,7 @@ using Talretec.Controls.Views;
 using Talretec.Controls.Widgets;
 
 using HpdfAppModule;
+using Hpdf.Define;
 
 namespace Hpdf.Updater
 {
@@ -20,7 +21,7 @@ namespace Hpdf.Updater
                 widget.IsEnabled = false;
                 return;
             }
-			if( current.MarkerProxy.GetAnnotToolMode() == 4 ){
+			if( current.MarkerProxy.GetAnnotToolMode() == (int)AnnotToolMode.ANNOT_TOOL_ARROW ){
 				Button button = widget as Button;
 				if( button != null ){
 					(button as MenuItemBase).IsChecked = true;

@@ -3,6 +3,7 @@ using System.Windows.Resources;
 using Talretec.Controls.Widgets;
 using static Talretec.Controls.AttrType;
 using Talretec.Controls;
+using Hpdf.Define;
 
 namespace Hpdf.Updater
 {
@@ -21,8 +22,8 @@ namespace Hpdf.Updater
                 return;
             }
 
-            if (xFrame.DocumentProxy.IsOpened() && xFrame.DocumentProxy.GetUserAccessPermission(2)
-                && xFrame.MarkerProxy.GetCurrentSelectedSectionType() != 3)
+            if (xFrame.DocumentProxy.IsOpened() && xFrame.DocumentProxy.GetUserAccessPermission((int)PermissionCategory.PERMISSION_COPY_CONTENTS)
+                && xFrame.MarkerProxy.GetCurrentSelectedSectionType() != (int)SelectionType.SELECTION_NONE)
             {
                 widget.IsEnabled = true;
             }

@@ -62,7 +62,7 @@ namespace Hpdf.Updater
             {
                 return;
             }
-            bool isAvailable = uiHelper.IsAvailableProperty(6);
+            bool isAvailable = uiHelper.IsAvailableProperty(HpdfAppModule.HpdfShapeProperty.SHAPE_PROP_LINE_ARROW);
             Talretec.Controls.Widgets.Button button = widget as Talretec.Controls.Widgets.Button;
             if (button == null)
             {
@@ -130,7 +130,7 @@ namespace Hpdf.Updater
             {
                 return;
             }
-            bool isAvailable = uiHelper.IsAvailableProperty(6);
+            bool isAvailable = uiHelper.IsAvailableProperty(HpdfAppModule.HpdfShapeProperty.SHAPE_PROP_LINE_ARROW);
             Talretec.Controls.Widgets.Button lineBeginStyleButton = widget.Find("IDC_LineBeginStyleButton", true) as Talretec.Controls.Widgets.Button;
             if (lineBeginStyleButton != null)
             {

@@ -15,7 +15,7 @@ namespace Hpdf.Updater
                 return;
             }
 
-            if (frame.DocumentProxy.IsOpened() && frame.DocumentProxy.GetUserAccessPermission(0) == true)
+            if (frame.DocumentProxy.IsOpened() && frame.DocumentProxy.GetUserAccessPermission((int)PermissionCategory.PERMISSION_PRINT) == true)
                 widget.IsEnabled = true;
             else
                 widget.IsEnabled = false;
