@@ -44,24 +44,24 @@ namespace Hpdf.Updater
 
             switch (lAttrType)
             {
-                case 0:
-                case 10:
+                case HpdfTransitionDef.DirectionType_None:
+                case HpdfTransitionDef.DirectionType_Color:
                     {
 
                     }
                     break;
                 default:
                     {
-                        if (lTransitionID != 22 && lTransitionID != 23
-                           && lTransitionID != 4140)
+                        if (lTransitionID != HpdfTransitionDef.Transition_Clockwise && lTransitionID != HpdfTransitionDef.Transition_Vtype
+                           && lTransitionID != HpdfTransitionDef.Transition_CounterClockwise)
                         {
                             bCreate = true;
                         }
                     }
                     break;
             }
-            if (lTransitionID == 12 || lTransitionID == 13 || lTransitionID == 15
-                || lTransitionID == 16 || lTransitionID == 20 || lTransitionID == 21)
+            if (lTransitionID == HpdfTransitionDef.Transition_Dissolve || lTransitionID == HpdfTransitionDef.Transition_Fadein || lTransitionID == HpdfTransitionDef.Transition_Cut
+                || lTransitionID == HpdfTransitionDef.Transition_CutToBlack || lTransitionID == HpdfTransitionDef.Transition_Iris || lTransitionID == HpdfTransitionDef.Transition_Diamond)
             {
                 bCreate = true;
             }
@@ -110,23 +110,23 @@ namespace Hpdf.Updater
 
             switch (lAttrType)
             {
-                case 0:
-                case 10:
+                case HpdfTransitionDef.DirectionType_None:
+                case HpdfTransitionDef.DirectionType_Color:
                     {
 
                     }
                     break;
                 default:
                     {
-                        if (lTransitionID == 22 || lTransitionID == 23
-                           || lTransitionID == 4140)
+                        if (lTransitionID == HpdfTransitionDef.Transition_Clockwise || lTransitionID == HpdfTransitionDef.Transition_Vtype
+                           || lTransitionID == HpdfTransitionDef.Transition_CounterClockwise)
                         {
                             bCreate = true;
                         }
                     }
                     break;
             }
-            if (lAttrType == 0 && lTransitionID == 23)
+            if (lAttrType == HpdfTransitionDef.DirectionType_None && lTransitionID == HpdfTransitionDef.Transition_Vtype)
             {
                 bCreate = true;
             }
@@ -175,7 +175,7 @@ namespace Hpdf.Updater
 
             switch (lAttrType)
             {
-                case 10:
+                case HpdfTransitionDef.DirectionType_Color:
                     {
                         bCreate = true;
 
@@ -262,16 +262,16 @@ namespace Hpdf.Updater
         /// <returns></returns>
         private bool IsDefaultOptionTransition(int transitionID)
         {
-            if (transitionID == 12 
-                || transitionID == 13
-                || transitionID == 15
-                || transitionID == 16
-                || transitionID == 9
-                || transitionID == 20
-                || transitionID == 21
-                || transitionID == 24
-                || transitionID == 8
-                || transitionID == 7)
+            if (transitionID == HpdfTransitionDef.Transition_Dissolve 
+                || transitionID == HpdfTransitionDef.Transition_Fadein
+                || transitionID == HpdfTransitionDef.Transition_Cut
+                || transitionID == HpdfTransitionDef.Transition_CutToBlack
+                || transitionID == HpdfTransitionDef.Transition_Fourboxwipe
+                || transitionID == HpdfTransitionDef.Transition_Iris
+                || transitionID == HpdfTransitionDef.Transition_Diamond
+                || transitionID == HpdfTransitionDef.Transition_Square
+                || transitionID == HpdfTransitionDef.Transition_Hsplit
+                || transitionID == HpdfTransitionDef.Transition_Vsplit)
             {
                 return false;
             }
@@ -353,10 +353,10 @@ namespace Hpdf.Updater
 
             switch (transitionID)
             {
-                case 7:
-                case 8:
+                case HpdfTransitionDef.Transition_Vsplit:
+                case HpdfTransitionDef.Transition_Hsplit:
                     {
-                        if (transitionID == 8)
+                        if (transitionID == HpdfTransitionDef.Transition_Hsplit)
                         {
                             returnIndex = 0;
                         }
@@ -365,22 +365,22 @@ namespace Hpdf.Updater
                             returnIndex = 2;
                         }
 
-                        transitionID = 8;
+                        transitionID = HpdfTransitionDef.Transition_Hsplit;
                         attrCount1 = AddListItem(ref list, ref frame, transitionID);
 
-                        transitionID = 7;
+                        transitionID = HpdfTransitionDef.Transition_Vsplit;
                         attrCount1 = AddListItem(ref list, ref frame, transitionID);
 
                         returnIndex += attrCount1;
                     }
                     break;
-                case 12:
-                case 13:
+                case HpdfTransitionDef.Transition_Dissolve:
+                case HpdfTransitionDef.Transition_Fadein:
                     {
-                        AddItemSource(ref list, 12, 0, "IDS_Transition_Attribute_fade_smoothly");
-                        AddItemSource(ref list, 13, 0, "IDS_Transition_Attribute_fade_smoothly_black");
+                        AddItemSource(ref list, HpdfTransitionDef.Transition_Dissolve, 0, "IDS_Transition_Attribute_fade_smoothly");
+                        AddItemSource(ref list, HpdfTransitionDef.Transition_Fadein, 0, "IDS_Transition_Attribute_fade_smoothly_black");
 
-                        if (transitionID == 12)
+                        if (transitionID == HpdfTransitionDef.Transition_Dissolve)
                         {
                             returnIndex = 0;
                         }
@@ -391,13 +391,13 @@ namespace Hpdf.Updater
                     }
                     break;
 
-                case 15:
-                case 16:
+                case HpdfTransitionDef.Transition_Cut:
+                case HpdfTransitionDef.Transition_CutToBlack:
                     {
-                        AddItemSource(ref list, 15, 0, "IDS_Transition_Attribute_cut");
-                        AddItemSource(ref list, 16, 0, "IDS_Transition_Attribute_cut_black");
+                        AddItemSource(ref list, HpdfTransitionDef.Transition_Cut, 0, "IDS_Transition_Attribute_cut");
+                        AddItemSource(ref list, HpdfTransitionDef.Transition_CutToBlack, 0, "IDS_Transition_Attribute_cut_black");
 
-                        if (transitionID == 15)
+                        if (transitionID == HpdfTransitionDef.Transition_Cut)
                         {
                             returnIndex = 0;
                         }
@@ -408,20 +408,20 @@ namespace Hpdf.Updater
                     }
                     break;
 
-                case 20:
-                case 21:
-                case 9:
-                case 24:
+                case HpdfTransitionDef.Transition_Iris:
+                case HpdfTransitionDef.Transition_Diamond:
+                case HpdfTransitionDef.Transition_Fourboxwipe:
+                case HpdfTransitionDef.Transition_Square:
                     {
-                        if (transitionID == 20)
+                        if (transitionID == HpdfTransitionDef.Transition_Iris)
                         {
                             returnIndex = 0;
                         }
-                        else if (transitionID == 21)
+                        else if (transitionID == HpdfTransitionDef.Transition_Diamond)
                         {
                             returnIndex = 1;
                         }
-                        else if (transitionID == 9)
+                        else if (transitionID == HpdfTransitionDef.Transition_Fourboxwipe)
                         {
                             returnIndex = 2;
                         }
@@ -433,13 +433,13 @@ namespace Hpdf.Updater
                         HpdfApp.Instance.CoreApp.GetTransitionManager().GetDirection();
 
                         // 添加项目
-                        AddItemSource(ref list, 20, 0, "IDS_Transition_Attribute_shape_circle_outward");
-                        AddItemSource(ref list, 21, 0, "IDS_Transition_Attribute_shape_diamond_outward");
+                        AddItemSource(ref list, HpdfTransitionDef.Transition_Iris, 0, "IDS_Transition_Attribute_shape_circle_outward");
+                        AddItemSource(ref list, HpdfTransitionDef.Transition_Diamond, 0, "IDS_Transition_Attribute_shape_diamond_outward");
 
-                        transitionID = 9;
+                        transitionID = HpdfTransitionDef.Transition_Fourboxwipe;
                         attrCount1 = AddListItem(ref list, ref frame, transitionID);
 
-                        transitionID = 24;
+                        transitionID = HpdfTransitionDef.Transition_Square;
                         attrCount1 = AddListItem(ref list, ref frame, transitionID);
 
                         if (returnIndex >= 2)
@@ -476,11 +476,11 @@ namespace Hpdf.Updater
 
             switch (attrType)
             {
-                case 0:
+                case HpdfTransitionDef.DirectionType_None:
                     {
                         return -1;
                     }
-                case 8: // 特殊的分割类型项目源
+                case HpdfTransitionDef.DirectionType_Edit: // 特殊的分割类型项目源
                     {
                         attrCount = 10;
 
@@ -506,7 +506,7 @@ namespace Hpdf.Updater
                         }
                     }
                     break;
-                case 10:
+                case HpdfTransitionDef.DirectionType_Color:
                     {
                         return -1;
                     }
@@ -540,19 +540,19 @@ namespace Hpdf.Updater
             switch (transitionID)
             {
                 // 方向类
-                case 1:
-                case 2:
-                case 3:
-                case 4:
-                case 5:
-                case 10:
-                case 4101:
-                case 4103:
-                case 4104:
-                case 4105:
-                case 4110:
-                case 4111:
-                case 4112:
+                case HpdfTransitionDef.Transition_Push:
+                case HpdfTransitionDef.Transition_Moveout:
+                case HpdfTransitionDef.Transition_Sliden:
+                case HpdfTransitionDef.Transition_Wipeout:
+                case HpdfTransitionDef.Transition_Step:
+                case HpdfTransitionDef.Transition_Wave:
+                case HpdfTransitionDef.Transition_Open:
+                case HpdfTransitionDef.Transition_TileFlip:
+                case HpdfTransitionDef.Transition_Cube:
+                case HpdfTransitionDef.Transition_Reflection:
+                case HpdfTransitionDef.Transition_Helix:
+                case HpdfTransitionDef.Transition_PageRoll:
+                case HpdfTransitionDef.Transition_PageFlip:
                     {
                         switch (subType)
                         {
@@ -586,7 +586,7 @@ namespace Hpdf.Updater
                     }
                     break;
 
-                case 6:
+                case HpdfTransitionDef.Transition_Mosaic:
                     {
                         if (subType == HpdfTransitionDef.TransitionSubType.ori_horz) // 水平
                         {
@@ -598,7 +598,7 @@ namespace Hpdf.Updater
                         }
                     }
                     break;
-                case 7:    // 垂直和里外的分割
+                case HpdfTransitionDef.Transition_Vsplit:    // 垂直和里外的分割
                     {
                         if (subType == HpdfTransitionDef.TransitionSubType.dir_in) // 朝里
                         {
@@ -611,7 +611,7 @@ namespace Hpdf.Updater
                     }
 
                     break;
-                case 8:    // 水平和里外分割
+                case HpdfTransitionDef.Transition_Hsplit:    // 水平和里外分割
                     {
                         if (subType == HpdfTransitionDef.TransitionSubType.dir_in) // 朝里
                         {
@@ -623,7 +623,7 @@ namespace Hpdf.Updater
                         }
                     }
                     break;
-                case 11:
+                case HpdfTransitionDef.Transition_Raidar:
                     {
                         if (subType == HpdfTransitionDef.TransitionSubType.dir_leftup)
                         {
@@ -643,27 +643,27 @@ namespace Hpdf.Updater
                         }
                     }
                     break;
-                case 12:
+                case HpdfTransitionDef.Transition_Dissolve:
                     {
                         imageName = "transition_setting_fade_smoothly.png";
                     }
                     break;
-                case 13:
+                case HpdfTransitionDef.Transition_Fadein:
                     {
                         imageName = "transition_setting_fade_smoothly_black.png";
                     }
                     break;
-                case 15:
+                case HpdfTransitionDef.Transition_Cut:
                     {
                         imageName = "transition_setting_cut.png";
                     }
                     break;
-                case 16:
+                case HpdfTransitionDef.Transition_CutToBlack:
                     {
                         imageName = "transition_setting_cut_balck.png";
                     }
                     break;
-                case 17:
+                case HpdfTransitionDef.Transition_Thread:
                     {
                         if (subType == HpdfTransitionDef.TransitionSubType.ori_vert)
                         {
@@ -675,7 +675,7 @@ namespace Hpdf.Updater
                         }
                     }
                     break;
-                case 18:
+                case HpdfTransitionDef.Transition_Blinds:
                     {
                         if (subType == HpdfTransitionDef.TransitionSubType.ori_vert)
                         {
@@ -687,7 +687,7 @@ namespace Hpdf.Updater
                         }
                     }
                     break;
-                case 19:
+                case HpdfTransitionDef.Transition_Brush:
                     {
                         if (subType == HpdfTransitionDef.TransitionSubType.ori_vert)
                         {
@@ -700,7 +700,7 @@ namespace Hpdf.Updater
                     }
                     break;
 
-                case 9:   // 十字分割
+                case HpdfTransitionDef.Transition_Fourboxwipe:   // 十字分割
                     {
                         if (subType == HpdfTransitionDef.TransitionSubType.dir_in) // 朝里
                         {
@@ -712,17 +712,17 @@ namespace Hpdf.Updater
                         }
                     }
                     break;
-                case 20:
+                case HpdfTransitionDef.Transition_Iris:
                     {
                         imageName = "transition_setting_shape_circle_outward.png";
                     }
                     break;
-                case 21:
+                case HpdfTransitionDef.Transition_Diamond:
                     {
                         imageName = "transition_setting_shape_diamond_outward.png";
                     }
                     break;
-                case 24:   // 方形分割
+                case HpdfTransitionDef.Transition_Square:   // 方形分割
                     {
                         if (subType == HpdfTransitionDef.TransitionSubType.dir_in) // 朝里
                         {
@@ -737,7 +737,7 @@ namespace Hpdf.Updater
 
 
                 // 旋转类
-                case 4098:
+                case HpdfTransitionDef.Transition_Scale:
                     {
                         if (subType == HpdfTransitionDef.TransitionSubType.scaledown_in)
                         {
@@ -758,7 +758,7 @@ namespace Hpdf.Updater
                     }
                     break;
 
-                case 4099:
+                case HpdfTransitionDef.Transition_ScaleRotate:
                     {
                         if (subType == HpdfTransitionDef.TransitionSubType.rot_cw)
                         {
@@ -771,7 +771,7 @@ namespace Hpdf.Updater
                     }
                     break;
 
-                case 4100:
+                case HpdfTransitionDef.Transition_Pivot:
                     {
                         if (subType == HpdfTransitionDef.TransitionSubType.pivotin_leftup)
                         {
@@ -809,7 +809,7 @@ namespace Hpdf.Updater
                     break;
 
                 // 翻转类
-                case 4102:
+                case HpdfTransitionDef.Transition_Flip:
                     {
                         if (subType == HpdfTransitionDef.TransitionSubType.dir_left)
                         {
@@ -830,7 +830,7 @@ namespace Hpdf.Updater
                     }
                     break;
 
-                case 4106:
+                case HpdfTransitionDef.Transition_Swap:
                     {
                         if (subType == HpdfTransitionDef.TransitionSubType.dir_left)
                         {
@@ -843,7 +843,7 @@ namespace Hpdf.Updater
                     }
                     break;
 
-                case 4108:
+                case HpdfTransitionDef.Transition_RevolvingDoor:
                     {
                         if (subType == HpdfTransitionDef.TransitionSubType.dir_left)
                         {
@@ -866,7 +866,7 @@ namespace Hpdf.Updater
                     break;
 
                 // 图片类
-                case 4113:
+                case HpdfTransitionDef.Transition_FilmEffect:
                     {
                         if (subType == HpdfTransitionDef.TransitionSubType.img_color)
                         {
@@ -883,7 +883,7 @@ namespace Hpdf.Updater
                     }
                     break;
 
-                case 4114:
+                case HpdfTransitionDef.Transition_Curtain:
                     {
                         switch (subType)
                         {
@@ -911,13 +911,13 @@ namespace Hpdf.Updater
                         }
                     }
                     break;
-                case 4116:
+                case HpdfTransitionDef.Transition_FadeColor:
                     {
                         imageName = "transition_setting_color.png";
                     }
                     break;
                 // 图片管理界面切换动画
-                case 4136:
+                case HpdfTransitionDef.Transition_Gallery:
                     {
                         if (subType == HpdfTransitionDef.TransitionSubType.dir_left)
                         {
@@ -930,7 +930,7 @@ namespace Hpdf.Updater
                     }
                     break;
                 // 出现：
-                case 4141:
+                case HpdfTransitionDef.Transition_Appear:
                     {
                         if (subType == HpdfTransitionDef.TransitionSubType.soft_right)
                         {
@@ -950,7 +950,7 @@ namespace Hpdf.Updater
                         }
                     }
                     break;
-                case 4142:   //  波纹
+                case HpdfTransitionDef.Transition_Ripple:   //  波纹
                     {
                         switch (subType)
                         {
@@ -975,7 +975,7 @@ namespace Hpdf.Updater
                         }
                     }
                     break;
-                case 4143:  // 漩涡
+                case HpdfTransitionDef.Transition_Vortex:  // 漩涡
                     {
                         if (subType == HpdfTransitionDef.TransitionSubType.dir_left)
                         {
@@ -1168,7 +1168,7 @@ namespace Hpdf.Updater
                     break;
             }
 
-            if (transitionID == 4108)
+            if (transitionID == HpdfTransitionDef.Transition_RevolvingDoor)
             {
                 switch (subType)
                 {
@@ -1189,7 +1189,7 @@ namespace Hpdf.Updater
                 }
             }
 
-            if (transitionID == 4101)
+            if (transitionID == HpdfTransitionDef.Transition_Open)
             {
                 switch (subType)
                 {
@@ -1212,7 +1212,7 @@ namespace Hpdf.Updater
 
             switch (transitionID)
             {
-                case 7:
+                case HpdfTransitionDef.Transition_Vsplit:
                     {
                         if (subType == HpdfTransitionDef.TransitionSubType.dir_in)
                         {
@@ -1224,7 +1224,7 @@ namespace Hpdf.Updater
                         }
                     }
                     break;
-                case 8:
+                case HpdfTransitionDef.Transition_Hsplit:
                     {
                         if (subType == HpdfTransitionDef.TransitionSubType.dir_in)
                         {
@@ -1236,7 +1236,7 @@ namespace Hpdf.Updater
                         }
                     }
                     break;
-                case 9:
+                case HpdfTransitionDef.Transition_Fourboxwipe:
                     {
                         if (subType == HpdfTransitionDef.TransitionSubType.dir_in)
                         {
@@ -1248,7 +1248,7 @@ namespace Hpdf.Updater
                         }
                     }
                     break;
-                case 24:
+                case HpdfTransitionDef.Transition_Square:
                     {
                         if (subType == HpdfTransitionDef.TransitionSubType.dir_in)
                         {
@@ -1307,7 +1307,7 @@ namespace Hpdf.Updater
             int tmpCurIndex = -1;
 
 
-            if (curAttrType == 0 && curTransitionId == 23)
+            if (curAttrType == HpdfTransitionDef.DirectionType_None && curTransitionId == HpdfTransitionDef.Transition_Vtype)
             {
                 tmpCurIndex = 0;
             }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Hpdf.Define;
 
 namespace Hpdf.Updater
 {
@@ -80,370 +81,370 @@ namespace Hpdf.Updater
             int index = -1;
             switch (transitionID)
             {
-                case 0:
-                    if (listGroupIndex == 0)
+                case HpdfTransitionDef.Transition_None:
+                    if (listGroupIndex == BASIC_GROUP_INDEX)
                     {
                         index = 0;
                     }
                     break;
-                case 4:
-                    if (listGroupIndex == 0)
+                case HpdfTransitionDef.Transition_Wipeout:
+                    if (listGroupIndex == BASIC_GROUP_INDEX)
                     {
                         index = 1;
                     }
                     break;
-                case 1:
-                    if (listGroupIndex == 0)
+                case HpdfTransitionDef.Transition_Push:
+                    if (listGroupIndex == BASIC_GROUP_INDEX)
                     {
                         index = 2;
                     }
                     break;
-                case 5:
-                    if (listGroupIndex == 0)
+                case HpdfTransitionDef.Transition_Step:
+                    if (listGroupIndex == BASIC_GROUP_INDEX)
                     {
                         index = 3;
                     }
                     break;
-                case 6:
-                    if (listGroupIndex == 0)
+                case HpdfTransitionDef.Transition_Mosaic:
+                    if (listGroupIndex == BASIC_GROUP_INDEX)
                     {
                         index = 4;
                     }
                     break;
-                case 19:
-                    if (listGroupIndex == 0)
+                case HpdfTransitionDef.Transition_Brush:
+                    if (listGroupIndex == BASIC_GROUP_INDEX)
                     {
                         index = 5;
                     }
                     break;
-                case 17:
-                    if (listGroupIndex == 0)
+                case HpdfTransitionDef.Transition_Thread:
+                    if (listGroupIndex == BASIC_GROUP_INDEX)
                     {
                         index = 6;
                     }
                     break;
-                case 15:
-                case 16:
-                    if (listGroupIndex == 0)
+                case HpdfTransitionDef.Transition_Cut:
+                case HpdfTransitionDef.Transition_CutToBlack:
+                    if (listGroupIndex == BASIC_GROUP_INDEX)
                     {
                         index = 7;
                     }
                     break;
-                case 12:
-                case 13:
-                    if (listGroupIndex == 0)
+                case HpdfTransitionDef.Transition_Dissolve:
+                case HpdfTransitionDef.Transition_Fadein:
+                    if (listGroupIndex == BASIC_GROUP_INDEX)
                     {
                         index = 8;
                     }
                     break;
-                case 4116:
-                    if (listGroupIndex == 0)
+                case HpdfTransitionDef.Transition_FadeColor:
+                    if (listGroupIndex == BASIC_GROUP_INDEX)
                     {
                         index = 9;
                     }
                     break;
-                case 7:
-                case 8:
-                    if (listGroupIndex == 0)
+                case HpdfTransitionDef.Transition_Vsplit:
+                case HpdfTransitionDef.Transition_Hsplit:
+                    if (listGroupIndex == BASIC_GROUP_INDEX)
                     {
                         index = 10;
                     }
                     break;
-                case 4141:
-                    if (listGroupIndex == 0)
+                case HpdfTransitionDef.Transition_Appear:
+                    if (listGroupIndex == BASIC_GROUP_INDEX)
                     {
                         index = 11;
                     }
                     break;
-                case 9:
-                case 20:
-                case 21:
-                case 24:
-                    if (listGroupIndex == 0)
+                case HpdfTransitionDef.Transition_Fourboxwipe:
+                case HpdfTransitionDef.Transition_Iris:
+                case HpdfTransitionDef.Transition_Diamond:
+                case HpdfTransitionDef.Transition_Square:
+                    if (listGroupIndex == BASIC_GROUP_INDEX)
                     {
                         index = 12;
                     }
                     break;
-                case 4099:
-                    if (listGroupIndex == 0)
+                case HpdfTransitionDef.Transition_ScaleRotate:
+                    if (listGroupIndex == BASIC_GROUP_INDEX)
                     {
                         index = 13;
                     }
                     break;
-                case 4100:
-                    if (listGroupIndex == 0)
+                case HpdfTransitionDef.Transition_Pivot:
+                    if (listGroupIndex == BASIC_GROUP_INDEX)
                     {
                         index = 14;
                     }
                     break;
-                case 22:
-                case 23:
-                case 4140:
-                    if (listGroupIndex == 0)
+                case HpdfTransitionDef.Transition_Clockwise:
+                case HpdfTransitionDef.Transition_Vtype:
+                case HpdfTransitionDef.Transition_CounterClockwise:
+                    if (listGroupIndex == BASIC_GROUP_INDEX)
                     {
                         index = 15;
                     }
                     break;
-                case 11:
-                    if (listGroupIndex == 0)
+                case HpdfTransitionDef.Transition_Raidar:
+                    if (listGroupIndex == BASIC_GROUP_INDEX)
                     {
                         index = 16;
                     }
                     break;
-                case 10:
-                    if (listGroupIndex == 0)
+                case HpdfTransitionDef.Transition_Wave:
+                    if (listGroupIndex == BASIC_GROUP_INDEX)
                     {
                         index = 17;
                     }
                     break;
-                case 14:
-                    if (listGroupIndex == 0)
+                case HpdfTransitionDef.Transition_Scatter:
+                    if (listGroupIndex == BASIC_GROUP_INDEX)
                     {
                         index = 18;
                     }
                     break;
-                case 4097:
-                    if (listGroupIndex == 0)
+                case HpdfTransitionDef.Transition_Spray:
+                    if (listGroupIndex == BASIC_GROUP_INDEX)
                     {
                         index = 19;
                     }
                     break;
-                case 4142:
-                    if (listGroupIndex == 0)
+                case HpdfTransitionDef.Transition_Ripple:
+                    if (listGroupIndex == BASIC_GROUP_INDEX)
                     {
                         index = 20;
                     }
                     break;
-                case 4098:
-                    if (listGroupIndex == 0)
+                case HpdfTransitionDef.Transition_Scale:
+                    if (listGroupIndex == BASIC_GROUP_INDEX)
                     {
                         index = 21;
                     }
                     break;
-                case 100:
-                    if (listGroupIndex == 0)
+                case HpdfTransitionDef.Transition_Random:
+                    if (listGroupIndex == BASIC_GROUP_INDEX)
                     {
                         index = 22;
                     }
                     break;
-                case 4119:
-                    if (listGroupIndex == 2)
+                case HpdfTransitionDef.Transition_ThemePetal:
+                    if (listGroupIndex == UNUSUAL_GROUP_INDEX)
                     {
                         index = 0;
                     }
                     break;
-                case 2:
-                    if (listGroupIndex == 1)
+                case HpdfTransitionDef.Transition_Moveout:
+                    if (listGroupIndex == ACTIVE_GROUP_INDEX)
                     {
                         index = 0;
                     }
                     break;
-                case 4120:
-                    if (listGroupIndex == 2)
+                case HpdfTransitionDef.Transition_ThemeBubble:
+                    if (listGroupIndex == UNUSUAL_GROUP_INDEX)
                     {
                         index = 1;
                     }
                     break;
-                case 3:
-                    if (listGroupIndex == 1)
+                case HpdfTransitionDef.Transition_Sliden:
+                    if (listGroupIndex == ACTIVE_GROUP_INDEX)
                     {
                         index = 1;
                     }
                     break;
-                case 4121:
-                    if (listGroupIndex == 2)
+                case HpdfTransitionDef.Transition_ThemeFallenleaves:
+                    if (listGroupIndex == UNUSUAL_GROUP_INDEX)
                     {
                         index = 2;
                     }
                     break;
-                case 4102:
-                    if (listGroupIndex == 1)
+                case HpdfTransitionDef.Transition_Flip:
+                    if (listGroupIndex == ACTIVE_GROUP_INDEX)
                     {
                         index = 2;
                     }
                     break;
-                case 4110:
-                    if (listGroupIndex == 1)
+                case HpdfTransitionDef.Transition_Helix:
+                    if (listGroupIndex == ACTIVE_GROUP_INDEX)
                     {
                         index = 3;
                     }
                     break;
-                case 4103:
-                    if (listGroupIndex == 1)
+                case HpdfTransitionDef.Transition_TileFlip:
+                    if (listGroupIndex == ACTIVE_GROUP_INDEX)
                     {
                         index = 4;
                     }
                     break;
-                case 4131:
-                    if (listGroupIndex == 1)
+                case HpdfTransitionDef.Transition_CheckerBoard:
+                    if (listGroupIndex == ACTIVE_GROUP_INDEX)
                     {
                         index = 5;
                     }
                     break;
-                case 4122:
-                    if (listGroupIndex == 2)
+                case HpdfTransitionDef.Transition_ThemeSnow:
+                    if (listGroupIndex == UNUSUAL_GROUP_INDEX)
                     {
                         index = 3;
                     }
                     break;
-                case 18:
-                    if (listGroupIndex == 1)
+                case HpdfTransitionDef.Transition_Blinds:
+                    if (listGroupIndex == ACTIVE_GROUP_INDEX)
                     {
                         index = 6;
                     }
                     break;
-                case 4104:
-                    if (listGroupIndex == 1)
+                case HpdfTransitionDef.Transition_Cube:
+                    if (listGroupIndex == ACTIVE_GROUP_INDEX)
                     {
                         index = 7;
                     }
                     break;
-                case 4117:
-                    if (listGroupIndex == 2)
+                case HpdfTransitionDef.Transition_ThemeBirthday:
+                    if (listGroupIndex == UNUSUAL_GROUP_INDEX)
                     {
                         index = 4;
                     }
                     break;
-                case 4134:
-                    if (listGroupIndex == 1)
+                case HpdfTransitionDef.Transition_Sphere:
+                    if (listGroupIndex == ACTIVE_GROUP_INDEX)
                     {
                         index = 8;
                     }
                     break;
-                case 4123:
-                    if (listGroupIndex == 2)
+                case HpdfTransitionDef.Transition_ThemeMusic:
+                    if (listGroupIndex == UNUSUAL_GROUP_INDEX)
                     {
                         index = 5;
                     }
                     break;
-                case 4108:
-                    if (listGroupIndex == 1)
+                case HpdfTransitionDef.Transition_RevolvingDoor:
+                    if (listGroupIndex == ACTIVE_GROUP_INDEX)
                     {
                         index = 9;
                     }
                     break;
-                case 4101:
-                    if (listGroupIndex == 1)
+                case HpdfTransitionDef.Transition_Open:
+                    if (listGroupIndex == ACTIVE_GROUP_INDEX)
                     {
                         index = 10;
                     }
                     break;
-                case 4111:
-                    if (listGroupIndex == 1)
+                case HpdfTransitionDef.Transition_PageRoll:
+                    if (listGroupIndex == ACTIVE_GROUP_INDEX)
                     {
                         index = 11;
                     }
                     break;
-                case 4124:
-                    if (listGroupIndex == 2)
+                case HpdfTransitionDef.Transition_ThemeArt:
+                    if (listGroupIndex == UNUSUAL_GROUP_INDEX)
                     {
                         index = 6;
                     }
                     break;
-                case 4112:
-                    if (listGroupIndex == 1)
+                case HpdfTransitionDef.Transition_PageFlip:
+                    if (listGroupIndex == ACTIVE_GROUP_INDEX)
                     {
                         index = 12;
                     }
                     break;
-                case 4125:
-                    if (listGroupIndex == 2)
+                case HpdfTransitionDef.Transition_ThemeSnowFlake:
+                    if (listGroupIndex == UNUSUAL_GROUP_INDEX)
                     {
                         index = 7;
                     }
                     break;
-                case 4129:
-                    if (listGroupIndex == 1)
+                case HpdfTransitionDef.Transition_WrinklePaper:
+                    if (listGroupIndex == ACTIVE_GROUP_INDEX)
                     {
                         index = 13;
                     }
                     break;
-                case 4107:
-                    if (listGroupIndex == 1)
+                case HpdfTransitionDef.Transition_Doorway:
+                    if (listGroupIndex == ACTIVE_GROUP_INDEX)
                     {
                         index = 14;
                     }
                     break;
-                case 4106:
-                    if (listGroupIndex == 1)
+                case HpdfTransitionDef.Transition_Swap:
+                    if (listGroupIndex == ACTIVE_GROUP_INDEX)
                     {
                         index = 15;
                     }
                     break;
-                case 4126:
-                    if (listGroupIndex == 2)
+                case HpdfTransitionDef.Transition_ThemeSmoke:
+                    if (listGroupIndex == UNUSUAL_GROUP_INDEX)
                     {
                         index = 8;
                     }
                     break;
-                case 4127:
-                    if (listGroupIndex == 2)
+                case HpdfTransitionDef.Transition_ThemeFlame:
+                    if (listGroupIndex == UNUSUAL_GROUP_INDEX)
                     {
                         index = 9;
                     }
                     break;
-                case 4135:
-                    if (listGroupIndex == 2)
+                case HpdfTransitionDef.Transition_Shutter:
+                    if (listGroupIndex == UNUSUAL_GROUP_INDEX)
                     {
                         index = 10;
                     }
                     break;
-                case 4113:
-                    if (listGroupIndex == 2)
+                case HpdfTransitionDef.Transition_FilmEffect:
+                    if (listGroupIndex == UNUSUAL_GROUP_INDEX)
                     {
                         index = 11;
                     }
                     break;
-                case 4105:
-                    if (listGroupIndex == 1)
+                case HpdfTransitionDef.Transition_Reflection:
+                    if (listGroupIndex == ACTIVE_GROUP_INDEX)
                     {
                         index = 16;
                     }
                     break;
-                case 4109:
-                    if (listGroupIndex == 1)
+                case HpdfTransitionDef.Transition_Explosion:
+                    if (listGroupIndex == ACTIVE_GROUP_INDEX)
                     {
                         index = 17;
                     }
                     break;
-                case 4128:
-                    if (listGroupIndex == 1)
+                case HpdfTransitionDef.Transition_Golddust:
+                    if (listGroupIndex == ACTIVE_GROUP_INDEX)
                     {
                         index = 18;
                     }
                     break;
-                case 4130:
-                    if (listGroupIndex == 1)
+                case HpdfTransitionDef.Transition_Crash:
+                    if (listGroupIndex == ACTIVE_GROUP_INDEX)
                     {
                         index = 19;
                     }
                     break;
-                case 4114:
-                    if (listGroupIndex == 2)
+                case HpdfTransitionDef.Transition_Curtain:
+                    if (listGroupIndex == UNUSUAL_GROUP_INDEX)
                     {
                         index = 12;
                     }
                     break;
-                case 4133:
-                    if (listGroupIndex == 1)
+                case HpdfTransitionDef.Transition_Demolish:
+                    if (listGroupIndex == ACTIVE_GROUP_INDEX)
                     {
                         index = 20;
                     }
                     break;
-                case 4132:
-                    if (listGroupIndex == 2)
+                case HpdfTransitionDef.Transition_VaultDoor:
+                    if (listGroupIndex == UNUSUAL_GROUP_INDEX)
                     {
                         index = 13;
                     }
                     break;
-                case 4143:
-                    if (listGroupIndex == 1)
+                case HpdfTransitionDef.Transition_Vortex:
+                    if (listGroupIndex == ACTIVE_GROUP_INDEX)
                     {
                         index = 21;
                     }
                     break;
-                case 4136:
-                    if (listGroupIndex == 1)
+                case HpdfTransitionDef.Transition_Gallery:
+                    if (listGroupIndex == ACTIVE_GROUP_INDEX)
                     {
                         index = 22;
                     }

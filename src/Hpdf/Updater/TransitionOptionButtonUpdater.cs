@@ -1,3 +1,5 @@
+using Hpdf.Define;
+
 namespace Hpdf.Updater
 {
     class TransitionOptionButtonUpdater : HpdfUpdater
@@ -50,7 +52,7 @@ namespace Hpdf.Updater
                 return;
             }
 
-            if (attType == 10)
+            if (attType == HpdfTransitionDef.DirectionType_Color)
             {
                 image = HpdfApp.ImageManager.GetImage(@"transition_setting_color.png", Talretec.Controls.Manager.ImageCategory.White);
             }
@@ -58,13 +60,13 @@ namespace Hpdf.Updater
             {
                 switch (transitionID)
                 {
-                    case 22:
+                    case HpdfTransitionDef.Transition_Clockwise:
                         image = HpdfApp.ImageManager.GetImage(@"transition_setting_rotation_clockwise.png", Talretec.Controls.Manager.ImageCategory.White);
                         break;
-                    case 4140:
+                    case HpdfTransitionDef.Transition_CounterClockwise:
                         image = HpdfApp.ImageManager.GetImage(@"transition_setting_rotation_counterclockwise.png", Talretec.Controls.Manager.ImageCategory.White);
                         break;
-                    case 23:
+                    case HpdfTransitionDef.Transition_Vtype:
                         image = HpdfApp.ImageManager.GetImage(@"transition_setting_rotation_v.png", Talretec.Controls.Manager.ImageCategory.White);
                         break;
                     default:
@@ -96,15 +98,15 @@ namespace Hpdf.Updater
 
         bool IsEnabledTransitionOption(int transitionID, int attType)
         {
-            if (attType == 0)
+            if (attType == HpdfTransitionDef.DirectionType_None)
             {
-                if (transitionID == 12 ||
-                    transitionID == 13 ||
-                    transitionID == 15 ||
-                    transitionID == 16 ||
-                    transitionID == 20 ||
-                    transitionID == 21 ||
-                    transitionID == 23)
+                if (transitionID == HpdfTransitionDef.Transition_Dissolve ||
+                    transitionID == HpdfTransitionDef.Transition_Fadein ||
+                    transitionID == HpdfTransitionDef.Transition_Cut ||
+                    transitionID == HpdfTransitionDef.Transition_CutToBlack ||
+                    transitionID == HpdfTransitionDef.Transition_Iris ||
+                    transitionID == HpdfTransitionDef.Transition_Diamond ||
+                    transitionID == HpdfTransitionDef.Transition_Vtype)
                 {
                     return true;
                 }
