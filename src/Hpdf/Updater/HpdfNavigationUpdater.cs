@@ -233,7 +233,7 @@ namespace Hpdf.Updater
             if (ahFrame.DocumentProxy.IsOpened())
             {
                 wLabel.IsEnabled = true;
-                int totalPage = (int)ahFrame.DocumentProxy.GetTotalPageCount();
+                int totalPage = ahFrame.DocumentProxy.GetTotalPageCount();
                 try
                 {
                     wLabel.Caption = string.Format("/ {0}", totalPage);

@@ -93,11 +93,11 @@ namespace Hpdf.Updater
             }
             if (hasSession)
             {
-                (widget as Button).Image = HpdfApp.ImageManager.GetImage("sm_logoutnetffice.png");
+                button.Image = HpdfApp.ImageManager.GetImage("sm_logoutnetffice.png");
             }
             else
             {
-                (widget as Button).Image = HpdfApp.ImageManager.GetImage("sm_loginnetffice.png");
+                button.Image = HpdfApp.ImageManager.GetImage("sm_loginnetffice.png");
             }
 
 

@@ -44,13 +44,8 @@ namespace Hpdf.Updater
             {
                 ColorButton colorButton = widget as ColorButton;
 
-                ColorInfo value = null;
-
-                value = colorInfo;
-
-
                 colorButton.IsEventLock = true;
-                colorButton.ColorInfo = value;
+                colorButton.ColorInfo = colorInfo;
                 colorButton.IsEventLock = false;
             }
         }
