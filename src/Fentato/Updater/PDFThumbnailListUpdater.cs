@@ -107,8 +107,8 @@ internal	class	PDFThumbnailListUpdater	:	FentatoListOwnerDrawUpdater
 			for(int j=0;j<list.ItemsSource.Count;j++)
 				{
 					Data	item							=	list.ItemsSource.GetAt(j);
-					bool bZoom = (j >=start  &&  j <=end);
-				    if (bZoom )
+					bool bInRange = (j >=start  &&  j <=end);
+				    if (bInRange )
 				      {
 				        
 						if(!item.Image.IsValid  ||  bIsZoom	)
@@ -132,8 +132,8 @@ internal	class	PDFThumbnailListUpdater	:	FentatoListOwnerDrawUpdater
 				for(int j=start1; j<=end1; j++)
 				{
 					Data	item							=	list.ItemsSource.GetAt(j);
-					bool bZoom = (j >=start && j <= end);
-					if (!bZoom)
+					bool bInRange = (j >=start && j <= end);
+					if (!bInRange)
 					  {
 						if(!item.Image.IsValid  ||  bIsZoom)
 						{
@@ -166,19 +166,19 @@ internal	class	PDFThumbnailListUpdater	:	FentatoListOwnerDrawUpdater
 								if(i >= start-5  &&  i <= end+5)
 								{
 								      BitmapSource	imageSource		=	null;
-									  Image hbitmap=null;
+									  Image image=null;
 									  try
 									    {
-									    frame.ThumbnailView.ThumbnailCache.TryGetValue(i, out hbitmap);
+									    frame.ThumbnailView.ThumbnailCache.TryGetValue(i, out image);
 									    } 
 									  catch   (Exception)
 										{
 										  //여러 Thread에서 Access하면서 Dictonary에 값이 추가되면서 Hash Rebulding px로 Key not found exception가 뜨는 경우가 있음. 그럴때는 그냥 넘어가기
-										   hbitmap = null;
+										   image = null;
 										}  
-										if(hbitmap	!=	null)
+										if(image	!=	null)
 										{
-											imageSource		=	ResizeSource(hbitmap.Source, ImageWidth,	ImageHeight);
+											imageSource		=	ResizeSource(image.Source, ImageWidth,	ImageHeight);
 										}
 									if(imageSource	!=	null)
 									{
@@ -225,20 +225,20 @@ internal	class	PDFThumbnailListUpdater	:	FentatoListOwnerDrawUpdater
 						item.Image.IsValid									=	false;	//	가상화면	이벤트를	발생시키기	위해서.
 						item.Image.RequestSource					+=	new	System.Windows.RoutedEventHandler(Image_RequestSource);
 
-						  Image hbitmap=null;
+						  Image image=null;
 						try
 						    {
-                               frame.ThumbnailView.ThumbnailCache.TryGetValue(i, out hbitmap);
+                               frame.ThumbnailView.ThumbnailCache.TryGetValue(i, out image);
 							} 
 						catch   (Exception)
 							{
 								//여러 Thread에서 Access하면서 Dictonary에 값이 추가되면서 Hash Rebulding px로 Key not found exception가 뜨는 경우가 있음. 그럴때는 그냥 넘어가기
-							   hbitmap = null;
+							   image = null;
 							}
-						if(hbitmap	!=	null)
+						if(image	!=	null)
 						{
-							hbitmap.Dispose();
-							hbitmap		=	null;
+							image.Dispose();
+							image		=	null;
 							frame.ThumbnailView.ThumbnailCache.Remove(i);
 						}
 				     }

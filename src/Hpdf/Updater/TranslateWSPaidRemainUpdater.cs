@@ -74,7 +74,7 @@ namespace Hpdf.Updater
                 }
 
                 int chargeState = frame.FrameProxy.GetTranslateManager().GetTranslateState();
-                int ew = frame.FrameProxy.GetTranslateManager().GetTranslateRemainChargedAmount();
+                int remainChargedAmount = frame.FrameProxy.GetTranslateManager().GetTranslateRemainChargedAmount();
                 if ((chargeState == (int)HpdfTranslateManagerProxy.TranslateState.DEFAULT)
                     || (chargeState == (int)HpdfTranslateManagerProxy.TranslateState.LOGIN))
                 {
@@ -82,7 +82,7 @@ namespace Hpdf.Updater
                 else
                 {
                     string text = HpdfApp.StringManager.GetFormatString("IDS_TranslateChargedRemainFormat", ContainerType.POPUP);
-                    estimatedRemainLabel.Caption = string.Format(text, ew);
+                    estimatedRemainLabel.Caption = string.Format(text, remainChargedAmount);
                 }
             }
         }
