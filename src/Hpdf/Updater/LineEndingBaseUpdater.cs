@@ -1,3 +1,5 @@
+using Hpdf.Define;
+
 namespace Hpdf.Updater
 {
     abstract class LineEndingBaseUpdater : HpdfUpdater
@@ -62,7 +64,7 @@ namespace Hpdf.Updater
             {
                 return;
             }
-            bool isAvailable = uiHelper.IsAvailableProperty(HpdfAppModule.HpdfShapeProperty.SHAPE_PROP_LINE_ARROW);
+            bool isAvailable = uiHelper.IsAvailableProperty((int)AvailablePropertyCategory.LineEndingStyleProperty);
             Talretec.Controls.Widgets.Button button = widget as Talretec.Controls.Widgets.Button;
             if (button == null)
             {
@@ -130,7 +132,7 @@ namespace Hpdf.Updater
             {
                 return;
             }
-            bool isAvailable = uiHelper.IsAvailableProperty(HpdfAppModule.HpdfShapeProperty.SHAPE_PROP_LINE_ARROW);
+            bool isAvailable = uiHelper.IsAvailableProperty((int)AvailablePropertyCategory.LineEndingStyleProperty);
             Talretec.Controls.Widgets.Button lineBeginStyleButton = widget.Find("IDC_LineBeginStyleButton", true) as Talretec.Controls.Widgets.Button;
             if (lineBeginStyleButton != null)
             {
