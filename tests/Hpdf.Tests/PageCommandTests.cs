@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Hpdf.Tests
 {
-    public class PageJobTests
+    public class PageCommandTests
     {
         // The extract and merge-properties dialogs keep a range as it is typed when it needs no
         // mending, and refuse it (OK) or take the mended form (on leaving the edit) otherwise.

@@ -12,11 +12,11 @@ using Xunit;
 
 namespace Hpdf.Tests
 {
-    public class CloudJobTests
+    public class CloudCommandTests
     {
         private class DeleteNonFile : DeleteNonFileActor
         {
-            public bool RunJob(Engine engine)
+            public bool Run(Engine engine)
             {
                 return OnRun(new RunEventArgs(engine, null, null));
             }
@@ -43,7 +43,7 @@ namespace Hpdf.Tests
                 recent.AddRecentFileList(new RecentFileData("http://localhost/netffice/c.pdf", "Hpdf", false));
                 recent.AddRecentFileList(new RecentFileData("http://localhost/netffice/docs/b.pdf", "Hpdf", true));
 
-                Assert.True(new DeleteNonFile().RunJob(engine));
+                Assert.True(new DeleteNonFile().Run(engine));
 
                 List<RecentFileData> kept = new Engine("hoffice", "110", "Hpdf").RecentManager.GetRecentFileListInfos();
                 Assert.Equal(new[] { "http://localhost/netffice/docs/b.pdf", "http://localhost/netffice/c.pdf" }, kept.ConvertAll(info => info.PathName));

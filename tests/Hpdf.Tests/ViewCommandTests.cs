@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Hpdf.Tests
 {
-    public class ViewJobTests
+    public class ViewCommandTests
     {
         private static IParameterSetConverter ZoomConverter()
         {

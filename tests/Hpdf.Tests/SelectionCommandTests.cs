@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Hpdf.Tests
 {
-    public class SelectionJobTests
+    public class SelectionCommandTests
     {
         [Theory]
         [InlineData("http://example.org/a", true)]

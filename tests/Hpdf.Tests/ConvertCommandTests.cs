@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Hpdf.Tests
 {
-    public class ConvertJobTests
+    public class ConvertCommandTests
     {
         // The current-page and selected-pages commands hand the dialog 1-based ranges of the 0-based pages.
         [Fact]

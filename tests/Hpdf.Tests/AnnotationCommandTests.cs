@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Hpdf.Tests
 {
-    public class AnnotationJobTests
+    public class AnnotationCommandTests
     {
         private static T Call<T>(object target, Type declaringType, string method, object argument)
         {

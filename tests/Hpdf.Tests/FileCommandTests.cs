@@ -12,12 +12,12 @@ using Xunit;
 
 namespace Hpdf.Tests
 {
-    public class FileJobTests
+    public class FileCommandTests
     {
         #region Recent files
         private class DeleteNonFile : DeleteNonFileActor
         {
-            public bool RunJob(Engine engine)
+            public bool Run(Engine engine)
             {
                 return OnRun(new RunEventArgs(engine, null, null));
             }
@@ -41,7 +41,7 @@ namespace Hpdf.Tests
                 recent.AddRecentFileList(new RecentFileData("http://localhost/netffice/docs/b.pdf", "Hpdf", false));
                 recent.AddRecentFileList(new RecentFileData(existing, "Hpdf", true));
 
-                Assert.True(new DeleteNonFile().RunJob(engine));
+                Assert.True(new DeleteNonFile().Run(engine));
 
                 List<RecentFileData> kept = new Engine("hoffice", "110", "Hpdf").RecentManager.GetRecentFileListInfos();
                 Assert.Equal(new[] { existing, Path.Combine(folder, "other.hwp") }, kept.ConvertAll(info => info.PathName));

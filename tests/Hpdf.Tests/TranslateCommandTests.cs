@@ -11,7 +11,7 @@ namespace Hpdf.Tests
     // registry's search of the program's types). What loads is the translator session check the frame runs after a log
     // in or out: the rule the start, log-in and payment commands rest on.
     [Collection("Netffice session")]
-    public class TranslateJobTests
+    public class TranslateCommandTests
     {
         [Fact]
         public void SessionCheck_NoLogin_ThenSharedCloudLogin_ThenExpiredSession()

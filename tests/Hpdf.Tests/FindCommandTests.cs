@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Hpdf.Tests
 {
-    public class FindJobTests
+    public class FindCommandTests
     {
         private class Find : FindDlgActor
         {
