@@ -399,9 +399,9 @@ namespace HpdfAppModule
             set.SetString(523, FormatDate(info.CreationDate));
             set.SetString(524, FormatDate(info.ModificationDate));
             set.SetString(525, GetPassword());
-            set.SetInt(526, 5, encryption);
+            set.SetInt(526, (int)ASC_TYPE.INT32, encryption);
             for (int category = 0; category <= 6; category++)
-                set.SetInt(527 + category, 5, GetUserAccessPermission(category) ? 1 : 0);
+                set.SetInt(527 + category, (int)ASC_TYPE.INT32, GetUserAccessPermission(category) ? 1 : 0);
         }
 
         private static string FormatDate(DateTime date)

@@ -313,7 +313,7 @@ namespace Talretec.Office.Dlg
         {
             if (!from.ItemExist(fromItem))
                 return;
-            if (type == 1)
+            if (type == (int)TalretecParameterSet.ItemType.String)
                 to.SetString(toItem, from.GetString(fromItem));
             else
                 to.SetInt(toItem, type, from.GetInt(fromItem));
@@ -518,7 +518,7 @@ namespace Talretec.Office.Dlg
             else if (!int.TryParse(zoomValue.Text, out scale))
                 return;
             Set.SetUInt(PARAM_DLG_ZOOM_KIND, 4, kind);
-            Set.SetInt(PARAM_DLG_ZOOM_VALUE, 5, scale);
+            Set.SetInt(PARAM_DLG_ZOOM_VALUE, (int)ASC_TYPE.INT32, scale);
             base.OnOK();
         }
 

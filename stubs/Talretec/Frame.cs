@@ -337,8 +337,8 @@ namespace Talretec.Office.Util
         public static TalretecParameterSet ToColorParameterSet(ColorInfo colorInfo)
         {
             TalretecParameterSet set = new TalretecParameterSet(0);
-            set.SetInt(kColorTypeItem, 5, 1);
-            set.SetInt(kArgbItem, 5, unchecked((int)colorInfo.Argb));
+            set.SetInt(kColorTypeItem, (int)ASC_TYPE.INT32, 1);
+            set.SetInt(kArgbItem, (int)ASC_TYPE.INT32, unchecked((int)colorInfo.Argb));
             return set;
         }
     }
