@@ -271,7 +271,7 @@ namespace HpdfAppModule
             { 54788, 12 },
             { 55044, 12 },
             { 54273, 7 },       // about
-            { 54555, 13 },      // translate copy
+            { 54555, HpdfParameterSetId.PSID_TRANSLATE_INSERT },      // translate copy
             { 55816, 14 },      // edit annotation text
         };
     }

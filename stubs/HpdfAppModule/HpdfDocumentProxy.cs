@@ -430,8 +430,8 @@ namespace HpdfAppModule
         {
             if (!HasOwnerPermission())
                 return false;
-            string user = set.GetInt(515) == 1 ? set.GetString(516) ?? "" : "";
-            string owner = set.GetInt(517) == 1 ? set.GetString(518) ?? "" : "";
+            string user = set.GetInt(515) == 1 ? set.GetString((int)ASCPROPERTY_ID.PDF_USER_PASSWORD) ?? "" : "";
+            string owner = set.GetInt(517) == 1 ? set.GetString((int)ASCPROPERTY_ID.PDF_OWNER_PASSWORD) ?? "" : "";
             if (user == UnchangedPassword)
                 user = userPassword;
             if (owner == UnchangedPassword)
@@ -445,9 +445,9 @@ namespace HpdfAppModule
             }
             else
             {
-                int algorithm = set.GetInt(525);
+                int algorithm = set.GetInt((int)ASCPROPERTY_ID.PDF_ENCRYPTION_ALGORITHM);
                 encryption = algorithm == 6 ? 5 : algorithm >= 2 && algorithm <= 5 ? algorithm : 4;
-                permissions = unchecked((uint)set.GetUInt(520));
+                permissions = unchecked((uint)set.GetUInt((int)ASCPROPERTY_ID.PDF_PERMISSIONS));
             }
             userPassword = user;
             ownerPassword = owner;
