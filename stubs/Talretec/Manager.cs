@@ -480,7 +480,7 @@ namespace Talretec.Controls.Manager
 
         public DialogResult WarningMessage(string message, string caption, MessageButtons buttons)
         {
-            return WarningMessage(message, caption, (int)buttons) == 1 ? DialogResult.OK : DialogResult.Cancel;
+            return WarningMessage(message, caption, (int)buttons) == (int)MessageResult.OK ? DialogResult.OK : DialogResult.Cancel;
         }
 
         /// <summary>Shows a warning with OK (type 0), OK and Cancel (type 1) or Yes and No (type 4); answers the button pressed
@@ -488,13 +488,13 @@ namespace Talretec.Controls.Manager
         public int WarningMessage(string message, string caption, int type)
         {
             MessageBoxResult result = MessageBox.Show(message, string.IsNullOrEmpty(caption) ? Engine.PathManager.AppName : caption,
-                type == 4 ? MessageBoxButton.YesNo : type == 1 ? MessageBoxButton.OKCancel : MessageBoxButton.OK, MessageBoxImage.Warning);
-            return result == MessageBoxResult.Yes ? 6 : result == MessageBoxResult.No ? 7 : result == MessageBoxResult.Cancel ? 2 : 1;
+                type == (int)MessageButton.YesNo ? MessageBoxButton.YesNo : type == (int)MessageButton.OKCancel ? MessageBoxButton.OKCancel : MessageBoxButton.OK, MessageBoxImage.Warning);
+            return result == MessageBoxResult.Yes ? (int)MessageResult.Yes : result == MessageBoxResult.No ? (int)MessageResult.No : result == MessageBoxResult.Cancel ? (int)MessageResult.Cancel : (int)MessageResult.OK;
         }
 
         public int WarningMessage(string message, string caption)
         {
-            return WarningMessage(message, caption, 0);
+            return WarningMessage(message, caption, (int)MessageButton.OK);
         }
 
         /// <summary>Shows a warning to the user; answers the button pressed (IDOK = 1).</summary>
@@ -505,7 +505,7 @@ namespace Talretec.Controls.Manager
             MessageBox.Show(message, Engine.PathManager.AppName, MessageBoxButton.OK, MessageBoxImage.Warning);
             if (restoreSplash != null)
                 restoreSplash();
-            return 1;
+            return (int)MessageResult.OK;
         }
 
         /// <summary>A warning with a help topic; the stand-in has no help topics.</summary>
