@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Hpdf.Actor;
+using Hpdf.Define;
 using Hpdf.Dialogs;
 using Hpdf.Util;
 using Talretec.Office.Dlg;
@@ -69,21 +70,21 @@ namespace Hpdf.Tests
         public void BatchDlg_CarriesFormatPathsRangeAndOcrToTheConversionItemsAndBack()
         {
             TalretecParameterSet dlgSet = new TalretecParameterSet(0);
-            dlgSet.SetInt(0, 5, (int)PdfToX.Format.xlsx);
+            dlgSet.SetInt(0, (int)ASC_TYPE.INT32, (int)PdfToX.Format.xlsx);
             dlgSet.SetString(1, "/docs/a.pdf");
             dlgSet.SetString(2, "/out/a.xlsx");
             dlgSet.SetString(3, "2-4");
-            dlgSet.SetInt(10, 5, (int)PdfToX.OCRLanguageCode.de);
+            dlgSet.SetInt(10, (int)ASC_TYPE.INT32, (int)PdfToX.OCRLanguageCode.de);
             dlgSet.SetString(11, "de");
             IParameterSetConverter converter = new BatchConvert().Converter();
 
             TalretecParameterSet engineSet = converter.ToEngineSet(dlgSet);
-            Assert.Equal((int)PdfToX.Format.xlsx, engineSet.GetInt(512));
-            Assert.Equal("/docs/a.pdf", engineSet.GetString(513));
-            Assert.Equal("/out/a.xlsx", engineSet.GetString(514));
-            Assert.Equal("2-4", engineSet.GetString(515));
-            Assert.Equal((int)PdfToX.OCRLanguageCode.de, engineSet.GetInt(522));
-            Assert.Equal("de", engineSet.GetString(523));
+            Assert.Equal((int)PdfToX.Format.xlsx, engineSet.GetInt((int)HpdfSetId.HPDFSETID_PDF_TO_OFFICE.HPDFITID_PDF_TO_OFFICE_FORMAT));
+            Assert.Equal("/docs/a.pdf", engineSet.GetString((int)HpdfSetId.HPDFSETID_PDF_TO_OFFICE.HPDFITID_PDF_TO_OFFICE_PDF_PATH));
+            Assert.Equal("/out/a.xlsx", engineSet.GetString((int)HpdfSetId.HPDFSETID_PDF_TO_OFFICE.HPDFITID_PDF_TO_OFFICE_OUT_PATH));
+            Assert.Equal("2-4", engineSet.GetString((int)HpdfSetId.HPDFSETID_PDF_TO_OFFICE.HPDFITID_PDF_TO_OFFICE_PAGE_RANGE));
+            Assert.Equal((int)PdfToX.OCRLanguageCode.de, engineSet.GetInt((int)HpdfSetId.HPDFSETID_PDF_TO_OFFICE.HPDFITID_PDF_TO_OFFICE_OCR_CODE));
+            Assert.Equal("de", engineSet.GetString((int)HpdfSetId.HPDFSETID_PDF_TO_OFFICE.HPDFITID_PDF_TO_OFFICE_OCR_LANGUAGE));
             Assert.Equal("2-4", converter.ToDlgSet(engineSet).GetString(3));
         }
 

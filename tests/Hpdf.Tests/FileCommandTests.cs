@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using Hpdf.Actor;
+using Hpdf.Define;
 using Hpdf.Dialogs;
 using Talretec.Controls;
 using Talretec.Controls.Manager;
@@ -103,7 +104,7 @@ namespace Hpdf.Tests
             printInfo.SetUInt((int)ASCPROPERTY_ID.PRINT_PAGE_RANGE_MODE, (int)ASC_TYPE.UINT32, 2);
             printInfo.SetString((int)ASCPROPERTY_ID.PRINT_CUSTOM_RANGE, "2-3");
             printInfo.SetUInt((int)ASCPROPERTY_ID.PRINT_COPIES, (int)ASC_TYPE.UINT32, 3);
-            TalretecParameterSet engineSet = new TalretecParameterSet(3);
+            TalretecParameterSet engineSet = new TalretecParameterSet((int)HpdfSetId.HPDFSETID.HPDFSETID_PRINT);
             engineSet.SetItemSet((int)ASCPROPERTY_ID.PRINTINFO, printInfo);
             IParameterSetConverter converter = new Print().Converter();
 
@@ -147,11 +148,11 @@ namespace Hpdf.Tests
 
             new SecurityConfig().DialogClosedWithOk(engineSet);
 
-            Assert.Equal("now", engineSet.GetString(514));
-            Assert.Equal(new[] { userEnabled, ownerEnabled }, new[] { engineSet.GetInt(515), engineSet.GetInt(517) });
-            Assert.Equal(new[] { userPassword, ownerPassword }, new[] { engineSet.GetString(516), engineSet.GetString(518) });
-            Assert.Equal(0x814, engineSet.GetInt(520));
-            Assert.Equal(4, engineSet.GetInt(525));
+            Assert.Equal("now", engineSet.GetString((int)HpdfSetId.HPDFSETID_SECURITY.HPDFITID_SECURITY_CURRENT_PASSWORD));
+            Assert.Equal(new[] { userEnabled, ownerEnabled }, new[] { engineSet.GetInt((int)HpdfSetId.HPDFSETID_SECURITY.HPDFITID_SECURITY_USER_PASSWORD_ENABLED), engineSet.GetInt((int)HpdfSetId.HPDFSETID_SECURITY.HPDFITID_SECURITY_OWNER_PASSWORD_ENABLED) });
+            Assert.Equal(new[] { userPassword, ownerPassword }, new[] { engineSet.GetString((int)HpdfSetId.HPDFSETID_SECURITY.HPDFITID_SECURITY_USER_PASSWORD), engineSet.GetString((int)HpdfSetId.HPDFSETID_SECURITY.HPDFITID_SECURITY_OWNER_PASSWORD) });
+            Assert.Equal(0x814, engineSet.GetInt((int)HpdfSetId.HPDFSETID_SECURITY.HPDFITID_SECURITY_PERMISSION));
+            Assert.Equal(4, engineSet.GetInt((int)HpdfSetId.HPDFSETID_SECURITY.HPDFITID_SECURITY_SECURITY_LEVEL));
         }
         #endregion
 
@@ -167,12 +168,12 @@ namespace Hpdf.Tests
         [Fact]
         public void DocInfoDlg_ShowsEngineItemsAndWritesNothingBack()
         {
-            TalretecParameterSet engineSet = new TalretecParameterSet(0);
-            engineSet.SetString(514, "C:\\a.pdf");
-            engineSet.SetString(517, "Title");
-            engineSet.SetString(524, "2026-12-10 08:00:00");
-            engineSet.SetInt(526, 5, 4);
-            engineSet.SetInt(533, 5, 1);
+            TalretecParameterSet engineSet = new TalretecParameterSet((int)HpdfSetId.HPDFSETID.HPDFSETID_DOCUMENT);
+            engineSet.SetString((int)HpdfSetId.HPDFSETID_DOCUMENT.HPDFITID_DOCUMENT_FILEPATH, "C:\\a.pdf");
+            engineSet.SetString((int)HpdfSetId.HPDFSETID_DOCUMENT.HPDFITID_DOCUMENT_TITLE, "Title");
+            engineSet.SetString((int)HpdfSetId.HPDFSETID_DOCUMENT.HPDFITID_DOCUMENT_PDF_MODIFIEDDATE, "2026-12-10 08:00:00");
+            engineSet.SetInt((int)HpdfSetId.HPDFSETID_DOCUMENT.HPDFITID_DOCUMENT_SECURITY_METHOD, (int)ASC_TYPE.INT32, 4);
+            engineSet.SetInt((int)HpdfSetId.HPDFSETID_DOCUMENT.HPDFITID_DOCUMENT_PERM_SIGNING, (int)ASC_TYPE.INT32, 1);
             IParameterSetConverter converter = new DocInfo().Converter();
 
             TalretecParameterSet dlgSet = converter.ToDlgSet(engineSet);
@@ -183,7 +184,7 @@ namespace Hpdf.Tests
             Assert.Equal(1, dlgSet.GetInt(22));
             Assert.False(dlgSet.ItemExist(3));
 
-            Assert.False(converter.ToEngineSet(dlgSet).ItemExist(517));
+            Assert.False(converter.ToEngineSet(dlgSet).ItemExist((int)HpdfSetId.HPDFSETID_DOCUMENT.HPDFITID_DOCUMENT_TITLE));
         }
         #endregion
     }

@@ -1,4 +1,5 @@
 using Hpdf.Actor;
+using Hpdf.Define;
 using Talretec.Office.Dlg;
 using TalretecParameterSetModule;
 using Xunit;
@@ -18,10 +19,10 @@ namespace Hpdf.Tests
         [Fact]
         public void FindDlg_ShowsTheEngineFindTextAndOptionsAndWritesNothingBack()
         {
-            TalretecParameterSet engineSet = new TalretecParameterSet(5);
-            engineSet.SetString(512, "needle");
-            engineSet.SetInt(513, 5, 1);
-            engineSet.SetInt(514, 5, 1);
+            TalretecParameterSet engineSet = new TalretecParameterSet((int)HpdfSetId.HPDFSETID.HPDFSETID_FINDREPLACE);
+            engineSet.SetString((int)HpdfSetId.HPDFSETID_FINDREPLACE.HPDFITID_FINDREPLACE_FIND_TEXT, "needle");
+            engineSet.SetInt((int)HpdfSetId.HPDFSETID_FINDREPLACE.HPDFITID_FINDREPLACE_OPTION, (int)ASC_TYPE.INT32, 1);
+            engineSet.SetInt((int)HpdfSetId.HPDFSETID_FINDREPLACE.HPDFITID_FINDREPLACE_DIRECTION, (int)ASC_TYPE.INT32, 1);
             IParameterSetConverter converter = new Find().Converter();
 
             TalretecParameterSet dlgSet = converter.ToDlgSet(engineSet);
@@ -30,7 +31,7 @@ namespace Hpdf.Tests
             Assert.Equal(1, dlgSet.GetInt(3));
             Assert.False(dlgSet.ItemExist(2));
 
-            Assert.False(converter.ToEngineSet(dlgSet).ItemExist(512));
+            Assert.False(converter.ToEngineSet(dlgSet).ItemExist((int)HpdfSetId.HPDFSETID_FINDREPLACE.HPDFITID_FINDREPLACE_FIND_TEXT));
         }
     }
 }
