@@ -399,9 +399,9 @@ namespace HpdfAppModule
             set.SetString(523, FormatDate(info.CreationDate));
             set.SetString(524, FormatDate(info.ModificationDate));
             set.SetString(525, GetPassword());
-            set.SetInt(526, 5, encryption);
+            set.SetInt(526, (int)ASC_TYPE.INT32, encryption);
             for (int category = 0; category <= 6; category++)
-                set.SetInt(527 + category, 5, GetUserAccessPermission(category) ? 1 : 0);
+                set.SetInt(527 + category, (int)ASC_TYPE.INT32, GetUserAccessPermission(category) ? 1 : 0);
         }
 
         private static string FormatDate(DateTime date)
@@ -430,8 +430,8 @@ namespace HpdfAppModule
         {
             if (!HasOwnerPermission())
                 return false;
-            string user = set.GetInt(515) == 1 ? set.GetString(516) ?? "" : "";
-            string owner = set.GetInt(517) == 1 ? set.GetString(518) ?? "" : "";
+            string user = set.GetInt(515) == 1 ? set.GetString((int)ASCPROPERTY_ID.PDF_USER_PASSWORD) ?? "" : "";
+            string owner = set.GetInt(517) == 1 ? set.GetString((int)ASCPROPERTY_ID.PDF_OWNER_PASSWORD) ?? "" : "";
             if (user == UnchangedPassword)
                 user = userPassword;
             if (owner == UnchangedPassword)
@@ -445,9 +445,9 @@ namespace HpdfAppModule
             }
             else
             {
-                int algorithm = set.GetInt(525);
+                int algorithm = set.GetInt((int)ASCPROPERTY_ID.PDF_ENCRYPTION_ALGORITHM);
                 encryption = algorithm == 6 ? 5 : algorithm >= 2 && algorithm <= 5 ? algorithm : 4;
-                permissions = unchecked((uint)set.GetUInt(520));
+                permissions = unchecked((uint)set.GetUInt((int)ASCPROPERTY_ID.PDF_PERMISSIONS));
             }
             userPassword = user;
             ownerPassword = owner;
