@@ -12,6 +12,7 @@ using TalretecOfficeModule;
 using TalretecParameterSetModule;
 
 using Hpdf.Util;
+using static Hpdf.Define.HpdfSetId;
 
 namespace Hpdf.Dialogs
 {
@@ -332,49 +333,49 @@ namespace Hpdf.Dialogs
                         using (TalretecParameterSet ps = new TalretecParameterSet(10))
                         {
                             // Input Format.
-                            ps.SetInt(512, 5, (int)this.CurrentProperties.PdfToXProp.Format);
+                            ps.SetInt((int)HPDFSETID_PDF_TO_OFFICE.HPDFITID_PDF_TO_OFFICE_FORMAT, (int)TalretecParameterSet.ItemType.Int, (int)this.CurrentProperties.PdfToXProp.Format);
 
                             // Input PDF Path.
-                            ps.SetString(513, source_file);
+                            ps.SetString((int)HPDFSETID_PDF_TO_OFFICE.HPDFITID_PDF_TO_OFFICE_PDF_PATH, source_file);
 
                             // Output PDF Path.
                             // outputPath is file path to save, not directory.
-                            ps.SetString(514, out_file);
+                            ps.SetString((int)HPDFSETID_PDF_TO_OFFICE.HPDFITID_PDF_TO_OFFICE_OUT_PATH, out_file);
 
                             // Page Range.
-                            ps.SetString(515, page_range);
+                            ps.SetString((int)HPDFSETID_PDF_TO_OFFICE.HPDFITID_PDF_TO_OFFICE_PAGE_RANGE, page_range);
 
                             // Password.
-                            ps.SetString(526, this.CurrentProperties.Password);
+                            ps.SetString((int)HPDFSETID_PDF_TO_OFFICE.HPDFITID_PDF_TO_OFFICE_PASSWORD, this.CurrentProperties.Password);
 
                             // DOCX Reconstruction Mode.
-                            ps.SetInt(516, 5, (int)this.CurrentProperties.PdfToXProp.DocxReconstructionMode);
+                            ps.SetInt((int)HPDFSETID_PDF_TO_OFFICE.HPDFITID_PDF_TO_OFFICE_DOCX_IMODE, (int)TalretecParameterSet.ItemType.Int, (int)this.CurrentProperties.PdfToXProp.DocxReconstructionMode);
 
                             // DOCX Support RTL.
-                            ps.SetInt(517, 5, (int)this.CurrentProperties.PdfToXProp.DocxSupportRTL);
+                            ps.SetInt((int)HPDFSETID_PDF_TO_OFFICE.HPDFITID_PDF_TO_OFFICE_DOCX_SUPPORT_RTL, (int)TalretecParameterSet.ItemType.Int, (int)this.CurrentProperties.PdfToXProp.DocxSupportRTL);
 
                             // XLSX Tables on Sheet.
-                            ps.SetInt(518, 5, (int)this.CurrentProperties.PdfToXProp.XlsxTablesOnSheet);
+                            ps.SetInt((int)HPDFSETID_PDF_TO_OFFICE.HPDFITID_PDF_TO_OFFICE_XLSX_SINGLE_TABLE, (int)TalretecParameterSet.ItemType.Int, (int)this.CurrentProperties.PdfToXProp.XlsxTablesOnSheet);
 
                             // XLSX Tables from Content.
-                            ps.SetInt(519, 5, (int)this.CurrentProperties.PdfToXProp.XlsxTablesFromContent);
+                            ps.SetInt((int)HPDFSETID_PDF_TO_OFFICE.HPDFITID_PDF_TO_OFFICE_XLSX_TABLES_FROM_CONTENT, (int)TalretecParameterSet.ItemType.Int, (int)this.CurrentProperties.PdfToXProp.XlsxTablesFromContent);
 
                             // Image Conversion Type.
-                            ps.SetInt(520, 5, (int)this.CurrentProperties.PdfToXProp.ImageConversionType);
+                            ps.SetInt((int)HPDFSETID_PDF_TO_OFFICE.HPDFITID_PDF_TO_OFFICE_IMAGE_CONVERSION_TYPE, (int)TalretecParameterSet.ItemType.Int, (int)this.CurrentProperties.PdfToXProp.ImageConversionType);
 
                             // Image DPI.
-                            ps.SetInt(521, 5, this.CurrentProperties.PdfToXProp.ImageDPI);
+                            ps.SetInt((int)HPDFSETID_PDF_TO_OFFICE.HPDFITID_PDF_TO_OFFICE_IMAGE_PAGE_DPI, (int)TalretecParameterSet.ItemType.Int, this.CurrentProperties.PdfToXProp.ImageDPI);
 
                             // OCR Language.
                             if (this.CurrentProperties.PdfToXProp.OCRLanguage != PdfToX.OCRLanguageCode.none)
                             {
-                                ps.SetInt(522, 5, (int)this.CurrentProperties.PdfToXProp.OCRLanguage);
-                                ps.SetString(523, this.CurrentProperties.PdfToXProp.OCRLanguage.ToString());
+                                ps.SetInt((int)HPDFSETID_PDF_TO_OFFICE.HPDFITID_PDF_TO_OFFICE_OCR_CODE, (int)TalretecParameterSet.ItemType.Int, (int)this.CurrentProperties.PdfToXProp.OCRLanguage);
+                                ps.SetString((int)HPDFSETID_PDF_TO_OFFICE.HPDFITID_PDF_TO_OFFICE_OCR_LANGUAGE, this.CurrentProperties.PdfToXProp.OCRLanguage.ToString());
                             }
 
-                            Frame.ExecuteSetAction(53771, ps);
+                            Frame.ExecuteSetAction((int)ePublicAction.HPDF_PDFToPDENC, ps);
 
-                            resultCode = ps.GetInt(524);
+                            resultCode = ps.GetInt((int)HPDFSETID_PDF_TO_OFFICE.HPDFITID_PDF_TO_OFFICE_RESULT_CODE);
                         }
                     }
 
@@ -534,7 +535,7 @@ namespace Hpdf.Dialogs
             if (Worker != null && Worker.IsBusy == true)
             {
                 // 취소를 요청합니다.
-                Frame.ExecuteAction(53772);
+                Frame.ExecuteAction((int)ePublicAction.HPDF_CancelPDFToPDENC);
 
                 Worker.CancelAsync();
             }

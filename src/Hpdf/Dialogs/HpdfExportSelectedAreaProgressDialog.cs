@@ -8,6 +8,7 @@ using Talretec.Controls.Views;
 using Talretec.Controls.Widgets;
 using Talretec.Foundation;
 using Hpdf.Util;
+using Hpdf.Define;
 
 namespace Hpdf.Dialogs {
     internal class HpdfExportSelectedAreaProgressDialog : Dialog, IHpdfProgressDialog {
@@ -15,8 +16,8 @@ namespace Hpdf.Dialogs {
         private BackgroundWorker Worker;
         private HpdfProperties CurrentProperties;
 
-        private const int PdfToXActionId = 55559;
-        private const int CancelPdfToXActionId = 55560;
+        private const int PdfToXActionId = (int)HpdfActionID.HPDFAID_TOOLS_PDF_TO_FILE;
+        private const int CancelPdfToXActionId = (int)HpdfActionID.HPDFAID_TOOLS_PDF_TO_FILE_CANCEL;
 
         private HpdfFrame Frame { get { return HpdfApp.Instance.Current; } }
 

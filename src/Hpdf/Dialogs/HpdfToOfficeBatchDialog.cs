@@ -10,6 +10,7 @@ using Talretec.Office.Dlg.Controls;
 using TalretecOfficeModule;
 using TalretecParameterSetModule;
 using Hpdf.Util;
+using static Hpdf.Define.HpdfSetId;
 using PdfToOffice.Define;
 using PdfToOffice.Define.image;
 using PdfToOffice.Define.xlsx;
@@ -934,10 +935,10 @@ namespace Hpdf.Dialogs
             string totalPage = string.Empty;
             using (TalretecParameterSet p = new TalretecParameterSet(10))
             {
-                p.SetString(513, pdfPath);
-                Frame.ExecuteSetAction(53771, p);
+                p.SetString((int)HPDFSETID_PDF_TO_OFFICE.HPDFITID_PDF_TO_OFFICE_PDF_PATH, pdfPath);
+                Frame.ExecuteSetAction((int)ePublicAction.HPDF_PDFToPDENC, p);
 
-                int count = p.GetInt(525);
+                int count = p.GetInt((int)HPDFSETID_PDF_TO_OFFICE.HPDFITID_PDF_TO_OFFICE_TOTAL_PAGE);
                 if (0 < count)
                 {
                     totalPage = count.ToString();
