@@ -15,6 +15,7 @@ using Talretec.Foundation.Interface;
 using Talretec.Office.Dlg;
 
 using Hpdf.Util;
+using Hpdf.Define;
 using Talretec.Controls.CommandManager;
 using Label = Talretec.Controls.Widgets.Label;
 
@@ -128,16 +129,16 @@ namespace Hpdf.Dialogs
             switch (RotateDirection.SelectedIndex)
             {
                 case RADIO_270_INDEX:
-                    RotateDirectionValue = 3;
+                    RotateDirectionValue = (int)PageRotateState.ROTATE_CW_270;
                     break;
                 case RADIO_90_INDEX:
-                    RotateDirectionValue = 1;
+                    RotateDirectionValue = (int)PageRotateState.ROTATE_CW_90;
                     break;
                 case RADIO_180_INDEX:
-                    RotateDirectionValue = 2;
+                    RotateDirectionValue = (int)PageRotateState.ROTATE_CW_180;
                     break;
                 default:
-                    RotateDirectionValue = 3;
+                    RotateDirectionValue = (int)PageRotateState.ROTATE_CW_270;
                     break;
             }
 
