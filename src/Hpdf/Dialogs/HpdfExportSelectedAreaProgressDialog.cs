@@ -241,7 +241,7 @@ namespace Hpdf.Dialogs {
             switch(CurrentProperties.PdfToXProp.Format) {
                 case PdfToX.Format.hwp:
                 case PdfToX.Format.hwpx:
-                    max = 500;
+                    max = (int)PdfToX.MaxProgressValue.TalretecOffice;
                     break;
                 case PdfToX.Format.show:
                 case PdfToX.Format.cell:
@@ -249,11 +249,11 @@ namespace Hpdf.Dialogs {
                 case PdfToX.Format.pptx:
                 case PdfToX.Format.xlsx:
                 case PdfToX.Format.rtf:
-                    max = 400;
+                    max = (int)PdfToX.MaxProgressValue.MSOffice;
                     break;
                 case PdfToX.Format.txt:
                 case PdfToX.Format.html:
-                    max = 300;
+                    max = (int)PdfToX.MaxProgressValue.Text;
                     break;
                 case PdfToX.Format.bmp:
                 case PdfToX.Format.jpeg:
@@ -265,7 +265,7 @@ namespace Hpdf.Dialogs {
                             max = (double)value;
                             break;
                         case PdfToX.Image.ConversionType.ExtractImages:
-                            max = 300;
+                            max = (int)PdfToX.MaxProgressValue.Image;
                             break;
                         default:
                             return;

@@ -543,7 +543,7 @@ namespace Hpdf.Dialogs
             {
                 case PdfToX.Format.hwp:
                 case PdfToX.Format.hwpx:
-                    pdfToOfficeProgress.Max = 500;
+                    pdfToOfficeProgress.Max = (int)PdfToX.MaxProgressValue.TalretecOffice;
                     break;
                 case PdfToX.Format.show:
                 case PdfToX.Format.cell:
@@ -551,11 +551,11 @@ namespace Hpdf.Dialogs
                 case PdfToX.Format.pptx:
                 case PdfToX.Format.xlsx:
                 case PdfToX.Format.rtf:
-                    pdfToOfficeProgress.Max = 400;
+                    pdfToOfficeProgress.Max = (int)PdfToX.MaxProgressValue.MSOffice;
                     break;
                 case PdfToX.Format.txt:
                 case PdfToX.Format.html:
-                    pdfToOfficeProgress.Max = 300;
+                    pdfToOfficeProgress.Max = (int)PdfToX.MaxProgressValue.Text;
                     break;
                 case PdfToX.Format.bmp:
                 case PdfToX.Format.jpeg:
@@ -569,7 +569,7 @@ namespace Hpdf.Dialogs
                             break;
 
                         case PdfToX.Image.ConversionType.ExtractImages:
-                            pdfToOfficeProgress.Max = 300;
+                            pdfToOfficeProgress.Max = (int)PdfToX.MaxProgressValue.Image;
                             break;
                     }
                     break;

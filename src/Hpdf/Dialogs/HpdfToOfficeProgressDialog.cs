@@ -551,17 +551,17 @@ namespace Hpdf.Dialogs
 			{
 				case PdfToOffice.Define.Format.hwp:
 				case PdfToOffice.Define.Format.hwpx:
-					progressMaxValue = 500;
+					progressMaxValue = (int)PdfToOffice.Define.MaxProgressValue.TalretecOffice;
 					break;
 				case PdfToOffice.Define.Format.docx:
 				case PdfToOffice.Define.Format.pptx:
 				case PdfToOffice.Define.Format.xlsx:
 				case PdfToOffice.Define.Format.rtf:
-					progressMaxValue = 400;
+					progressMaxValue = (int)PdfToOffice.Define.MaxProgressValue.MSOffice;
 					break;
 				case PdfToOffice.Define.Format.txt:
 				case PdfToOffice.Define.Format.html:
-					progressMaxValue = 300;
+					progressMaxValue = (int)PdfToOffice.Define.MaxProgressValue.txt;
 					break;
 				//이미지 인경우
 				case PdfToOffice.Define.Format.bmp:
@@ -578,7 +578,7 @@ namespace Hpdf.Dialogs
 						}
 						else if (ImageConversionType == PdfToOffice.Define.image.ConversionType.ExtractImages)//이미지 추출
 						{
-							progressMaxValue = 300;
+							progressMaxValue = (int)PdfToOffice.Define.MaxProgressValue.Image;
 						}
 						else
 						{
