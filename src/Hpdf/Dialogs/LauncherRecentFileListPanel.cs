@@ -634,7 +634,7 @@ namespace Hpdf.Dialogs
 					string path = data.FilePath;
 					if(File.Exists(path))
 					{
-						IntPtr hPreviewBitmap = frame.MarkerProxy.GetFilePreviewImage(data.FilePath, 186, 186);
+						IntPtr hPreviewBitmap = frame.MarkerProxy.GetFilePreviewImage(data.FilePath, previewImageMaxSize, previewImageMaxSize);
 
 						if(hPreviewBitmap != IntPtr.Zero)
 						{
@@ -711,14 +711,14 @@ namespace Hpdf.Dialogs
 						bIsNetfficeFile = true;
 					}
 					newItem = new HpdfLauncherRecentFileData(dataList[i].PathName, dataList[i].IsFixed, bIsNetfficeFile, i);
-					newItem.FilePreviewImage = Talretec.Controls.Image.CreateNullImage(HpdfApp.ControlEngine, 186, 186);
+					newItem.FilePreviewImage = Talretec.Controls.Image.CreateNullImage(HpdfApp.ControlEngine, previewImageMaxSize, previewImageMaxSize);
 					newItem.FilePreviewImage.Tag = dataList[i].PathName;
 					var item = dataList[i].PathName;
 
 					newItem.FilePreviewImage = Engine.ImageManager.GetImage("launcher_thumbnail_loding_pdf.png");
 					newItem.PdfIconImage = PdfIconImageCtrl;
-					newItem.FilePreviewBorderWidth = 186;
-					newItem.FilePreviewBorderHeight = 136;
+					newItem.FilePreviewBorderWidth = previewBorderWidth;
+					newItem.FilePreviewBorderHeight = previewBorderHeight;
 					Image_RequestSource(newItem);
 
 					recentFileList.Add(newItem);
