@@ -228,7 +228,7 @@ namespace Hpdf.View
                 curHorzScrollInfo = scInfo;
             }
 
-            m_Frame.Update(8);
+            m_Frame.Update((int)HpdfAppModule.HpdfUpdateContext.INIT);
             return;
         }
 

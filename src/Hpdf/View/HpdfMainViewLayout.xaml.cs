@@ -166,7 +166,7 @@ namespace Hpdf.View
                 if (this.ThumbnailView.ThumbnailList.ActualWidth > 0  && this.ThumbnailView.IsFixedSingleColumn) {
                     this.ThumbnailView.SetZoom(this.ThumbnailView.ThumbnailList.ActualWidth * kThumbImageSizeRatio);
                 }
-                ThumbnailView.Update(8);
+                ThumbnailView.Update((int)HpdfUpdateContext.INIT);
             }
         }
 
