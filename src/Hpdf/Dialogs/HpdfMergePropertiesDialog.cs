@@ -599,8 +599,8 @@ namespace Hpdf.Dialogs
             int pageIndex = pdfPageIndex - 1;
             IntPtr hBitmap = this.ThumbnailGenerator.GetThumbnailBitmap(pageIndex, (int)this.PreviewImageContainer.Width, (int)this.PreviewImageContainer.Height, true, true, 0);
             Image image = Image.CreateFromHBitmap(HpdfApp.ControlEngine, hBitmap);
-            this.PreviewImage.Width = (double)image.Width;
-            this.PreviewImage.Height = (double)image.Height;
+            this.PreviewImage.Width = image.Width;
+            this.PreviewImage.Height = image.Height;
             this.PreviewImage.Image = image;
             this.CurrentPreviewImagePage = pdfPageIndex;
         }

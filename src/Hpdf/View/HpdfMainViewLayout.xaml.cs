@@ -53,9 +53,9 @@ namespace Hpdf.View
 
             InitializeBrushes();
 
-            m_LeftViewColumn = this.ViewLayout.ColumnDefinitions[0] as ColumnDefinition;
-            m_SplitterViewColumn = this.ViewLayout.ColumnDefinitions[1] as ColumnDefinition;
-            m_DocumentViewColumn = this.ViewLayout.ColumnDefinitions[2] as ColumnDefinition;
+            m_LeftViewColumn = this.ViewLayout.ColumnDefinitions[0];
+            m_SplitterViewColumn = this.ViewLayout.ColumnDefinitions[1];
+            m_DocumentViewColumn = this.ViewLayout.ColumnDefinitions[2];
 
             this.ViewLayout.Background = m_BackgroundBrush;
 
