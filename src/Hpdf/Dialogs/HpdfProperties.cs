@@ -40,8 +40,7 @@ namespace Hpdf.Dialogs
                 {
                     String webFilePath = FilePath;
                     int lastIndexOfSlash = webFilePath.LastIndexOf('/');
-                    String webPath1 = webFilePath.Substring(0, lastIndexOfSlash + 1);
-                    return webPath1;
+                    return webFilePath.Substring(0, lastIndexOfSlash + 1);
                 }
 
                 return System.IO.Path.GetDirectoryName(FilePath);
