@@ -449,19 +449,19 @@ namespace Hpdf.Dialogs
 				//서버안 Dll 넘기기 위한 Param
 				using (TalretecParameterSetModule.TalretecParameterSet ohpss = new TalretecParameterSetModule.TalretecParameterSet(10))
 				{
-					ohpss.SetInt((int)TalretecParameterSetModule.eParameterID.Office_Type, 5, (int)ConversionFormat); //target format
+					ohpss.SetInt((int)TalretecParameterSetModule.eParameterID.Office_Type, (int)TalretecParameterSetModule.TalretecParameterSet.ItemType.Int, (int)ConversionFormat); //target format
 					ohpss.SetString((int)TalretecParameterSetModule.eParameterID.Office_InputFilePath, pdfFullPath); // sourc pdf full path
 					ohpss.SetString((int)TalretecParameterSetModule.eParameterID.Office_OutputFilePath, outPath); //output full path
 					ohpss.SetString((int)TalretecParameterSetModule.eParameterID.Office_Page, pdfPage); // source Range
-					ohpss.SetInt((int)TalretecParameterSetModule.eParameterID.Office_ReconstructionMode, 5, (int)WordReconstructionMode); // word Reconstruction mode
-					ohpss.SetInt((int)TalretecParameterSetModule.eParameterID.Office_SupportRTL, 5, (int)WordSupportRTL); //Word RTL
-					ohpss.SetInt((int)TalretecParameterSetModule.eParameterID.Office_SheetSepMode, 5, (int)SpreadSheetTablesOnSheet); // excel Sheet per tables
-					ohpss.SetInt((int)TalretecParameterSetModule.eParameterID.Office_ExtractedTable, 5, (int)SpreadSheetTablesFromContent); //excel Table from content
-					ohpss.SetInt((int)TalretecParameterSetModule.eParameterID.Image_ConversionType, 5, (int)ImageConversionType); //Image conversion type
-					ohpss.SetInt((int)TalretecParameterSetModule.eParameterID.Image_DPI, 5, (int)ImageDPI); //DPI 
+					ohpss.SetInt((int)TalretecParameterSetModule.eParameterID.Office_ReconstructionMode, (int)TalretecParameterSetModule.TalretecParameterSet.ItemType.Int, (int)WordReconstructionMode); // word Reconstruction mode
+					ohpss.SetInt((int)TalretecParameterSetModule.eParameterID.Office_SupportRTL, (int)TalretecParameterSetModule.TalretecParameterSet.ItemType.Int, (int)WordSupportRTL); //Word RTL
+					ohpss.SetInt((int)TalretecParameterSetModule.eParameterID.Office_SheetSepMode, (int)TalretecParameterSetModule.TalretecParameterSet.ItemType.Int, (int)SpreadSheetTablesOnSheet); // excel Sheet per tables
+					ohpss.SetInt((int)TalretecParameterSetModule.eParameterID.Office_ExtractedTable, (int)TalretecParameterSetModule.TalretecParameterSet.ItemType.Int, (int)SpreadSheetTablesFromContent); //excel Table from content
+					ohpss.SetInt((int)TalretecParameterSetModule.eParameterID.Image_ConversionType, (int)TalretecParameterSetModule.TalretecParameterSet.ItemType.Int, (int)ImageConversionType); //Image conversion type
+					ohpss.SetInt((int)TalretecParameterSetModule.eParameterID.Image_DPI, (int)TalretecParameterSetModule.TalretecParameterSet.ItemType.Int, (int)ImageDPI); //DPI 
 					if (PdfToOffice.Define.OCRLanguageCode.none != OCRLanguageCode)
 					{
-						ohpss.SetInt((int)TalretecParameterSetModule.eParameterID.Office_LanguageCode, 5, (int)OCRLanguageCode); //OCR
+						ohpss.SetInt((int)TalretecParameterSetModule.eParameterID.Office_LanguageCode, (int)TalretecParameterSetModule.TalretecParameterSet.ItemType.Int, (int)OCRLanguageCode); //OCR
 						ohpss.SetString((int)TalretecParameterSetModule.eParameterID.Office_LanguageCode_String, OCRLanguageCode.ToString()); //OCR String
 					}
 					
