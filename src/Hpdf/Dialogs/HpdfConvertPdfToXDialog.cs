@@ -57,7 +57,7 @@ namespace Hpdf.Dialogs
         private Button PropertiesButton;   // "변환 옵션 설정" 버튼
         private Button UpFileButton;
         private Button DownFileButton;
-        private Button MergeButton;
+        private Button ConvertButton;
         #endregion
 
         public enum ItemId
@@ -157,7 +157,7 @@ namespace Hpdf.Dialogs
             PropertiesButton = Find("IDC_PropertiesButton", true) as Button;
             UpFileButton = Find("IDC_UpFileButton", true) as Button;
             DownFileButton = Find("IDC_DownFileButton", true) as Button;
-            MergeButton = Find("IDC_Ok", true) as Talretec.Controls.Widgets.DialogButton;
+            ConvertButton = Find("IDC_Ok", true) as Talretec.Controls.Widgets.DialogButton;
         }
 
         protected override void OnLoaded()
@@ -210,9 +210,9 @@ namespace Hpdf.Dialogs
                 this.SavePathEdit.Text = DefaultSaveLocation;
             }
 
-            if (this.MergeButton != null)
+            if (this.ConvertButton != null)
             {
-                this.MergeButton.Focus();
+                this.ConvertButton.Focus();
             }
 
             foreach (HpdfProperties p in this.SourcePropertiesList)
@@ -233,11 +233,11 @@ namespace Hpdf.Dialogs
             }
             if (this.FileList != null && this.FileList.ItemsCount > 0)
             {
-                this.MergeButton.IsEnabled = true;
+                this.ConvertButton.IsEnabled = true;
             }
             else
             {
-                this.MergeButton.IsEnabled = false;
+                this.ConvertButton.IsEnabled = false;
             }
 
             if (this.FileList.SelectedIndexes.Count > 0)
@@ -276,7 +276,7 @@ namespace Hpdf.Dialogs
             }
         }
 
-        // MergeButton이 눌렸을 때 실행되는 루틴
+        // ConvertButton이 눌렸을 때 실행되는 루틴
         protected override void OnOK()
         {
             HpdfApp.ActorManager.Run("PdfToX");

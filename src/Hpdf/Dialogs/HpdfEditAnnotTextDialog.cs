@@ -9,7 +9,7 @@ namespace Hpdf.Dialogs
 		#region Fields
 
 		private Label OwnerIcon;
-		private Label OwnerEdit;
+		private Label OwnerLabel;
 		private Edit TextEdit;
 		private Button OkButton;
 
@@ -63,7 +63,7 @@ namespace Hpdf.Dialogs
 			base.OnInitDialog();
 
 			OwnerIcon = this.Find("IDC_IconImage", true) as Label;
-			OwnerEdit = this.Find("IDC_Owner", true) as Label;
+			OwnerLabel = this.Find("IDC_Owner", true) as Label;
 			TextEdit = this.Find("IDC_TextEdit", true) as Edit;
 			OkButton = this.Find("IDC_Ok", true) as Button;
 		}
@@ -72,9 +72,9 @@ namespace Hpdf.Dialogs
 		{
 			base.OnLoaded();
 
-			if (null != OwnerEdit)
+			if (null != OwnerLabel)
             {
-                Talretec.Office.Dlg.Binder.BindText(OwnerEdit, Set, (int)ItemId.IDC_Owner);
+                Talretec.Office.Dlg.Binder.BindText(OwnerLabel, Set, (int)ItemId.IDC_Owner);
 			}
 
 			if (null != TextEdit)

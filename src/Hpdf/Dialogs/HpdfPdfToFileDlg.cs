@@ -42,7 +42,7 @@ namespace Hpdf.Dialogs
         private Talretec.Controls.Widgets.Button PropertiesButton;
         private Talretec.Controls.Widgets.Button UpFileButton;
         private Talretec.Controls.Widgets.Button DownFileButton;
-        private Talretec.Controls.Widgets.Button MergeButton;
+        private Talretec.Controls.Widgets.Button ConvertButton;
         private Talretec.Controls.Widgets.Button OpenFileContextButton;
         private Talretec.Controls.Widgets.Button UpFileContextButton;
         private Talretec.Controls.Widgets.Button DownFileContextButton;
@@ -177,7 +177,7 @@ namespace Hpdf.Dialogs
                 DownFileButton.Commanding += DownFileButton_Commanding;
             }
 
-            MergeButton = this.Find("IDC_Ok", true) as Talretec.Controls.Widgets.DialogButton;
+            ConvertButton = this.Find("IDC_Ok", true) as Talretec.Controls.Widgets.DialogButton;
 
             OpenFileContextButton = new Talretec.Controls.Widgets.Button(Engine);
             if (OpenFileContextButton != null)
@@ -261,11 +261,11 @@ namespace Hpdf.Dialogs
 
             if (FileList != null && FileList.ItemsCount > 0)
             {
-                MergeButton.IsEnabled = true;
+                ConvertButton.IsEnabled = true;
             }
             else
             {
-                MergeButton.IsEnabled = false;
+                ConvertButton.IsEnabled = false;
             }
 
             if (FileList.SelectedIndexes.Count > 0)
