@@ -116,12 +116,12 @@ internal	class	SearchWS	:	WorkspaceItem
 							{
 // 주의: 자동화된 코드이므로 수정하지마시오.
 		if(0	<	SearchKeywordCombo.ItemsCount)		SearchKeywordCombo.RemoveAll();
-		var			recentDocList			=	(base.Engine.RecentManager	as	OfficeRecentManager).GetFindStringList(base.Engine.PathManager.AppName);
-		if(recentDocList	!=	null	&&	0	<	recentDocList.Count)
+		var			recentFindString			=	(base.Engine.RecentManager	as	OfficeRecentManager).GetFindStringList(base.Engine.PathManager.AppName);
+		if(recentFindString	!=	null	&&	0	<	recentFindString.Count)
 		{
-			foreach(string	docPath	in	recentDocList)
+			foreach(string	findString	in	recentFindString)
 			{
-				SearchKeywordCombo.AddItem(	new	Data(docPath,		null,		null));
+				SearchKeywordCombo.AddItem(	new	Data(findString,		null,		null));
 			}
 		}
 	}

@@ -949,17 +949,17 @@ namespace Hpdf.Dialogs
                 }
             }
 
-            string itemInfo3 = "";
+            string rangeText = "";
             if (pageIndexes == null)
             {
-                itemInfo3 = HpdfApp.StringManager.GetString("IDS_AllDocArea");
+                rangeText = HpdfApp.StringManager.GetString("IDS_AllDocArea");
             }
             else
             {
-                itemInfo3 = PageIndexesToRange(pageIndexes);
+                rangeText = PageIndexesToRange(pageIndexes);
             }
 
-            fileListView.AddRow(new object[] { fileInfo.Name, fileLength, totalPage, itemInfo3, pdfPath });
+            fileListView.AddRow(new object[] { fileInfo.Name, fileLength, totalPage, rangeText, pdfPath });
             fileListView.SelectedIndex = fileListView.RowCount - 1;
 
             UpdateConversionRangeRadio();
