@@ -8,6 +8,7 @@ using Talretec.Controls.Views;
 using Talretec.Controls.Widgets;
 using Talretec.Foundation;
 using Hpdf.Util;
+using Hpdf.Define;
 
 namespace Hpdf.Dialogs {
     internal class HpdfExportSelectedAreaProgressDialog : Dialog, IHpdfProgressDialog {
@@ -15,8 +16,8 @@ namespace Hpdf.Dialogs {
         private BackgroundWorker Worker;
         private HpdfProperties CurrentProperties;
 
-        private const int PdfToXActionId = 55559;
-        private const int CancelPdfToXActionId = 55560;
+        private const int PdfToXActionId = (int)HpdfActionID.HPDFAID_TOOLS_PDF_TO_FILE;
+        private const int CancelPdfToXActionId = (int)HpdfActionID.HPDFAID_TOOLS_PDF_TO_FILE_CANCEL;
 
         private HpdfFrame Frame { get { return HpdfApp.Instance.Current; } }
 
@@ -240,7 +241,7 @@ namespace Hpdf.Dialogs {
             switch(CurrentProperties.PdfToXProp.Format) {
                 case PdfToX.Format.hwp:
                 case PdfToX.Format.hwpx:
-                    max = 500;
+                    max = (int)PdfToX.MaxProgressValue.TalretecOffice;
                     break;
                 case PdfToX.Format.show:
                 case PdfToX.Format.cell:
@@ -248,11 +249,11 @@ namespace Hpdf.Dialogs {
                 case PdfToX.Format.pptx:
                 case PdfToX.Format.xlsx:
                 case PdfToX.Format.rtf:
-                    max = 400;
+                    max = (int)PdfToX.MaxProgressValue.MSOffice;
                     break;
                 case PdfToX.Format.txt:
                 case PdfToX.Format.html:
-                    max = 300;
+                    max = (int)PdfToX.MaxProgressValue.Text;
                     break;
                 case PdfToX.Format.bmp:
                 case PdfToX.Format.jpeg:
@@ -264,7 +265,7 @@ namespace Hpdf.Dialogs {
                             max = (double)value;
                             break;
                         case PdfToX.Image.ConversionType.ExtractImages:
-                            max = 300;
+                            max = (int)PdfToX.MaxProgressValue.Image;
                             break;
                         default:
                             return;
